@@ -1,0 +1,136 @@
+using System;
+using System.Linq;
+
+namespace Module.Common
+{
+    /// <summary>
+    /// Converts RFID card numbers between the single-number form and the split code-plus-site form,
+    /// using 65536 as the radix between the two parts.
+    /// </summary>
+    public static class RFIDConverter
+    {
+        #region Constantes
+
+        public const int MAX_VALUE_CONST = 65536;
+        /// <summary>
+        /// This is the upper bound accepted for a generated user tag.
+        /// </summary>
+        public const int MAX_VALUE_CARDACURA = 17200000;
+
+        #endregion Constantes
+
+        #region Métodos Públicos
+
+        /// <summary>
+        /// The lock takes a string. Callers that pass the default literal share one interned
+        /// instance, so those calls are serialized. A different string gives a different lock.
+        /// </summary>
+        public static string GerarTagUsuario(string lockObject = "CON_ID")
+        {
+            lock (lockObject)
+            {
+                int yearReference = DateTime.Now.Year;
+                // From 2023 onward the reference year is pulled back two years, so the seconds
+                // count starts from an earlier January 1st.
+                if (yearReference - 2020 > 2)
+                    yearReference -= 2;
+
+                string codeRFID = ToSimpleCode(Convert.ToInt64((DateTime.Now - new DateTime(yearReference, 1, 1)).TotalSeconds).ToString(), useHexa: false);
+                // This repeats until the value fits in an int and is no larger than
+                // MAX_VALUE_CARDACURA. Each pass re-splits the digits with the decimal branch of
+                // ToSimpleCode.
+                while (!int.TryParse(codeRFID, out int value) || value > MAX_VALUE_CARDACURA)
+                {
+                    codeRFID = ToSimpleCode(codeRFID, useHexa: false);
+                }
+
+                return ToWiegandAcura(codeRFID);
+            }
+        }
+
+        /// <summary>
+        /// Splits a number into code = n / 65536 and site = n % 65536, then writes code followed by
+        /// site padded to 5 digits. Example: 1376256 gives code 21 and site 0, so the result is
+        /// "2100000". Inputs that are not numeric or are below 65536 come back unchanged.
+        /// </summary>
+        public static string ToWiegandAcura(string input, bool useInt64 = true)
+        {
+            // Whitespace is stripped only for this check. The branches below parse the raw input
+            // again.
+            if (!long.TryParse(RemoveEmptyEntries(input), out long value) || value < MAX_VALUE_CONST)
+                return input;
+
+            string result;
+            if (useInt64)
+            {
+                if (!long.TryParse(input?.ToString(), out long aux) || aux < MAX_VALUE_CONST)
+                    return input;
+
+                long code = aux / MAX_VALUE_CONST;
+                long site = aux - code * MAX_VALUE_CONST;
+                result = $"{code}{site.ToString().PadLeft(5, '0')}";
+            }
+            else
+            {
+                if (!decimal.TryParse(input?.ToString(), out decimal aux) || aux < MAX_VALUE_CONST)
+                    return input;
+
+                // The decimal path rounds instead of truncating, so code can be one higher. Abs
+                // then keeps site positive. This can give a different result from the Int64 path
+                // for the same number.
+                decimal code = Math.Round(aux / MAX_VALUE_CONST);
+                decimal site = Math.Abs(aux - code * MAX_VALUE_CONST);
+                result = $"{code}{site.ToString().PadLeft(5, '0')}";
+            }
+
+            return result.ToString();
+        }
+
+        /// <summary>
+        /// Reverse of ToWiegandAcura. The first 3 digits are the code and the rest is the site.
+        /// Only the first comma-separated entry is used. Results are padded to 8 digits.
+        /// </summary>
+        public static string ToSimpleCode(string input, bool useHexa = true)
+        {
+            if (!string.IsNullOrEmpty(input))
+                input = input.Split(',')[0].Trim();
+
+            if (!long.TryParse(RemoveEmptyEntries(input), out long value) || value < MAX_VALUE_CONST)
+                return input;
+
+            long result;
+            if (useHexa)
+            {
+                string inputString = value.ToString();
+                string inputCode = ToHexNumber(inputString.Substring(0, 3));
+                string inputSite = ToHexNumber(inputString.Substring(3));
+                // The hex pieces are joined and then read as one hex number, so the width of the
+                // site hex string decides where the code bits land.
+                result = Convert.ToInt64(inputCode + inputSite, 16);
+            }
+            else
+            {
+                string inputString = value.ToString();
+                string inputCode = inputString.Substring(0, 3);
+                string inputSite = inputString.Substring(3);
+                // Example: "2100000" gives 210 * 65536 + 0000 = 13762560, which is returned as
+                // "13762560".
+                result = Convert.ToInt64(inputCode) * MAX_VALUE_CONST + Convert.ToInt64(inputSite);
+            }
+
+            return result.ToString().PadLeft(8, '0');
+        }
+
+        public static string ToHexNumber(string input)
+            => Convert.ToInt32(input).ToString("X");
+
+        /// <summary>
+        /// An empty separator array makes Split break on whitespace, so this removes all
+        /// whitespace. Null input returns an empty string.
+        /// </summary>
+        public static string RemoveEmptyEntries(string input)
+            => string.Join("", input?.Split(new string[] { }, StringSplitOptions.RemoveEmptyEntries) ?? new string[0]);
+
+        #endregion Métodos Públicos
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+
+namespace Win.Common.Model
+{
+    /// <summary>
+    /// Message body received on the hub's broadcastMessage channel.
+    /// </summary>
+    public class Payload
+    {
+        public Payload()
+        { }
+
+        public string CondoID { get; set; }
+
+        public string UserID { get; set; }
+
+        public string RelatedId { get; set; }
+
+        public string Type { get; set; }
+
+        public string Group { get; set; }
+
+        public string Title { get; set; }
+
+        public string Message { get; set; }
+
+        public string IP { get; set; }
+
+        public override string ToString()
+        {
+            // Null properties print as empty text.
+            return $"CondoID: {CondoID} - UserID: {UserID} - RelatedId: {RelatedId} - Type: {Type} - Group: {Group} - Title: {Title} - Message: {Message} - IP: {IP}";
+        }
+    }
+
+    /// <summary>
+    /// Payload variant that also carries the host that should print and the access ids involved.
+    /// </summary>
+    public class PayloadPrinter : Payload
+    {
+        /// <summary>
+        /// Nome do client pele plugin (dir. do sistema Condominio) para o 
+        /// servidor imprimir o arquivo na impressora máquina da impressora.
+        /// </summary>
+        public string SendToHostName { get; set; }
+
+        public List<string> AccessID { get; set; }
+
+        public override string ToString()
+        {
+            // string.Join throws ArgumentNullException when AccessID is null, so set it before
+            // calling ToString.
+            return $"{base.ToString()} - AccessID: {string.Join(",", AccessID)} - SendToHostName: {SendToHostName}";
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using NorviLio;
+using Newtonsoft.Json;
+using PrinterCore;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Win.Common;
+using Win.Common.API;
+using Win.Common.Data;
+using Win.Common.Model;
+using Win.Common.Model.AccessControl;
+using Win.Common.Model.AccessControl.DTO;
+using Win.Common.Model.Db;
+
+namespace BrotherPrinter
+{
+    public sealed class Main : Print
+    {
+        public Main(string endpointUrl, string conId, string _hubUrl, string pluginCondoId, AuthResultTicket authenticationTicket, ConfigGeralConnection configConnection) : base(endpointUrl, conId, _hubUrl, pluginCondoId, authenticationTicket, configConnection)
+        {
+        }
+
+        /// <summary>
+        /// Being async void, any exception raised after the first await cannot be caught by the
+        /// caller.
+        /// </summary>
+        protected override async void StartHubPrinter<T>(T payload)
+        {
+            // Blank and null identifiers are dropped, so each pass of the loop checks in and
+            // prints exactly one non-empty identifier.
+            var controlledIdlist = payload.ControlledIdList.Where(p => !string.IsNullOrEmpty(p)).ToList();
+            foreach (var controlledId in controlledIdlist)
+            {
+                var apiGb = new ApiGuestBook(this.endpoint, this.authenticationTicket);
+                var fisicalPersonId = Convert.ToInt32(payload.PersonId);
+                var deviceId = Convert.ToInt32(payload.DeviceId);
+
+                var resultGb = await apiGb.CheckInAsync(fisicalPersonId, deviceId, controlledId);
+                var guestBook = resultGb.Data;
+                Action<int, object> doc_Printed = Doc_Printed;
+
+                //Impressora
+                var doc = new bpac.DocumentClass();
+                var path = Directory.GetParent(Global.PrinterConfigFolder);
+                //carregar template
+                TemplateName nomeLabel = TemplateName.VISITANTE;
+
+                //detectar o nome do label de acordo com o checkin ele será alterado
+                switch (GestOn.GetStrValueFromCammelCase(nomeLabel.ToString()))
+                {
+                    case GestOn.Auto_cadastro:
+                        nomeLabel = TemplateName.AUTO_CADASTRO;
+                        break;
+                    default:
+                        nomeLabel = TemplateName.VISITANTE;
+                        break;
+                }
+
+                var labels = guestBook?.CheckinLabels().Where(p => p.Item1 == nomeLabel).ToList();
+                // The first configured label matching the template wins; when the guest book is
+                // null or has no match, checkin.lbx in the parent of the printer config folder is
+                // used.
+                var paramLabel = labels != null && labels.Any() ? labels[0].Item2 : path.FullName + "\\" + "checkin" + ".lbx";
+                doc.Open(paramLabel);
+                //settar os valores
+                var item = new Printer(guestBook);
+                var alternatePath = $"{Global.PrinterConfigFolder}{Path.DirectorySeparatorChar}checkin.json";
+
+                //carrega parametros do arquivo checkin caso nao exista carrega os padroes
+                Dictionary<string, PrinterCore.PrinterConfig> parameters =
+                    new Dictionary<string, PrinterCore.PrinterConfig>();
+
+                // Without checkin.json the whole method returns, so this identifier and any later
+                // ones are never printed, even though their check-in has already been sent.
+                if (File.Exists(alternatePath))
+                    parameters = JsonConvert.DeserializeObject<Dictionary<string, PrinterCore.PrinterConfig>>(File.ReadAllText(alternatePath));
+                else
+                    return;
+
+                this.SetParameterToPrint(ref doc, parameters, item);
+                //Setar o Parametro de impressão
+                string printerDefault = parameters["default"].PrinterName;
+
+                // Label fields are already filled in before this check, but a failing identifier
+                // is skipped without printing and the loop moves on.
+                if (!item.HasInformationEnough())
+                {
+                    Error("Faltando informações para impressão da etiqueta do visitante", PrinterErrors.NotEnoughInformationOnLabel);
+                    continue;
+                }
+
+                if (!string.IsNullOrEmpty(printerDefault))
+                {
+                    doc.SetPrinter(printerDefault, false);
+                }
+                else
+                {
+                    Error("PrinterError: PrinterNull_Label", PrinterErrors.PrinterNull);
+                    continue;
+                }
+
+                doc.GetPrinter().AddPrintedEvent(doc_Printed);
+
+                // Auto-cut is requested once for the job, and PrintOut then adds a single copy.
+                var end = doc.StartPrint("", bpac.PrintOptionConstants.bpoAutoCut);
+
+                var endedTicket = doc.PrintOut(1, bpac.PrintOptionConstants.bpoNone);
+
+                doc.EndPrint();
+
+            }
+        }
+
+        private void Doc_Printed(int status, object value)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Dashboard.Windows
+{
+    /// <summary>
+    /// Contract for panels the host can refresh and notify before closing.
+    /// </summary>
+    public interface IUserControl
+    {
+        void RefreshUserControl();
+
+        void ClosingUserControl();
+    }
+}
