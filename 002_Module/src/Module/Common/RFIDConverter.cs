@@ -103,9 +103,9 @@ namespace Module.Common
             {
                 string inputString = value.ToString();
                 string inputCode = ToHexNumber(inputString.Substring(0, 3));
-                string inputSite = ToHexNumber(inputString.Substring(3));
-                // The hex pieces are joined and then read as one hex number, so the width of the
-                // site hex string decides where the code bits land.
+                string inputSite = ToHexNumber(inputString.Substring(3)).PadLeft(4, '0');
+                // The hex pieces are joined and then read as one hex number; the site takes four
+                // hex digits, so the code lands in the bits above 65536.
                 result = Convert.ToInt64(inputCode + inputSite, 16);
             }
             else

@@ -691,7 +691,7 @@ namespace Module.Common
                 else
                 {
                     List<string> parameter = new List<string>();
-                    foreach (DayOfWeekType itemEnum in Enum.GetValues(typeof(DayOfWeekType)))
+                    foreach (DayOfWeekType itemEnum in System.Enum.GetValues(typeof(DayOfWeekType)))
                         if (GAC_DAYSOFWEEK.Value.HasFlag(itemEnum))
                             parameter.Add(itemEnum.ToString().ToUpper().Substring(0, 3));
 
