@@ -381,7 +381,7 @@ namespace Module.Common
                         && (condoAccessItem.GAC_HOUREXIT == null || condoAccessItem.GAC_HOUREXIT == DateTime.MinValue))
                     {
                         // Verifica se não possui algum parametro, para definir acesso ao registro.
-                        continue;
+                        break;
                     }
 
                     // Valida o dia da semana permitido
