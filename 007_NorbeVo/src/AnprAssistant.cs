@@ -542,23 +542,23 @@ namespace NorbeVo
 			// GetCallingAssembly is evaluated inside this method, so it names the assembly that
 			// called LoadDll. When the constructor calls it, that is this assembly. Moving or
 			// inlining the call can change which assembly is passed.
-			return ApiDllLoader.LoadGarraliaApiDll( System.Reflection.Assembly.GetCallingAssembly() );
+			return ApiDllLoader.LoadSdtApiDll( System.Reflection.Assembly.GetCallingAssembly() );
 		}
 		
 		
 		public static IntPtr LoadLxrDll()
 		{			
-			return ApiDllLoader.LoadGarraliaApiLxrDll( System.Reflection.Assembly.GetCallingAssembly() );
+			return ApiDllLoader.LoadSdtApiLxrDll( System.Reflection.Assembly.GetCallingAssembly() );
 		}
 
         public static IntPtr LoadDll(string nativeRootFolder)
 		{
-			return ApiDllLoader.LoadGarraliaApiDll(nativeRootFolder);
+			return ApiDllLoader.LoadSdtApiDll(nativeRootFolder);
 		}
 		
 		public static IntPtr LoadLxrDll(string nativeRootFolder)
 		{
-			return ApiDllLoader.LoadGarraliaApiLxrDll(nativeRootFolder);
+			return ApiDllLoader.LoadSdtApiLxrDll(nativeRootFolder);
 		}
 
 
