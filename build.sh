@@ -32,5 +32,13 @@ GRANT ALL ON *.* TO 'program'@'127.0.0.1';
 GRANT ALL ON *.* TO 'program'@'localhost';
 SQL
 
+# Native stand-ins (stubs/native): the kernel32 shim and the ANPR vendor libraries, in the layout
+# that 007's loader probes; the tests and the example copy them beside their assemblies.
+mkdir -p stubs/native/bin/x64
+gcc -shared -fPIC -O2 -o stubs/native/bin/libkernel32.so stubs/native/kernel32.c -ldl
+for lib in NorbeVoApi NorbeVoApiLxr; do
+  gcc -shared -fPIC -O2 -o "stubs/native/bin/x64/$lib.dll" stubs/native/norbevoapi.c
+done
+
 export MONO_IOMAP=all
 xvfb-run -a dotnet test Program.sln "$@"
