@@ -32,6 +32,7 @@ namespace DevExpress.XtraGrid
             AllowUserToResizeRows = false,
             MultiSelect = false,
             RowHeadersWidth = 24,
+            AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
             BackgroundColor = SystemColors.Window
         };
         private BaseView _mainView;
@@ -290,7 +291,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     var cell = new DataGridViewTextBoxColumn
                     {
                         HeaderText = column.Caption,
-                        Width = column.Width > 0 ? column.Width : 75,
+                        FillWeight = column.Width > 0 ? column.Width : 75,
                         SortMode = DataGridViewColumnSortMode.NotSortable,
                         ReadOnly = !column.OptionsColumn.AllowEdit || column.ColumnEdit is RepositoryItemLookUpEdit || column.ColumnEdit is RepositoryItemCheckEdit
                     };
