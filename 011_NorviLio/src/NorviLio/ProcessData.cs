@@ -106,7 +106,7 @@ namespace NorviLio
         {
             switch (ConfigConnection.ConnectionProviderType)
             {
-                case ConnectionProviderType.MsSqlServer2008:
+                case ConnectionProviderType.MSSqlConnectionProvider:
                     var connectionStringMSSql = ConfigConnection.WindowsIntegratedSecurity
                                                     ? MSSqlConnectionProvider
                                                           .GetConnectionString(ConfigConnection.Server,
@@ -134,7 +134,7 @@ namespace NorviLio
 
                     return connectionStringMSSql;
 
-                case ConnectionProviderType.MySql:
+                case ConnectionProviderType.MySqlConnectionProvider:
                     var connectionStringMySQL = MySqlConnectionProvider
                                                     .GetConnectionString(ConfigConnection.Server,
                                                                          ConfigConnection.UserAuth,
@@ -144,31 +144,31 @@ namespace NorviLio
 
                 // All three Oracle versions share one ODP connection string built from server,
                 // user and password only.
-                case ConnectionProviderType.Oracle10:
-                case ConnectionProviderType.Oracle11:
-                case ConnectionProviderType.Oracle12:
+                case ConnectionProviderType.ODPConnectionProvider:
+                case ConnectionProviderType.ODPManagedConnectionProvider:
+                case ConnectionProviderType.OracleConnectionProvider:
                     return ODPConnectionProvider
                         .GetConnectionString(ConfigConnection.Server,
                                              ConfigConnection.UserAuth,
                                              ConfigConnection.PasswordAuth);
-                case ConnectionProviderType.ACE:
+                case ConnectionProviderType.AccessConnectionProvider:
                     return AccessConnectionProvider.GetConnectionStringACE(ConfigConnection.Server,
                                                                            ConfigConnection.PasswordAuth);
 
-                case ConnectionProviderType.DB2:
+                case ConnectionProviderType.DB2ConnectionProvider:
                     return DB2ConnectionProvider.GetConnectionString(ConfigConnection.Server,
                                                                      ConfigConnection.InstanceName,
                                                                      ConfigConnection.UserAuth,
                                                                      ConfigConnection.PasswordAuth);
 
-                case ConnectionProviderType.Firebird:
+                case ConnectionProviderType.FirebirdConnectionProvider:
                     return FirebirdConnectionProvider.GetConnectionString(ConfigConnection.Server,
                                                                           ConfigConnection.UserAuth,
                                                                           ConfigConnection.PasswordAuth,
                                                                           ConfigConnection.InstanceName);
 
                 // SQLite uses InstanceName as the database file and ignores Server.
-                case ConnectionProviderType.SQLite:
+                case ConnectionProviderType.SQLiteConnectionProvider:
                     return SQLiteConnectionProvider.GetConnectionString(ConfigConnection.InstanceName,
                                                                         ConfigConnection.PasswordAuth);
 
@@ -205,7 +205,7 @@ namespace NorviLio
         {
             try
             {
-                var asm = System.Reflection.Assembly.GetExecutingAssembly();
+                var asm = GetType().Assembly;
                 var versionAsm = asm.GetName().Version;
 
                 //Validar complução com versão mais nova
@@ -221,7 +221,7 @@ namespace NorviLio
             }
             catch (Exception ex)
             {
-                await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Erro, ex);
+                await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex);
             }
         }
 
@@ -238,12 +238,12 @@ namespace NorviLio
 
         protected void StartProcessAsync()
         {
-            UpdateProcessAsync(EnumBiometryStatus.ProcessStart);
+            UpdateProcessAsync(EnumBiometryStatus.InProgress);
         }
 
         protected override void DoneProcessAsync()
         {
-            UpdateProcessAsync(EnumBiometryStatus.ProcessFinish);
+            UpdateProcessAsync(EnumBiometryStatus.Done);
         }
 
         /// <summary>
@@ -260,7 +260,7 @@ namespace NorviLio
                 pluginSync.BCD_STATUS_SYNC = (int)status;
 
                 // Only the start time is stamped; finishing changes the status alone.
-                if (status == EnumBiometryStatus.ProcessStart)
+                if (status == EnumBiometryStatus.InProgress)
                     pluginSync.BCD_START_SYNC = DateTime.Now;
 
                 var result = ApiBiometryCondo.PostBiometryCondoAsync(pluginSync).Result;
@@ -378,6 +378,15 @@ namespace NorviLio
 
     public static class XpoExtensions
     {
+        /// <summary>
+        /// Marca um registro lido do banco como alterado, para que seja gravado como UPDATE pela chave.
+        /// </summary>
+        public static void SetModified<T>(ref T obj) where T : XPBaseObject
+        {
+            obj.Session.MarkAsLoaded(obj);
+            obj.Session.Save(obj);
+        }
+
         /// <summary>
         /// Returns empty unless the session uses CustomDataLayer; the cursor is enumerated to make
         /// the query run so its SQL is captured.

@@ -80,7 +80,7 @@ namespace NorviLio
             }
             catch (Exception ex)
             {
-                await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Exception, ex);
+                await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex);
                 // A ProcessDataException skips DoneProcessAsync. Any other exception is logged and
                 // then treated as a finished run, so DoneProcessAsync still runs. In both cases
                 // the exception stops here and is not passed to the caller.
@@ -160,9 +160,9 @@ namespace NorviLio
             // parameters.
             object obj = UnitOfWork.ExecuteScalar(string.Format("select max({0}) from {1}", key, tableName));
             if (obj == null)
-                obj = 0;
+                obj = default(T);
             // This is an unboxing cast, so T must match the exact boxed type the provider returns.
-            // A null result becomes a boxed int 0, so it only casts to int.
+            // A null result (empty table) becomes T's zero.
             return (T)obj;
         }
 
@@ -276,12 +276,12 @@ namespace NorviLio
         {
             switch (ConfigConnection.ConnectionProviderType)
             {
-                case ConnectionProviderType.FireBird:
-                case ConnectionProviderType.Informix:
-                case ConnectionProviderType.Oracle:
-                case ConnectionProviderType.VistaDB:
+                case ConnectionProviderType.FirebirdConnectionProvider:
+                case ConnectionProviderType.InformixConnectionProvider:
+                case ConnectionProviderType.OracleConnectionProvider:
+                case ConnectionProviderType.VistaDB5ConnectionProvider:
                     return ":";
-                case ConnectionProviderType.OleDB:
+                case ConnectionProviderType.OleDBConnectionProvider:
                     return "?";
                 default:
                     return "@";

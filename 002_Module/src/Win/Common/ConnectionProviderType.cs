@@ -22,6 +22,7 @@ namespace Win.Common
         OracleConnectionProvider = 13,
         PostgreSqlConnectionProvider = 14,
         SQLiteConnectionProvider = 15,
-        VistaDB5ConnectionProvider = 16
+        VistaDB5ConnectionProvider = 16,
+        InformixConnectionProvider = 17
     }
 }
