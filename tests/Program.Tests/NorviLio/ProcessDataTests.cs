@@ -1,0 +1,175 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.Xpo;
+using NorviLio;
+using Win.Common;
+using Xunit;
+
+namespace Program.Tests.NorviLio
+{
+    [Persistent("nl_row")]
+    public class NlRow : XPLiteObject
+    {
+        public NlRow(Session session) : base(session) { }
+        long id; string name; decimal? amount;
+        [Key(true)] public long ROW_ID { get => id; set => SetPropertyValue(nameof(ROW_ID), ref id, value); }
+        [Size(40)] public string NAME { get => name; set => SetPropertyValue(nameof(NAME), ref name, value); }
+        public decimal? AMOUNT { get => amount; set => SetPropertyValue(nameof(AMOUNT), ref amount, value); }
+    }
+
+    [Persistent("nl_note")]
+    public class NlNote : XPLiteObject
+    {
+        public NlNote(Session session) : base(session) { }
+        int id; string text;
+        [Key] public int NOTE_ID { get => id; set => SetPropertyValue(nameof(NOTE_ID), ref id, value); }
+        public string TEXT { get => text; set => SetPropertyValue(nameof(TEXT), ref text, value); }
+    }
+
+    /// <summary>ProcessDataCore/ProcessData against MariaDB, in a database of their own.</summary>
+    public class ProcessDataTests
+    {
+        const string Db = "norvilio_tests";
+
+        class Job : ProcessData
+        {
+            public Job(ConnectionProviderType provider, string database = Db)
+                : base("http://127.0.0.1:9/", "con", "plugin", "http://127.0.0.1:9/", null, new ConfigGeralConnection
+                { ConnectionProviderType = provider, Server = "127.0.0.1", UserAuth = "program", PasswordAuth = "program", InstanceName = database, Type = 1 })
+            {
+                InitData();
+            }
+            protected override IEnumerable<Type> Objects => new[] { typeof(NlRow) };
+            public CustomUnitOfWork Uow => UnitOfWork;
+            public XPCollection Fetch<T>(string sql) where T : XPBaseObject => FetchTargetData<T>(sql);
+            public T Max<T>(string key) => GetMax<T>(key, "nl_row");
+            public bool Has(string column, object value) => Exists("nl_row", new[] { column }, new[] { value });
+            public void SaveAll(IEnumerable data) => Save(data);
+            public void SaveOne<T>(T data) where T : XPBaseObject => SaveSingle(data);
+            public void SaveOne<T>(object data) => SaveSingle<T>(data);
+        }
+
+        static ProcessDataTests()
+        {
+            using (var job = new Job(ConnectionProviderType.MySqlConnectionProvider, "program"))
+                job.Uow.ExecuteNonQuery("CREATE DATABASE IF NOT EXISTS " + Db);
+        }
+
+        static Job NewJob()
+        {
+            var job = new Job(ConnectionProviderType.MySqlConnectionProvider);
+            job.Uow.ExecuteNonQuery("DELETE FROM nl_row");
+            return job;
+        }
+
+        static void Insert(Job job, string name, decimal amount)
+            => job.Uow.ExecuteNonQuery("INSERT INTO nl_row (NAME, AMOUNT) VALUES (@n, @a)", new[] { "n", "a" }, new object[] { name, amount });
+
+        [Fact]
+        public void FetchTargetData_ReadsTheRowsIntoTheClass()
+        {
+            using (var job = NewJob())
+            {
+                Insert(job, "ana", 10.5m);
+                Insert(job, "bia", 3m);
+
+                var rows = job.Fetch<NlRow>("SELECT NAME, AMOUNT, ROW_ID FROM nl_row ORDER BY NAME").OfType<NlRow>().ToList();
+
+                Assert.Equal(new[] { "ana", "bia" }, rows.Select(r => r.NAME));
+                Assert.Equal(10.5m, rows[0].AMOUNT);
+                Assert.True(rows[0].ROW_ID > 0);
+            }
+        }
+
+        [Fact]
+        public void GetMax_GivesTheLargestValue_AndZeroOnAnEmptyTable()
+        {
+            using (var job = NewJob())
+            {
+                Assert.Equal(0m, job.Max<decimal>("AMOUNT"));
+                Insert(job, "ana", 7m);
+                Insert(job, "bia", 12.25m);
+                Assert.Equal(12.25m, job.Max<decimal>("AMOUNT"));
+            }
+        }
+
+        [Fact]
+        public void Exists_TellsWhetherARowHasTheValue()
+        {
+            using (var job = NewJob())
+            {
+                Insert(job, "O'Neil", 1m);
+                Assert.True(job.Has("NAME", "O'Neil"));
+                Assert.False(job.Has("NAME", "ana"));
+            }
+        }
+
+        [Fact]
+        public void Save_InsertsNewObjects_AndUpdatesRowsMarkedModified()
+        {
+            using (var job = NewJob())
+            {
+                Insert(job, "ana", 1m);
+                Insert(job, "bia", 2m);
+                var rows = job.Fetch<NlRow>("SELECT * FROM nl_row").OfType<NlRow>().ToList();
+                var ana = rows.Single(r => r.NAME == "ana");
+                XpoExtensions.SetModified(ref ana);
+                ana.AMOUNT = 5m;
+                var carla = new NlRow(job.Uow) { NAME = "carla", AMOUNT = 3m };
+
+                job.SaveAll(new ArrayList { ana, carla });
+
+                var saved = job.Fetch<NlRow>("SELECT * FROM nl_row ORDER BY NAME").OfType<NlRow>().ToList();
+                Assert.Equal(new[] { "ana:5", "bia:2", "carla:3" }, saved.Select(r => $"{r.NAME}:{r.AMOUNT:0}"));
+                Assert.Equal(saved[2].ROW_ID, carla.ROW_ID);
+            }
+        }
+
+        [Fact]
+        public void SaveSingle_CreatesAMissingTable_AndInsertsTheObjectOrACopy()
+        {
+            using (var job = new Job(ConnectionProviderType.MySqlConnectionProvider))
+            {
+                job.Uow.ExecuteNonQuery("DROP TABLE IF EXISTS nl_note");
+
+                job.SaveOne(new NlNote(job.Uow) { NOTE_ID = 1, TEXT = "first" });
+                job.SaveOne<NlNote>(new { NOTE_ID = 2, TEXT = "copied" });
+
+                var notes = job.Fetch<NlNote>("SELECT * FROM nl_note ORDER BY NOTE_ID").OfType<NlNote>();
+                Assert.Equal(new[] { "1:first", "2:copied" }, notes.Select(n => $"{n.NOTE_ID}:{n.TEXT}"));
+            }
+        }
+
+        [Fact]
+        public void SqlServerStandIn_RunsTheAcessoNetExitTimeStatements()
+        {
+            // The statements AcessoNET (009) sends to its SQL Server database.
+            const string guard = "IF EXISTS (SELECT * FROM sysobjects WHERE name='temp_registro_saida_dalnovel' and xtype='U')";
+            const string linkPerson = guard +
+                "UPDATE dbo.temp_registro_saida_dalnovel SET ID_PESSOA_ACESSO_NET = PESSOAS.ID\r\n" +
+                "FROM dbo.temp_registro_saida_dalnovel INNER JOIN PESSOAS \r\n" +
+                "ON dbo.temp_registro_saida_dalnovel.N_IDENTIFICADOR = PESSOAS.N_IDENTIFICADOR \r\n" +
+                "AND dbo.temp_registro_saida_dalnovel.ID_PESSOA_ACESSO_NET IS NULL";
+            const string createTable = "IF NOT EXISTS (SELECT * FROM sysobjects WHERE name='temp_registro_saida_dalnovel' and xtype='U')" +
+                "CREATE TABLE dbo.temp_registro_saida_dalnovel (\r\nUSR_ID\t\t\t\t\tVARCHAR(36) NOT NULL,\r\nN_FOLHA\t\t\t\t\tVARCHAR(20) NOT NULL,\r\n" +
+                "N_IDENTIFICADOR\t\t\tVARCHAR(20) NOT NULL,\r\nID_PESSOA_ACESSO_NET\tINT\t\t\t\tNULL,\r\nDATA_HORA_SAIDA\t\t\tDATETIME\t\tNULL\r\n)";
+
+            using (var job = new Job(ConnectionProviderType.MSSqlConnectionProvider))
+            {
+                var uow = job.Uow;
+                uow.ExecuteNonQuery("DROP TABLE IF EXISTS temp_registro_saida_dalnovel; DROP TABLE IF EXISTS PESSOAS");
+                uow.ExecuteNonQuery("CREATE TABLE PESSOAS (ID INT, N_IDENTIFICADOR VARCHAR(20)); INSERT INTO PESSOAS VALUES (42, '777')");
+
+                Assert.Equal(0, uow.ExecuteNonQuery(linkPerson));
+                uow.ExecuteNonQuery(createTable);
+                uow.ExecuteNonQuery(createTable);
+                uow.ExecuteNonQuery("INSERT INTO dbo.temp_registro_saida_dalnovel (USR_ID, N_FOLHA, N_IDENTIFICADOR) VALUES ('u1', '1', '777')");
+                uow.ExecuteNonQuery(linkPerson);
+
+                Assert.Equal(42, Convert.ToInt32(uow.ExecuteScalar("SELECT TOP 1 ID_PESSOA_ACESSO_NET FROM dbo.temp_registro_saida_dalnovel WHERE USR_ID = 'u1'")));
+            }
+        }
+    }
+}
