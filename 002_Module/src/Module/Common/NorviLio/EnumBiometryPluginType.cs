@@ -25,6 +25,9 @@ namespace Module.Common.NorviLio
         Plate = 20,
         PrinterBrother = 100,
 
-        ControliD = 101
+        ControliD = 101,
+
+        FaceControl = 11,
+        AccessBoard = 12
     }
 }

@@ -109,9 +109,9 @@ namespace Win.MDIClient.Controls
             // Both grids are bound to filtered copies of DBConfgClient, which is the master list.
             // Add or remove rows in DBConfgClient and then rebind. Editing the grid's list alone
             // is never saved.
-            gcDataDBConfgClient.DataSource = DBConfgClient.Where(F => F.Type== ((int)EnumBCCType.DB)).ToList();
+            gcDataDBConfgClient.DataSource = DBConfgClient.Where(F => F.Type== ((int)EnumTypeBiometryPluginCondo.BD)).ToList();
             gcDataDBConfgClient.RefreshDataSource();
-            gcDataAPIConfgClient.DataSource= DBConfgClient.Where(F => F.Type == ((int)EnumBCCType.API)).ToList();
+            gcDataAPIConfgClient.DataSource= DBConfgClient.Where(F => F.Type == ((int)EnumTypeBiometryPluginCondo.API)).ToList();
             gcDataAPIConfgClient.RefreshDataSource();
             viewDataDBConfgClient.RefreshData();
         }
@@ -136,7 +136,7 @@ namespace Win.MDIClient.Controls
                 for (int i = 0; i < DBConfgClient.Count; i++)
                 {
                     BiometryDBConfgClient element = DBConfgClient[i];
-                    if (element.Type == (int)EnumBCCType.DB)
+                    if (element.Type == (int)EnumTypeBiometryPluginCondo.BD)
                     {
                         if (!element.IsWindowsIntegratedSecurity && string.IsNullOrEmpty(element.BCC_USER))
                         {
@@ -193,10 +193,10 @@ namespace Win.MDIClient.Controls
             DBConfgClient.Add(new BiometryDBConfgClient()
             {
                 BCC_DESCRIPTION = description,
-                BCC_PROVIDER = (int)NorviLio.DB.DBProviderType.SQLServer,
-                Type = (int)EnumBCCType.DB
+                BCC_PROVIDER = (int)Win.Common.ConnectionProviderType.MSSqlConnectionProvider,
+                Type = (int)EnumTypeBiometryPluginCondo.BD
             });
-            gcDataDBConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumBCCType.DB)).ToList();
+            gcDataDBConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumTypeBiometryPluginCondo.BD)).ToList();
             gcDataDBConfgClient.RefreshDataSource();
         }
 
@@ -210,7 +210,7 @@ namespace Win.MDIClient.Controls
                     // status. Unsaved rows have no BCC_ID and are only dropped locally.
                     if (!string.IsNullOrEmpty(item.BCC_ID))
                     {
-                        item.Status = (int)BiometryStatus.Disabled;
+                        item.Status = (int)Module.Common.Enum.EnumStatus.Removed;
                         ApiDBConfgClient api = new ApiDBConfgClient(Win.Common.WinAppContext.AuthenticationTicket);
                         await api.PostDBConfiClientAsync(item);
                         viewDataDBConfgClient.DeleteRow(viewDataDBConfgClient.FocusedRowHandle);
@@ -218,7 +218,7 @@ namespace Win.MDIClient.Controls
                     // The item is removed from the master list and the grid is rebound, because
                     // the grid only holds a filtered copy.
                     DBConfgClient.Remove(item);
-                    gcDataDBConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumBCCType.DB)).ToList();
+                    gcDataDBConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumTypeBiometryPluginCondo.BD)).ToList();
                     gcDataDBConfgClient.RefreshDataSource();
                     FillLookupDBConfgClient();
                 }
@@ -268,7 +268,7 @@ namespace Win.MDIClient.Controls
             {
                 case (EnumBiometryPluginType.FaceControl):
                 case (EnumBiometryPluginType.AccessBoard):
-                case (EnumBiometryPluginType.Virdi):
+                case (EnumBiometryPluginType.NorviLioVIRDI):
                     btnGeneralParameters.Visible = true;
                     break;
                 default:
@@ -288,7 +288,7 @@ namespace Win.MDIClient.Controls
             {
                 case (EnumBiometryPluginType.FaceControl):
                 case (EnumBiometryPluginType.AccessBoard):
-                case (EnumBiometryPluginType.Virdi):
+                case (EnumBiometryPluginType.NorviLioVIRDI):
                     btnGeneralParameters02.Visible = true;
                     break;
                 default:
@@ -322,7 +322,7 @@ namespace Win.MDIClient.Controls
                 // data.
                 switch (((EnumBiometryStatus)BiometryCondo.BCD_STATUS_SYNC))
                 {
-                    case EnumBiometryStatus.Running:
+                    case EnumBiometryStatus.InProgress:
                         this.lblStatusSync.Text = "Em andamento";
                         break;
                     default:
@@ -408,7 +408,7 @@ namespace Win.MDIClient.Controls
                     {
                         // Saved rows are soft-deleted on the server. Unsaved rows are only removed
                         // locally.
-                        item.Status = (int)BiometryStatus.Disabled;
+                        item.Status = (int)Module.Common.Enum.EnumStatus.Removed;
                         ApiPluginCondo api = new ApiPluginCondo(Win.Common.WinAppContext.AuthenticationTicket);
                         await api.PostPluginCondoAsync(item);
                         viewDataPluginCondo.DeleteRow(viewDataPluginCondo.FocusedRowHandle);
@@ -709,8 +709,8 @@ namespace Win.MDIClient.Controls
         {
             // Every new API row gets the same fixed description. Unlike DB rows, no provider is
             // set, and saving skips the DB checks for it.
-            DBConfgClient.Add(new BiometryDBConfgClient() { BCC_DESCRIPTION = "(API Padrão) ", Type = (int)EnumBCCType.API });
-            gcDataAPIConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumBCCType.API)).ToList();
+            DBConfgClient.Add(new BiometryDBConfgClient() { BCC_DESCRIPTION = "(API Padrão) ", Type = (int)EnumTypeBiometryPluginCondo.API });
+            gcDataAPIConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumTypeBiometryPluginCondo.API)).ToList();
             gcDataAPIConfgClient.RefreshDataSource();
         }
 
@@ -724,13 +724,13 @@ namespace Win.MDIClient.Controls
                     // Disabled, and unsaved rows are only dropped locally.
                     if (!string.IsNullOrEmpty(item.BCC_ID))
                     {
-                        item.Status = (int)BiometryStatus.Disabled;
+                        item.Status = (int)Module.Common.Enum.EnumStatus.Removed;
                         ApiDBConfgClient api = new ApiDBConfgClient(Win.Common.WinAppContext.AuthenticationTicket);
                         await api.PostDBConfiClientAsync(item);
                         viewDataAPIConfigClient.DeleteRow(viewDataAPIConfigClient.FocusedRowHandle);
                     }
                     DBConfgClient.Remove(item);
-                    gcDataAPIConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumBCCType.API)).ToList();
+                    gcDataAPIConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumTypeBiometryPluginCondo.API)).ToList();
                     gcDataAPIConfgClient.RefreshDataSource();
                     FillLookupDBConfgClient();
                 }
