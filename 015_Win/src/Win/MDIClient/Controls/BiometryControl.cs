@@ -168,6 +168,10 @@ namespace Win.MDIClient.Controls
                 Action update = () =>
                 {
                     Enabled = true;
+                    // The saved rows replaced their objects in DBConfgClient; the grids are rebound
+                    // so that later edits reach the rows that the next save posts.
+                    gcDataDBConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumTypeBiometryPluginCondo.BD)).ToList();
+                    gcDataAPIConfgClient.DataSource = DBConfgClient.Where(F => F.Type == ((int)EnumTypeBiometryPluginCondo.API)).ToList();
                     viewDataDBConfgClient.RefreshData();
                     viewDataAPIConfigClient.RefreshData();
                     gcDataDBConfgClient.RefreshDataSource();

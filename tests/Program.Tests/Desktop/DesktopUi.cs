@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Program.Tests.Desktop
+{
+    /// <summary>
+    /// A window of the desktop on its own STA thread with its message loop, as the program runs it.
+    /// Test code runs on that thread through Run; each message box that the program shows is
+    /// recorded as "caption: text" and answered with Answer, so the program's code runs unchanged.
+    /// </summary>
+    public sealed class DesktopUi : IDisposable
+    {
+        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        private static readonly Lazy<Control> Root = new Lazy<Control>(StartThread);
+        private static DesktopUi _current;
+        private readonly List<string> _messages = new List<string>();
+
+        /// <summary>
+        /// One window thread serves every test: Mono's WinForms keeps one message loop going, a
+        /// second loop on a new thread does not get its posted work.
+        /// </summary>
+        private static Control StartThread()
+        {
+            Control root = null;
+            var ready = new ManualResetEventSlim();
+            var thread = new Thread(() =>
+            {
+                root = new Control();
+                root.CreateControl();
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) => _current?.AnswerMessageBoxes();
+                timer.Start();
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.Wait();
+            return root;
+        }
+
+        public DesktopUi(Func<Form> create)
+        {
+            _current = this;
+            Form = (Form)Root.Value.Invoke((Func<Form>)(() => { var form = create(); form.Show(); return form; }));
+        }
+
+        public Form Form { get; private set; }
+        public DialogResult Answer { get; set; } = DialogResult.Yes;
+        public string[] Messages => Run(() => _messages.ToArray());
+
+        /// <summary>A host window showing a panel created on the window's thread.</summary>
+        public static DesktopUi Panel<T>(out T panel) where T : Control, new()
+        {
+            var ui = new DesktopUi(() => new Form { Size = new System.Drawing.Size(1100, 700) });
+            panel = ui.Run(() => { var p = new T { Dock = DockStyle.Fill }; ui.Form.Controls.Add(p); return p; });
+            return ui;
+        }
+
+        public T Run<T>(Func<T> code) => (T)Form.Invoke(code);
+
+        public void Run(Action code) => Form.Invoke(code);
+
+        /// <summary>Waits until the condition, read on the window's thread, holds.</summary>
+        public void Until(Func<bool> condition, string what)
+        {
+            var end = DateTime.Now.AddSeconds(30);
+            while (!Run(condition))
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException($"{what}; mensagens: {string.Join(" | ", Messages)}");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Clicks a control as the user does: its Click event runs the handlers wired to it.</summary>
+        public void Click(Control control) =>
+            Run(() => typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty }));
+
+        /// <summary>Clicks without waiting, for a click that opens a modal window.</summary>
+        public void Post(Control control) =>
+            Form.BeginInvoke((Action)(() => typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty })));
+
+        /// <summary>Runs a handler of the program by name, on the window's thread.</summary>
+        public void Handler(object owner, string name, object sender, EventArgs e) =>
+            Run(() => owner.GetType().GetMethod(name, Any).Invoke(owner, new[] { sender, e }));
+
+        public static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
+
+        private void AnswerMessageBoxes()
+        {
+            foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+            {
+                var text = box.GetType().GetField("msgbox_text", Any)?.GetValue(box) as string;
+                _messages.Add($"{box.Text}: {text}");
+                box.DialogResult = Answer;
+            }
+        }
+
+        public void Dispose() => Run(() => Form.Close());
+    }
+}
