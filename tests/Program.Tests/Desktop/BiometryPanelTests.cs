@@ -30,7 +30,7 @@ namespace Program.Tests.Desktop
         {
             var ui = Panel(out panel);
             var p = panel;
-            ui.Until(() => p.Enabled && p.BiometryPluginCondo != null && p.Plugins != null, "painel carregado");
+            ui.Until(() => p.Plugins != null, "plug-ins carregados");
             return ui;
         }
 

@@ -56,8 +56,17 @@ namespace Program.Tests.Desktop
         /// <summary>A host window showing a panel created on the window's thread.</summary>
         public static DesktopUi Panel<T>(out T panel) where T : Control, new()
         {
+            var ui = Panel(typeof(T), out var control);
+            panel = (T)control;
+            return ui;
+        }
+
+        public static DesktopUi Panel(Type type, out Control panel)
+        {
             var ui = new DesktopUi(() => new Form { Size = new System.Drawing.Size(1100, 700) });
-            panel = ui.Run(() => { var p = new T { Dock = DockStyle.Fill }; ui.Form.Controls.Add(p); return p; });
+            panel = ui.Run(() => { var p = (Control)Activator.CreateInstance(type); p.Dock = DockStyle.Fill; ui.Form.Controls.Add(p); return p; });
+            var loaded = panel;
+            ui.Until(() => loaded.Enabled && Field<object>(loaded, "BiometryPluginCondo") != null, "painel carregado");
             return ui;
         }
 
