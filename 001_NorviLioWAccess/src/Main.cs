@@ -36,17 +36,17 @@ namespace NorviLio.W_Access
         protected async override Task<bool> DoExecuteAsync(object[] args = null)
         {
             var dataCondo = await FetchBiometryDataAsync(args);
-            // The static lock keeps instances from syncing at once, but SyncUsers returns at its
-            // first await, so the lock covers only the start of the work.
+            // The static lock keeps instances from syncing at once; the W-Access work is waited
+            // for inside it, so the finish is posted only when that work has ended.
             lock (lock_user)
             {
-                SyncUsers(dataCondo.Users, dataCondo.Vehicles, dataCondo.AccessControls, args);
+                SyncUsers(dataCondo.Users, dataCondo.Vehicles, dataCondo.AccessControls, args).GetAwaiter().GetResult();
             }
 
             return await base.DoExecuteAsync(args);
         }
 
-        private async void SyncUsers(List<BiometryDataUser> users, List<BiometryDataVehicle> dalnoVelVehicles, List<BiometryDataUserAccessControl> accessControls, object[] args)
+        private async Task SyncUsers(List<BiometryDataUser> users, List<BiometryDataVehicle> dalnoVelVehicles, List<BiometryDataUserAccessControl> accessControls, object[] args)
         {
             HttpClient client = new HttpClient();
             string strData = string.Empty;
@@ -146,7 +146,7 @@ namespace NorviLio.W_Access
                     // cardholder.
                     await UpdateCards(client, cards, item, users.FirstOrDefault(u => u.USR_ID == item.AuxText10 || u.HashCodeUser == item.IdNumber));
                 }
-                catch (Exception ex) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.ERROR, ex); }
+                catch (Exception ex) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex); }
             }
 
             foreach (Cardholder item in wAccessUsersUPDATE)
@@ -159,7 +159,7 @@ namespace NorviLio.W_Access
 
                     await UpdateCards(client, cards, item, users.FirstOrDefault(u => u.USR_ID == item.AuxText10 || u.HashCodeUser == item.IdNumber));
                 }
-                catch (Exception ex) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.ERROR, ex); }
+                catch (Exception ex) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex); }
             }
 
             foreach (string hashCodeUser in wAccessUsersREMOVE)
@@ -174,7 +174,7 @@ namespace NorviLio.W_Access
                         response = await client.DeleteAsync($"v1/cardholders/{wAccessUser.CHID}");
                     }
                 }
-                catch(Exception ex) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.ERROR, ex); }
+                catch(Exception ex) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex); }
             }
         }
 
@@ -222,7 +222,7 @@ namespace NorviLio.W_Access
                                 Card resultItem = await BiometryUtils.ProcessResponse<Card>(response);
                             }
                         }
-                        catch(Exception extag) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.ERROR, extag); }
+                        catch(Exception extag) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, extag); }
                     }
 
                     // cardsUser was read before the tags were attached, so only cards held before
@@ -241,10 +241,10 @@ namespace NorviLio.W_Access
                                 response = await client.DeleteAsync($"v1/cardholders/{card.CHID}/cards/{card.CardID}");
                             }
                         }
-                        catch(Exception excard) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.ERROR, excard); }
+                        catch(Exception excard) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, excard); }
                     }
                 }
-                catch (Exception ex) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.ERROR, ex); }
+                catch (Exception ex) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex); }
             }
         }
 

@@ -197,7 +197,7 @@ namespace NorviLio.Foracesso
                         List<int> localAcesso = user?.extendedParamUserItems?.Where(e => int.TryParse(e.BEU_VALUE_2, out int _)).Select(e => Convert.ToInt32(e.BEU_VALUE_2)).ToList();
 
                         if (localAcesso == null || localAcesso.Count == 0)
-                            Utils.SaveLog(AuthenticationTicket, Win.Common.WinAppContext.SelectedCondoId, EnumBiometryLog.Warning, $"Não foi informado um Local de Acesso para o usuário {user.FullName}").ConfigureAwait(false);
+                            Utils.SaveLog(AuthenticationTicket, Win.Common.WinAppContext.SelectedCondoId, EnumBiometryLog.Alert, $"Não foi informado um Local de Acesso para o usuário {user.FullName}").ConfigureAwait(false);
                         else
                         {
                             // This stays null when the user has no access record with an entry or
@@ -266,7 +266,7 @@ namespace NorviLio.Foracesso
                                                 case "409":
                                                     break;
                                                 case "400":
-                                                    Utils.SaveLog(AuthenticationTicket, Win.Common.WinAppContext.SelectedCondoId, EnumBiometryLog.Warning, $"Cartão {tag} INVÁLIDO. Não pode ser associado ao usuário {user.FullName}.").ConfigureAwait(false);
+                                                    Utils.SaveLog(AuthenticationTicket, Win.Common.WinAppContext.SelectedCondoId, EnumBiometryLog.Alert, $"Cartão {tag} INVÁLIDO. Não pode ser associado ao usuário {user.FullName}.").ConfigureAwait(false);
                                                     // Inside the switch, continue moves to the next tag
                                                     // of the foreach, not out of the switch.
                                                     continue;
@@ -277,7 +277,7 @@ namespace NorviLio.Foracesso
                                             // A "409" card is still registered for this user after
                                             // the warning is logged.
                                             if (data.status == "409")
-                                                Utils.SaveLog(AuthenticationTicket, Win.Common.WinAppContext.SelectedCondoId, EnumBiometryLog.Warning, $"Cartão {tag} estava associado a outro usuário.").ConfigureAwait(false);
+                                                Utils.SaveLog(AuthenticationTicket, Win.Common.WinAppContext.SelectedCondoId, EnumBiometryLog.Alert, $"Cartão {tag} estava associado a outro usuário.").ConfigureAwait(false);
 
                                             Visita visita = new Visita
                                             {
@@ -324,7 +324,7 @@ namespace NorviLio.Foracesso
         /// <summary>
         /// A user is a visitor if the role id is in this fixed set, or the role name contains
         /// "guest", or the user type name contains "Pessoa Autorizada", all case-insensitive. A
-        /// null ROL_NAME or UST_NAME throws when the role id is not listed.
+        /// null ROL_NAME or UST_NAME, as on vehicles, does not match.
         /// </summary>
         private bool EhVisitante(BiometryDataUser user)
         {
@@ -345,8 +345,8 @@ namespace NorviLio.Foracesso
                     return true;
             }
 
-            if (user.ROL_NAME.IndexOf("guest", StringComparison.OrdinalIgnoreCase) > -1 ||
-                user.UST_NAME.IndexOf("Pessoa Autorizada", StringComparison.OrdinalIgnoreCase) > -1) return true;
+            if (user.ROL_NAME?.IndexOf("guest", StringComparison.OrdinalIgnoreCase) > -1 ||
+                user.UST_NAME?.IndexOf("Pessoa Autorizada", StringComparison.OrdinalIgnoreCase) > -1) return true;
 
             return false;
         }
