@@ -24,8 +24,8 @@ namespace CentralServerStandIn
         private readonly Dictionary<string, JObject> _visitas = new Dictionary<string, JObject>();
 
         /// <summary>The client (Basic credentials of the token request) and the user of the password grant.</summary>
-        public string ClientId { get; set; } = "foracesso";
-        public string ClientSecret { get; set; } = "foracesso";
+        public string ClientId { get; set; } = "norvilio";
+        public string ClientSecret { get; set; } = "norvilio-segredo";
         public string User { get; set; } = "foracesso";
         public string Password { get; set; } = "foracesso";
 
