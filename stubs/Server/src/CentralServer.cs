@@ -41,6 +41,10 @@ namespace CentralServerStandIn
 
         public string Url { get; }
 
+        /// <summary>The vendor APIs of the HTTP sync plug-ins, each under its own prefix.</summary>
+        public WAccessApi WAccess { get; } = new WAccessApi();
+        public ForacessoApi Foracesso { get; } = new ForacessoApi();
+
         public CentralServer(string prefix, string dataFile)
         {
             Url = prefix.EndsWith("/") ? prefix : prefix + "/";
@@ -140,6 +144,8 @@ namespace CentralServerStandIn
 
         private async Task HandleAsync(HttpListenerContext context)
         {
+            if (WAccess.TryHandle(context) || Foracesso.TryHandle(context))
+                return;
             var req = context.Request;
             int status = 200;
             string answer;

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -87,7 +86,7 @@ namespace CentralServerStandIn
             status = 200;
             var route = req.HttpMethod + " " + path;
             if (route == "POST oauth/token")
-                return Token(req.Headers["Authorization"], HttpUtility.ParseQueryString(body), out status);
+                return Token(req.Headers["Authorization"], CentralServer.Form(body), out status);
 
             var auth = (req.Headers["Authorization"] ?? "").Split(new[] { ' ' }, 2);
             if (auth.Length < 2 || !auth[0].Equals("bearer", StringComparison.OrdinalIgnoreCase) || !_tokens.Contains(auth[1].Trim()))
@@ -117,7 +116,7 @@ namespace CentralServerStandIn
             return new { mensagem = $"Recurso não encontrado: {path}" };
         }
 
-        private object Token(string authorization, System.Collections.Specialized.NameValueCollection form, out int status)
+        private object Token(string authorization, Dictionary<string, string> form, out int status)
         {
             var basic = authorization != null && authorization.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase)
                 ? Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(6).Trim())) : null;
@@ -126,7 +125,8 @@ namespace CentralServerStandIn
                 status = 401;
                 return new { error = "invalid_client", error_description = "Credenciais do cliente inválidas." };
             }
-            if (form["grant_type"] != "password" || form["username"] != User || form["password"] != Password)
+            string Field(string name) => form.TryGetValue(name, out var value) ? value : null;
+            if (Field("grant_type") != "password" || Field("username") != User || Field("password") != Password)
             {
                 status = 400;
                 return new { error = "invalid_grant", error_description = "Usuário ou senha inválidos." };

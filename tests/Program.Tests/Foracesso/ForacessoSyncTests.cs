@@ -35,7 +35,7 @@ namespace Program.Tests.Foracesso
             PluginHost.NewAsync(_central, ForacessoPlugin, ForacessoApi.Prefix, Site.User, Site.Password, users, vehicles, accessControls);
 
         private static Task SyncAsync(PluginHost host, object[] args = null) =>
-            host.SyncAsync((url, con, bpc, hub, ticket, config, force) => new NorviLio.Foracesso.Main(url, con, bpc, hub, ticket, config, force), args);
+            host.SyncAsync((url, con, bpc, hub, ticket, config, force) => new global::NorviLio.Foracesso.Main(url, con, bpc, hub, ticket, config, force), args);
 
         private JObject Visit(string hashId) => Site.Visitas.TryGetValue(hashId, out var visit) ? visit : null;
 

@@ -26,7 +26,7 @@ namespace Program.Tests.WAccess
             PluginHost.NewAsync(_central, WAccessPlugin, WAccessApi.Prefix, Site.User, Site.Password, users, vehicles);
 
         private static Task SyncAsync(PluginHost host) =>
-            host.SyncAsync((url, con, bpc, hub, ticket, config, force) => new NorviLio.W_Access.Main(url, con, bpc, hub, ticket, config, force));
+            host.SyncAsync((url, con, bpc, hub, ticket, config, force) => new global::NorviLio.W_Access.Main(url, con, bpc, hub, ticket, config, force));
 
         /// <summary>A cardholder already on the site for a user of the central data.</summary>
         private Cardholder Existing(string usrId, string firstName, params long[] cardNumbers)
@@ -77,23 +77,23 @@ namespace Program.Tests.WAccess
         }
 
         [Fact]
-        public async Task RecordsOfOneUser_AnActiveRecordKeepsTheCardholderAndIsInsertedOnce()
+        public async Task Matching_IsByTheUserHashOnlyAndAnUnknownInactiveUserIsPassedOver()
         {
-            string kept = Id(), twice = Id(), neverSent = Id();
-            var oldKept = Existing(kept, "Denise");
+            string biometric = Id(), otherKey = Id(), neverSent = Id();
+            var byBioRef = new Cardholder { FirstName = "Denise", CHType = 1, IdNumber = "CNTT_77" };
+            var byUsrIdOnly = new Cardholder { FirstName = "Eva", CHType = 1, IdNumber = "outra-chave", AuxText10 = otherKey };
+            Site.Load(new[] { byBioRef, byUsrIdOnly }, null);
             var host = await CondoAsync(new[]
             {
-                new { USR_ID = kept, USR_FIRSTNAME = "Denise", USR_LASTNAME = "Inativa", USR_ACTIVE = "N" },
-                new { USR_ID = kept, USR_FIRSTNAME = "Denise", USR_LASTNAME = "Ativa", USR_ACTIVE = "Y" },
-                new { USR_ID = twice, USR_FIRSTNAME = "Eva", USR_LASTNAME = "Primeira", USR_ACTIVE = "Y" },
-                new { USR_ID = twice, USR_FIRSTNAME = "Eva", USR_LASTNAME = "Segunda", USR_ACTIVE = "Y" },
-                new { USR_ID = neverSent, USR_FIRSTNAME = "Fábio", USR_LASTNAME = "Inativo", USR_ACTIVE = "N" },
+                new { USR_ID = biometric, USR_BIOIDREF = "77", USR_FIRSTNAME = "Denise", USR_LASTNAME = "Reis", USR_ACTIVE = "Y" },
+                new { USR_ID = otherKey, USR_BIOIDREF = (string)null, USR_FIRSTNAME = "Eva", USR_LASTNAME = "Nova", USR_ACTIVE = "Y" },
+                new { USR_ID = neverSent, USR_BIOIDREF = (string)null, USR_FIRSTNAME = "Fábio", USR_LASTNAME = "Inativo", USR_ACTIVE = "N" },
             });
 
             await SyncAsync(host);
 
-            Assert.Equal((oldKept.CHID, "Ativa"), (Holder(kept).CHID, Holder(kept).LastName));
-            Assert.Equal("Primeira", Holder(twice).LastName);
+            Assert.Equal((byBioRef.CHID, "Reis"), (Holder(biometric).CHID, Holder(biometric).LastName));
+            Assert.Equal(new[] { "Eva", "Eva Nova" }, Site.Cardholders.Where(c => c.AuxText10 == otherKey).Select(c => (c.FirstName + " " + c.LastName).Trim()));
             Assert.Null(Holder(neverSent));
             Assert.Empty(await host.LogsAsync());
         }
