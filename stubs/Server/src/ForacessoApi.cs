@@ -87,6 +87,11 @@ namespace CentralServerStandIn
             var route = req.HttpMethod + " " + path;
             if (route == "POST oauth/token")
                 return Token(req.Headers["Authorization"], CentralServer.Form(body), out status);
+            if (route == "POST stub/data")
+            {
+                Load(JObject.Parse(body));
+                return true;
+            }
 
             var auth = (req.Headers["Authorization"] ?? "").Split(new[] { ' ' }, 2);
             if (auth.Length < 2 || !auth[0].Equals("bearer", StringComparison.OrdinalIgnoreCase) || !_tokens.Contains(auth[1].Trim()))
@@ -97,9 +102,6 @@ namespace CentralServerStandIn
 
             switch (route)
             {
-                case "POST stub/data":
-                    Load(JObject.Parse(body));
-                    return true;
                 case "GET localacesso":
                     return _locais;
                 case "POST consultaidentificacao":

@@ -85,6 +85,12 @@ namespace CentralServerStandIn
         private object Route(HttpListenerRequest req, string[] segs, string body, out int status)
         {
             status = 200;
+            if (req.HttpMethod == "POST" && string.Join("/", segs).Equals("stub/data", StringComparison.OrdinalIgnoreCase))
+            {
+                var data = JObject.Parse(body);
+                Load(data["Cardholders"]?.ToObject<List<Cardholder>>(), data["Cards"]?.ToObject<List<Card>>());
+                return true;
+            }
             if (req.Headers["WAccessAuthentication"] != $"{User}:{Password}")
             {
                 status = 401;
@@ -100,10 +106,6 @@ namespace CentralServerStandIn
 
             switch (route)
             {
-                case "POST stub/data":
-                    var data = JObject.Parse(body);
-                    Load(data["Cardholders"]?.ToObject<List<Cardholder>>(), data["Cards"]?.ToObject<List<Card>>());
-                    return true;
                 case "GET v1/cardholders":
                     var offsetRows = int.TryParse(req.QueryString["offset"], out var o) ? o : 0;
                     var limit = int.TryParse(req.QueryString["limit"], out var l) ? l : int.MaxValue;
