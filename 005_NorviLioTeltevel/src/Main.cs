@@ -119,7 +119,7 @@ namespace NorviLio.Teltevel
             }
             catch (Exception ex)
             {
-                AuthenticationTicket.SaveLog(ConId, EnumBiometryLog.Erro, $@"{ex.Message} : {builder}").ConfigureAwait(false);
+                Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, $@"{ex.Message} : {builder}").ConfigureAwait(false);
                 UnitOfWork.RollbackTransaction();
             }
         }
@@ -146,7 +146,7 @@ namespace NorviLio.Teltevel
             }
             catch (Exception ex)
             {
-                AuthenticationTicket.SaveLog(ConId, EnumBiometryLog.Erro, $@"{ex.Message} : {builder}").ConfigureAwait(false);
+                Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, $@"{ex.Message} : {builder}").ConfigureAwait(false);
                 UnitOfWork.RollbackTransaction();
             }
         }
@@ -158,7 +158,7 @@ namespace NorviLio.Teltevel
             if (dalnoVelVehicles?.Count > 0)
                 dalnoVelVehicles.ForEach(v =>
                 {
-                    if (!string.IsNullOrEmpty(v.VEH_TAG)) RemoverRegistroTeltevelPelaTag(v.VEH_TAG.GetOnlyNumbers()); // remove o carro, ou moto baseado na tag caso exista qualquer uma das placas ou tag na base.
+                    if (!string.IsNullOrEmpty(v.VEH_TAG)) RemoverRegistroTeltevelPelaTag(Utils.GetOnlyNumbers(v.VEH_TAG)); // remove o carro, ou moto baseado na tag caso exista qualquer uma das placas ou tag na base.
                     if (!string.IsNullOrEmpty(v.VEH_LICENSEPLATE)) RemoverRegistroTeltevelPelaPlate(v.VEH_LICENSEPLATE.Replace("_", string.Empty).ToString()); // remove o carro, ou moto baseado na placa caso exista qualquer uma das placa ou tag na base.
                 }); // Excluir carros e motos primeiro, antes da inclusão e atualização.
 
@@ -202,12 +202,10 @@ namespace NorviLio.Teltevel
                 if (string.IsNullOrEmpty(user.USR_ID) || string.IsNullOrWhiteSpace(user.USR_ID)) continue;
 
                 // Names longer than 140 characters are cut to 140, and accents are removed.
-                // FullName must not be null, because the short branch calls RemoveAccent on it
-                // directly.
-                user.USR_FIRSTNAME = user.FullName?.Length > 140 ? user.FullName?.Substring(0, 140).RemoveAccent() : user.FullName.RemoveAccent();
+                user.USR_FIRSTNAME = user.FullName?.Length > 140 ? Utils.RemoveAccent(user.FullName?.Substring(0, 140)) : Utils.RemoveAccent(user.FullName);
                 user.USR_LASTNAME = string.Empty;
 
-                if (!string.IsNullOrEmpty(user.USR_TAG)) user.USR_TAG = user.USR_TAG.GetOnlyNumbers();
+                if (!string.IsNullOrEmpty(user.USR_TAG)) user.USR_TAG = Utils.GetOnlyNumbers(user.USR_TAG);
 
                 var v = dalnoVelVehicles?.FirstOrDefault(vehicle => vehicle.VEH_ID == user.USR_ID);
                 var isVehicle = v != null;
@@ -419,7 +417,7 @@ namespace NorviLio.Teltevel
             }
             catch (Exception ex)
             {
-                AuthenticationTicket.SaveLog(ConId, EnumBiometryLog.Erro, ex).ConfigureAwait(false);
+                Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex).ConfigureAwait(false);
             }
         }
 
@@ -490,7 +488,7 @@ namespace NorviLio.Teltevel
             }
             catch (Exception ex)
             {
-                AuthenticationTicket.SaveLog(ConId, EnumBiometryLog.Erro, ex).ConfigureAwait(false);
+                Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex).ConfigureAwait(false);
             }
         }
 
@@ -509,7 +507,7 @@ namespace NorviLio.Teltevel
             }
             catch (Exception ex)
             {
-                AuthenticationTicket.SaveLog(ConId, EnumBiometryLog.Erro, ex).ConfigureAwait(false);
+                Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, ex).ConfigureAwait(false);
             }
         }
 

@@ -10,10 +10,8 @@ using Win.Common;
 using Win.Common.Model.AccessControl;
 using NorviLio.AcessoNET.Tables;
 using Module.Common.NorviLio;
-using Win.Common.Model.InternalUsers;
 using Module.Common;
 using Win.Common.API;
-using static Win.Common.Constants;
 
 namespace NorviLio.AcessoNET
 {
@@ -55,7 +53,7 @@ namespace NorviLio.AcessoNET
             }
             catch (Exception ex)
             {
-                await Win.Common.Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.SyncService_Error, ex);
+                await Win.Common.Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.Error, ex);
             }
         }
 
@@ -86,12 +84,12 @@ namespace NorviLio.AcessoNET
                 // The guestbook is called only when at least one exit time was found.
                 if (_registersOutDate?.Count > 0)
                 {
-                    await new ApiCondoGuestBook().PutDateOutGuestbook(_registersOutDate);
+                    await new ApiCondoGuestBook(AuthenticationTicket).PutDateOutGuestbook(_registersOutDate);
                 }
             }
             catch (Exception ex)
             {
-                await Win.Common.Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.SyncService_Error, ex);
+                await Win.Common.Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.Error, ex);
             }
             finally
             {
@@ -136,7 +134,7 @@ namespace NorviLio.AcessoNET
         {
             BiometryData dataCondo = await FetchBiometryDataAsync(args);
 
-            _api = new ApiPluginCondo();
+            _api = new ApiPluginCondo(AuthenticationTicket);
             LocalData = await _api.GetPluginCondoAsync(base.ConId, PluginCondoId);
             EMPRESA_CNPJ = LocalData.BPN_AUX_EMP_CNPJ;
 
