@@ -119,12 +119,16 @@ namespace NorviLio.AcessoNET
 
             Save(registersToPutDateOut);
 
-            if (_timerAtualizaID_PESSOA_tabelaTEMP == null) _timerAtualizaID_PESSOA_tabelaTEMP = new Timer(RunAtualizaID_PESSOA, null, 0, 10000);
+            // The timers go on after this run has disposed its unit of work, so they run on an
+            // instance of their own, whose unit of work stays open for them.
+            var saidas = _timerAtualizaID_PESSOA_tabelaTEMP != null ? null : new Main(EndpointUrl, ConId, PluginCondoId, HubUrl, AuthenticationTicket, ConfigConnection);
+            saidas?.InitData();
+            if (_timerAtualizaID_PESSOA_tabelaTEMP == null) _timerAtualizaID_PESSOA_tabelaTEMP = new Timer(saidas.RunAtualizaID_PESSOA, null, 0, 10000);
             // Both timers repeat every 10 seconds. The exit-time pass starts 3 seconds after the
             // ID pass so that rows tagged in this sync already have ID_PESSOA_ACESSO_NET filled
             // when it first runs. Each timer is created only once; later syncs only add rows to
             // the table.
-            if (_timerAtualizaDATA_SAIDA_tabelaTEMP == null) _timerAtualizaDATA_SAIDA_tabelaTEMP = new Timer(RunAtualizaDATA_SAIDA, null, 3000, 10000);
+            if (_timerAtualizaDATA_SAIDA_tabelaTEMP == null) _timerAtualizaDATA_SAIDA_tabelaTEMP = new Timer(saidas.RunAtualizaDATA_SAIDA, null, 3000, 10000);
         }
         #endregion
 
