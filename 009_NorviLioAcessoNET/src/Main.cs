@@ -19,8 +19,8 @@ namespace NorviLio.AcessoNET
     public sealed class Main : ProcessData
     {
         #region Members
-        private Timer _timerAtualizaID_PESSOA_tabelaTEMP;
-        private Timer _timerAtualizaDATA_SAIDA_tabelaTEMP;
+        private static Timer _timerAtualizaID_PESSOA_tabelaTEMP;
+        private static Timer _timerAtualizaDATA_SAIDA_tabelaTEMP;
 
         private BiometryPluginCondo LocalData { get; set; }
         private ApiPluginCondo _api { get; set; }
@@ -120,7 +120,8 @@ namespace NorviLio.AcessoNET
             Save(registersToPutDateOut);
 
             // The timers go on after this run has disposed its unit of work, so they run on an
-            // instance of their own, whose unit of work stays open for them.
+            // instance of their own, whose unit of work stays open for them; they are static, one
+            // pair for the process, as each run may come on a new instance.
             var saidas = _timerAtualizaID_PESSOA_tabelaTEMP != null ? null : new Main(EndpointUrl, ConId, PluginCondoId, HubUrl, AuthenticationTicket, ConfigConnection);
             saidas?.InitData();
             if (_timerAtualizaID_PESSOA_tabelaTEMP == null) _timerAtualizaID_PESSOA_tabelaTEMP = new Timer(saidas.RunAtualizaID_PESSOA, null, 0, 10000);
