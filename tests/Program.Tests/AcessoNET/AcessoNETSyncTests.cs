@@ -86,7 +86,7 @@ namespace Program.Tests.AcessoNET
 
             Assert.Equal(new[]
             {
-                "#77001|Resto|||0",
+                "#77001|Resto||||0",
                 "CNTT_ar1|Rita|12345678901234567890|Morador|Total|0",
                 "CNTT_ar3|Rui||<Integração DalnoVel>|<Integração DalnoVel>|0",
             }, s.Rows("select n_folha, nome, n_identificador, classificacao, nivel_nome, excluir_pessoa + 0 from integracao_externa " +

@@ -280,6 +280,9 @@ namespace Win.Common
             string result = null;
             if (!string.IsNullOrEmpty(txt))
             {
+                // Marks are taken off first, as not every runtime's Cyrillic encoding maps an
+                // accented letter to the plain one.
+                txt = new string(txt.Normalize(NormalizationForm.FormD).Where(c => System.Globalization.CharUnicodeInfo.GetUnicodeCategory(c) != System.Globalization.UnicodeCategory.NonSpacingMark).ToArray());
                 byte[] bytes = System.Text.Encoding.GetEncoding("Cyrillic").GetBytes(txt);
                 result = System.Text.Encoding.ASCII.GetString(bytes);
             }
