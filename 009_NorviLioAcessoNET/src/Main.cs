@@ -10,10 +10,8 @@ using Win.Common;
 using Win.Common.Model.AccessControl;
 using NorviLio.AcessoNET.Tables;
 using Module.Common.NorviLio;
-using Win.Common.Model.InternalUsers;
 using Module.Common;
 using Win.Common.API;
-using static Win.Common.Constants;
 
 namespace NorviLio.AcessoNET
 {
@@ -21,8 +19,8 @@ namespace NorviLio.AcessoNET
     public sealed class Main : ProcessData
     {
         #region Members
-        private Timer _timerAtualizaID_PESSOA_tabelaTEMP;
-        private Timer _timerAtualizaDATA_SAIDA_tabelaTEMP;
+        private static Timer _timerAtualizaID_PESSOA_tabelaTEMP;
+        private static Timer _timerAtualizaDATA_SAIDA_tabelaTEMP;
 
         private BiometryPluginCondo LocalData { get; set; }
         private ApiPluginCondo _api { get; set; }
@@ -55,7 +53,7 @@ namespace NorviLio.AcessoNET
             }
             catch (Exception ex)
             {
-                await Win.Common.Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.SyncService_Error, ex);
+                await Win.Common.Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.Error, ex);
             }
         }
 
@@ -86,12 +84,12 @@ namespace NorviLio.AcessoNET
                 // The guestbook is called only when at least one exit time was found.
                 if (_registersOutDate?.Count > 0)
                 {
-                    await new ApiCondoGuestBook().PutDateOutGuestbook(_registersOutDate);
+                    await new ApiCondoGuestBook(AuthenticationTicket).PutDateOutGuestbook(_registersOutDate);
                 }
             }
             catch (Exception ex)
             {
-                await Win.Common.Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.SyncService_Error, ex);
+                await Win.Common.Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.Error, ex);
             }
             finally
             {
@@ -121,12 +119,17 @@ namespace NorviLio.AcessoNET
 
             Save(registersToPutDateOut);
 
-            if (_timerAtualizaID_PESSOA_tabelaTEMP == null) _timerAtualizaID_PESSOA_tabelaTEMP = new Timer(RunAtualizaID_PESSOA, null, 0, 10000);
+            // The timers go on after this run has disposed its unit of work, so they run on an
+            // instance of their own, whose unit of work stays open for them; they are static, one
+            // pair for the process, as each run may come on a new instance.
+            var saidas = _timerAtualizaID_PESSOA_tabelaTEMP != null ? null : new Main(EndpointUrl, ConId, PluginCondoId, HubUrl, AuthenticationTicket, ConfigConnection);
+            saidas?.InitData();
+            if (_timerAtualizaID_PESSOA_tabelaTEMP == null) _timerAtualizaID_PESSOA_tabelaTEMP = new Timer(saidas.RunAtualizaID_PESSOA, null, 0, 10000);
             // Both timers repeat every 10 seconds. The exit-time pass starts 3 seconds after the
             // ID pass so that rows tagged in this sync already have ID_PESSOA_ACESSO_NET filled
             // when it first runs. Each timer is created only once; later syncs only add rows to
             // the table.
-            if (_timerAtualizaDATA_SAIDA_tabelaTEMP == null) _timerAtualizaDATA_SAIDA_tabelaTEMP = new Timer(RunAtualizaDATA_SAIDA, null, 3000, 10000);
+            if (_timerAtualizaDATA_SAIDA_tabelaTEMP == null) _timerAtualizaDATA_SAIDA_tabelaTEMP = new Timer(saidas.RunAtualizaDATA_SAIDA, null, 3000, 10000);
         }
         #endregion
 
@@ -136,7 +139,7 @@ namespace NorviLio.AcessoNET
         {
             BiometryData dataCondo = await FetchBiometryDataAsync(args);
 
-            _api = new ApiPluginCondo();
+            _api = new ApiPluginCondo(AuthenticationTicket);
             LocalData = await _api.GetPluginCondoAsync(base.ConId, PluginCondoId);
             EMPRESA_CNPJ = LocalData.BPN_AUX_EMP_CNPJ;
 
