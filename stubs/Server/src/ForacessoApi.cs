@@ -67,7 +67,7 @@ namespace CentralServerStandIn
                 lock (_lock)
                     answer = JsonConvert.SerializeObject(Route(context.Request, path.Substring(Prefix.Length).Trim('/').ToLowerInvariant(), body, out status));
             }
-            catch (JsonException e)
+            catch (Exception e)
             {
                 status = 400;
                 answer = JsonConvert.SerializeObject(new { mensagem = e.Message });

@@ -68,7 +68,7 @@ namespace CentralServerStandIn
                 lock (_lock)
                     answer = JsonConvert.SerializeObject(Route(context.Request, segs, body, out status));
             }
-            catch (JsonException e)
+            catch (Exception e)
             {
                 status = 400;
                 answer = JsonConvert.SerializeObject(Error(e.Message));
