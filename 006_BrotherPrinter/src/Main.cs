@@ -21,6 +21,11 @@ namespace BrotherPrinter
         {
         }
 
+        protected override string CreateStringConnection()
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Being async void, any exception raised after the first await cannot be caught by the
         /// caller.
@@ -32,7 +37,7 @@ namespace BrotherPrinter
             var controlledIdlist = payload.ControlledIdList.Where(p => !string.IsNullOrEmpty(p)).ToList();
             foreach (var controlledId in controlledIdlist)
             {
-                var apiGb = new ApiGuestBook(this.endpoint, this.authenticationTicket);
+                var apiGb = new ApiGuestBook(this.EndpointUrl, this.AuthenticationTicket);
                 var fisicalPersonId = Convert.ToInt32(payload.PersonId);
                 var deviceId = Convert.ToInt32(payload.DeviceId);
 
@@ -110,6 +115,15 @@ namespace BrotherPrinter
                 doc.EndPrint();
 
             }
+        }
+
+        /// <summary>
+        /// Fills each template object named after a Printer property with the visitor's value.
+        /// </summary>
+        private void SetParameterToPrint(ref bpac.DocumentClass doc, Dictionary<string, PrinterCore.PrinterConfig> parameters, Printer printer)
+        {
+            foreach (var property in typeof(Printer).GetProperties())
+                doc.GetObject(property.Name).Text = Convert.ToString(property.GetValue(printer));
         }
 
         private void Doc_Printed(int status, object value)

@@ -59,6 +59,14 @@ namespace PrinterCore
         }
 
         /// <summary>
+        /// Logs a printing failure to the server, with its kind.
+        /// </summary>
+        protected void Error(string message, PrinterErrors error)
+        {
+            Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, $"{message} ({error})").ConfigureAwait(false);
+        }
+
+        /// <summary>
         /// Called by the hub for each delivered print job; concrete printers implement the output.
         /// </summary>
         protected abstract void StartHubPrinter<T>(T payload) where T : PayloadPrinter;

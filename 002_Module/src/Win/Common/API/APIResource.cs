@@ -24,6 +24,11 @@ namespace Win.Common.API
         private readonly IHttpClientCustomWrapper _client;
         private readonly JsonSerializerSettings _settings;
 
+        /// <summary>
+        /// Base address of this client when it differs from EndpointUrl.
+        /// </summary>
+        protected string BaseAddress { get; set; }
+
         public string BaseURI { get; set; }
         public string Token { get; set; }
         public string MediaType { get; set; } = MediaConentType.Json;
@@ -57,7 +62,7 @@ namespace Win.Common.API
             foreach (var par in pars ?? new string[0])
                 path += "/" + Uri.EscapeDataString(par ?? string.Empty);
             var query = parts.Length > 1 ? "?" + parts[1] : string.Empty;
-            return new Uri((EndpointUrl ?? string.Empty).TrimEnd('/') + "/" + path.TrimStart('/') + query);
+            return new Uri((BaseAddress ?? EndpointUrl ?? string.Empty).TrimEnd('/') + "/" + path.TrimStart('/') + query);
         }
 
         private HttpContent BuildContent(object data)

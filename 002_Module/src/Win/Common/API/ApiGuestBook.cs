@@ -3,6 +3,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using Win.Common.Model.AccessControl;
+using Win.Common.Model.AccessControl.DTO;
 
 namespace Win.Common.API
 {
@@ -17,10 +18,24 @@ namespace Win.Common.API
             BaseURI = $"api/getguestbookinfoprinter/{conId}/{cgbId}";
         }
 
+        public ApiGuestBook(string endpoint, AuthResultTicket ticket) : base(ticket)
+        {
+            BaseAddress = endpoint;
+            BaseURI = "api/guestbook/checkin";
+        }
+
         public async Task<GuestBookItemClient> GetGuestBookAsync()
         {
             GuestBookItemClient retorno = await GetAsync<GuestBookItemClient>().ConfigureAwait(false);
             return retorno;
+        }
+
+        /// <summary>
+        /// Registers the visitor's entry through the device; the answer's Data is the new guest book entry.
+        /// </summary>
+        public async Task<CheckInResultDTO> CheckInAsync(int personId, int deviceId, string controlledId)
+        {
+            return await PostAsync<CheckInResultDTO>(new { PersonId = personId, DeviceId = deviceId, ControlledId = controlledId }).ConfigureAwait(false);
         }
     }
 }

@@ -47,6 +47,15 @@ namespace Win.Common.Model
 
         public List<string> AccessID { get; set; }
 
+        /// <summary>
+        /// Check-in request for the label printer: the visitor, the device and the ids to check in.
+        /// </summary>
+        public List<string> ControlledIdList { get; set; }
+
+        public string PersonId { get; set; }
+
+        public string DeviceId { get; set; }
+
         public override string ToString()
         {
             // string.Join throws ArgumentNullException when AccessID is null, so set it before
