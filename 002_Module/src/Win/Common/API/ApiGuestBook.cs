@@ -21,7 +21,7 @@ namespace Win.Common.API
         public ApiGuestBook(string endpoint, AuthResultTicket ticket) : base(ticket)
         {
             BaseAddress = endpoint;
-            BaseURI = "api/guestbook/checkin";
+            BaseURI = "api/checkinguestbook";
         }
 
         public async Task<GuestBookItemClient> GetGuestBookAsync()
