@@ -248,6 +248,8 @@ namespace CentralServerStandIn
                         return Json(OfCondo("guestbooks", Arg(2)).FirstOrDefault(g => (string)g["CGB_ID"] == Arg(3)));
                     case "POST api/insertorupdateguestbook":
                         return Json(Save("guestbooks", Body())[0]);
+                    case "POST api/checkinguestbook":
+                        return Json(new JObject { ["Data"] = CheckIn((JObject)Body()) });
                     case "PUT api/dateoutguestbook":
                         return Json(DateOut(Body()));
 
@@ -411,6 +413,22 @@ namespace CentralServerStandIn
                 foreach (var rec in Kind("guestbooks").Concat(Kind("users")).Where(r => (string)r["CGV_ID"] == (string)item["CGV_ID"]))
                     rec["CGB_DATEOUT"] = item["CGB_DATEOUT"];
             return true;
+        }
+
+        /// <summary>
+        /// Check-in of a visitor's credential at a device: the latest guest book entry with that
+        /// access tag gets the entry time, person and device; null when none has it.
+        /// </summary>
+        private JObject CheckIn(JObject request)
+        {
+            var entry = Kind("guestbooks").LastOrDefault(g => (string)g["CGB_ACCESSTAG"] == (string)request["ControlledId"]);
+            if (entry != null)
+            {
+                entry["CGB_DATEIN"] = DateTime.Now;
+                entry["PersonId"] = request["PersonId"];
+                entry["DeviceId"] = request["DeviceId"];
+            }
+            return entry;
         }
 
         /// <summary>The plate record of a vehicle, found in the condo's vehicles and plates by its plate.</summary>
