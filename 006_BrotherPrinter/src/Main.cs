@@ -34,7 +34,7 @@ namespace BrotherPrinter
         {
             // Blank and null identifiers are dropped, so each pass of the loop checks in and
             // prints exactly one non-empty identifier.
-            var controlledIdlist = payload.ControlledIdList.Where(p => !string.IsNullOrEmpty(p)).ToList();
+            var controlledIdlist = (payload.ControlledIdList ?? new List<string>()).Where(p => !string.IsNullOrEmpty(p)).ToList();
             foreach (var controlledId in controlledIdlist)
             {
                 var apiGb = new ApiGuestBook(this.EndpointUrl, this.AuthenticationTicket);
