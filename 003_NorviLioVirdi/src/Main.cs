@@ -225,6 +225,9 @@ namespace NorviLio.Virdi
                         tIds.Add(AddUserChangedInfo(virdiUser, EnumProcedureVirdi.Deletar));
                         continue;
                     }
+                    // An inactive entry that is not stored in Virdi is not inserted.
+                    if (virdiUser == null && !user.IsActive)
+                        continue;
 
                     var fullNameSplit = Utils.RemoveAccent(user.FullName?.Length > _maxLengthName ? user.FullName?.Substring(0, _maxLengthName) : user.FullName);
                     var dateNow = DateTime.Now;
@@ -645,7 +648,7 @@ namespace NorviLio.Virdi
                         excludeTags.Add(virdiUserCard.C_CardNum);
                         // The target comes from L_Type: 0 means Employee, anything else (including
                         // null) means Person.
-                        tIds.Add(new UserChangedInfo() { Id = virdiUserCard.L_UID.Value, Procedure = EnumProcedureVirdi.Modificar, Target = virdiUserCard.L_Type == 0 ? EnumTargetVirdi.Employee : EnumTargetVirdi.Person });
+                        tIds.Add(new UserChangedInfo() { Id = virdiUserCard.L_UID.Value, Procedure = EnumProcedureVirdi.Modificar, Target = virdiUserCard.L_Type == 0 ? EnumTargetVirdi.tEmploye : EnumTargetVirdi.tVisitor });
                     }
                 }
             }
@@ -678,17 +681,15 @@ namespace NorviLio.Virdi
             return new UserChangedInfo()
             {
                 Id = lid,
-                Target = lType == 0 ? EnumTargetVirdi.Employee : EnumTargetVirdi.Person,
+                Target = lType == 0 ? EnumTargetVirdi.tEmploye : EnumTargetVirdi.tVisitor,
                 Procedure = procedure
             };
         }
 
         private UserChangedInfo AddUserChangedInfo(tUser user, EnumProcedureVirdi procedure)
         {
-            // The procedure argument is not passed on. Every notice built through this overload is
-            // queued as Modificar, whether the caller asked for Adicionar or Deletar. A null
-            // L_Type counts as 1, which gives the Person target.
-            return AddUserChangedInfo(user.L_ID, user.L_Type ?? 1, EnumProcedureVirdi.Modificar);
+            // A null L_Type counts as 1, which gives the tVisitor target.
+            return AddUserChangedInfo(user.L_ID, user.L_Type ?? 1, procedure);
         }
 
         private void AddChangeInfo(IList<UserChangedInfo> ids, ArrayList virdiModifieds)

@@ -111,7 +111,7 @@ namespace NorviLio.Melneria
                             USR_LASTNAME = user.USR_LASTNAME,
                             USR_MAIL = user.USR_MAIL,
                             USR_PHONE = user.USR_PHONE,
-                            USR_TAG = user.USR_TAG.GetOnlyNumbers(),
+                            USR_TAG = Utils.GetOnlyNumbers(user.USR_TAG),
                             UST_NAME = user.UST_NAME,
                             SYN_EMPLOYEE = ((user.UST_ID == "c5aaeac7-7495-11e7-a25d-6c0b8496fd45" | user.UST_ID == "15305126-4834-11e9-9b83-bf5360eb7794") ? "N" : "Y")
                         };
@@ -127,7 +127,7 @@ namespace NorviLio.Melneria
                             XpoExtensions.SetModified(ref _targetUser);
                             // Copies every public property except the identity key and USR_ID,
                             // which must keep their stored values.
-                            _newUser.FillPropertes(_targetUser, "SYN_ID", "USR_ID");
+                            Utils.FillPropertes(_newUser, _targetUser, "SYN_ID", "USR_ID");
                             usersModified.Add(_targetUser);
                         }
                     }
@@ -199,7 +199,7 @@ namespace NorviLio.Melneria
                     else if (_targetAccessControl != null && (!_newAccessControl.PublicInstancePropertiesEqual(_targetAccessControl, "ACC_ID")))
                     {
                         XpoExtensions.SetModified(ref _targetAccessControl);
-                        _newAccessControl.FillPropertes(_targetAccessControl, "ACC_ID");
+                        Utils.FillPropertes(_newAccessControl, _targetAccessControl, "ACC_ID");
                         accessControlsModified.Add(_targetAccessControl);
                     }
                 }

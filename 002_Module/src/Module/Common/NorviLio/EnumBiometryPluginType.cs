@@ -11,7 +11,7 @@ namespace Module.Common.NorviLio
     public enum EnumBiometryPluginType
     {
         /// <summary>
-        /// Numbers are persisted identifiers with gaps, such as 3 and 9 to 19 unused; do not
+        /// Numbers are persisted identifiers with gaps, such as 3 and 11 to 19 unused; do not
         /// renumber them.
         /// </summary>
         NorviLioVIRDI = 1,
@@ -21,6 +21,8 @@ namespace Module.Common.NorviLio
         NorviLioAcessoNET = 6,
         NorviLioWAccess = 7,
         NorviLioForacesso = 8,
+        HVX = 9,
+        Siscond = 10,
 
         Plate = 20,
         PrinterBrother = 100,
