@@ -1,0 +1,102 @@
+using System.Threading.Tasks;
+using Program.Tests.Server;
+using Program.Tests.Virdi;
+using Win.Common;
+using Win.Common.Model;
+using Xunit;
+
+namespace Program.Tests.Melneria
+{
+    /// <summary>The Melneria plug-in against MariaDB, its TB_SYNC_* tables and the procedure stand-in.</summary>
+    [Collection("CentralServer")]
+    public class MelneriaSyncTests
+    {
+        private const string MelneriaPlugin = "p0000000-0000-0000-0000-000000000004";
+        private const string M1 = "55555555-0000-0000-0000-000000000001", M2 = "55555555-0000-0000-0000-000000000002",
+            M3 = "55555555-0000-0000-0000-000000000003", M4 = "55555555-0000-0000-0000-000000000004";
+        private const string Users = "SELECT USR_ID, USR_ACTIVE, USR_LASTNAME, USR_TAG, CNU_NUMBER, SYN_EMPLOYEE FROM TB_SYNC_USER ORDER BY USR_ID";
+        private const string Schedules = "SELECT ACC_ID, USR_ID, ACC_SUNDAY, HOUR_START FROM TB_SYNC_USER_ACCESS_CONTROL ORDER BY ACC_ID";
+        private const string Calls = "SELECT COUNT(*), MAX(USERS), MAX(ACCESS_CONTROLS) FROM spIntegracolaboradores_call";
+
+        private readonly CentralServerFixture _central;
+
+        public MelneriaSyncTests(CentralServerFixture central) => _central = central;
+
+        private static string User(string id, string last, string active, string tag, string more = "") =>
+            $"{{\"USR_ID\":\"{id}\",\"USR_FIRSTNAME\":\"Nome\",\"USR_LASTNAME\":\"{last}\",\"USR_ACTIVE\":{active},\"USR_TAG\":\"{tag}\"{more}}}";
+
+        private static string Schedule(string accId, string usrId, string hourStart) =>
+            $"{{\"ACC_ID\":\"{accId}\",\"USR_ID\":\"{usrId}\",\"HOUR_START\":\"{hourStart}\",\"HOUR_END\":\"22:00\",\"ACC_SUNDAY\":\"N\"}}";
+
+        private VendorSync NewSync(string data)
+        {
+            var sync = new VendorSync(_central, "melneria_tests", "melneria.sql").Register(MelneriaPlugin, ConnectionProviderType.MySqlConnectionProvider);
+            sync.Data(data);
+            return sync;
+        }
+
+        /// <summary>A plug-in instance built as the service host builds it, run once.</summary>
+        private async Task SyncAsync(VendorSync sync, params object[] args)
+        {
+            var (_, config) = await sync.HostAsync();
+            await new global::NorviLio.Melneria.Main(sync.Url, sync.ConId, sync.Url, sync.BpcId, _central.Ticket, config, true)
+                .ExecuteAsync(args.Length == 0 ? null : args);
+            var posted = sync.Posted();
+            Assert.True(posted.status == 32 && posted.finished, posted.errors);
+        }
+
+        [Fact]
+        public async Task Sync_WritesUsersAndSchedulesAndCallsTheProcedure()
+        {
+            var sync = NewSync($@"{{""users"":[
+                {User(M1, "Lima", "\"Y\"", "12.300-01", ",\"CNU_NUMBER\":101,\"UST_ID\":\"c5aaeac7-7495-11e7-a25d-6c0b8496fd45\"")},
+                {User(M2, "Costa", "null", "")},
+                {User(M3, "Dias", "\"Y\"", "555")}],
+              ""accesscontrols"":[{Schedule("A1", M1, "06:00")},{Schedule("A2", M2, "08:00")}]}}");
+
+            await SyncAsync(sync);
+
+            Assert.Equal(new[] { $"{M1}|Y|Lima|1230001|101|N", $"{M2}|Y|Costa|-|0|Y", $"{M3}|Y|Dias|555|0|Y" }, sync.Rows(Users));
+            Assert.Equal(new[] { $"A1|{M1}|N|06:00", $"A2|{M2}|N|08:00" }, sync.Rows(Schedules));
+            Assert.Equal(new[] { "1|3|2" }, sync.Rows(Calls));
+
+            // Next run: M1 changes, M2 turns inactive, M3 leaves and its tag goes to M4; A1 changes, A2 leaves.
+            sync.Data($@"{{""users"":[{User(M1, "Souza", "\"Y\"", "1230001")},{User(M2, "Costa", "\"N\"", "")},{User(M4, "Reis", "\"Y\"", "555")}],
+              ""accesscontrols"":[{Schedule("A1", M1, "07:00")},{Schedule("A3", M4, "09:00")}]}}");
+            sync.Remove("users", "USR_ID", M3);
+            sync.Remove("accesscontrols", "ACC_ID", "A2");
+
+            await SyncAsync(sync);
+
+            Assert.Equal(new[] { $"{M1}|Y|Souza|1230001|0|Y", $"{M2}|N|Costa|-|0|Y", $"{M3}|N|Dias|-|0|Y", $"{M4}|Y|Reis|555|0|Y" }, sync.Rows(Users));
+            Assert.Equal(new[] { $"A1|{M1}|N|07:00", $"A3|{M4}|N|09:00" }, sync.Rows(Schedules));
+            Assert.Equal(new[] { "2|4|2" }, sync.Rows(Calls));
+        }
+
+        [Fact]
+        public async Task Duplicates_AnActiveEntryKeepsTheUser_AndAnInactiveNewcomerIsNotAdded()
+        {
+            var sync = NewSync($@"{{""users"":[{User(M1, "Inativo", "\"N\"", "")},{User(M1, "Ativo", "\"Y\"", "")},{User(M1, "Repetido", "\"Y\"", "")},{User(M2, "Costa", "\"N\"", "")}]}}");
+
+            await SyncAsync(sync);
+
+            Assert.Equal(new[] { $"{M1}|Y|Ativo|-|0|Y" }, sync.Rows(Users));
+        }
+
+        [Fact]
+        public async Task PartialSync_TouchesOnlyTheUsersOfThePayload()
+        {
+            var sync = NewSync($@"{{""users"":[{User(M1, "Lima", "\"Y\"", "")},{User(M2, "Costa", "\"Y\"", "")}],
+              ""accesscontrols"":[{Schedule("A1", M1, "06:00")},{Schedule("A2", M2, "08:00")}]}}");
+            await SyncAsync(sync);
+            sync.Data($@"{{""users"":[{User(M1, "Souza", "\"Y\"", "")},{User(M2, "Silva", "\"Y\"", "")}]}}");
+            sync.Remove("accesscontrols", "ACC_ID", "A1");
+            sync.Remove("accesscontrols", "ACC_ID", "A2");
+
+            await SyncAsync(sync, new Payload { UserID = M1 });
+
+            Assert.Equal(new[] { $"{M1}|Y|Souza|-|0|Y", $"{M2}|Y|Costa|-|0|Y" }, sync.Rows(Users));
+            Assert.Equal(new[] { $"A2|{M2}|N|08:00" }, sync.Rows(Schedules));
+        }
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Threading.Tasks;
+using Module.Common.NorviLio;
+using Program.Tests.Server;
+using Win.Common;
+using Win.Common.Model;
+using Xunit;
+
+namespace Program.Tests.Virdi
+{
+    /// <summary>The Virdi plug-in against its tables in MariaDB through the SQL Server stand-in.</summary>
+    [Collection("CentralServer")]
+    public class VirdiSyncTests
+    {
+        private const string VirdiPlugin = "p0000000-0000-0000-0000-000000000001";
+        private const string Employee = "4aea5f8e-5ab4-4a9a-8627-f39bc97da7ba";
+        private const string U1 = "11111111-0000-0000-0000-000000000001", U2 = "11111111-0000-0000-0000-000000000002",
+            U3 = "11111111-0000-0000-0000-000000000003", U4 = "11111111-0000-0000-0000-000000000004",
+            U5 = "11111111-0000-0000-0000-000000000005", G5 = "22222222-0000-0000-0000-000000000005";
+
+        private readonly CentralServerFixture _central;
+
+        public VirdiSyncTests(CentralServerFixture central) => _central = central;
+
+        private static string Hash(string usrId) => BiometryUtils.GetHashCodeUser(null, usrId, 20);
+
+        private static string User(string id, string first, string last, char active, string tag, string more = "") =>
+            $"{{\"USR_ID\":\"{id}\",\"USR_FIRSTNAME\":\"{first}\",\"USR_LASTNAME\":\"{last}\",\"USR_ACTIVE\":\"{active}\",\"USR_TAG\":\"{tag}\",\"ROL_ID\":\"{Employee}\"{more}}}";
+
+        /// <summary>A plug-in instance built as the service host builds it, run once.</summary>
+        private async Task<VendorSync> SyncAsync(string seedSql, string dataJson, params object[] args)
+        {
+            var sync = new VendorSync(_central, "virdi_tests", "virdi.sql").Register(VirdiPlugin, ConnectionProviderType.MSSqlConnectionProvider);
+            sync.Exec(seedSql);
+            sync.Data(dataJson);
+            var (condo, config) = await sync.HostAsync();
+            var plugin = new global::NorviLio.Virdi.Main(sync.Url, sync.ConId, sync.Url, sync.BpcId, _central.Ticket, config,
+                (EnumBiometryPluginType)condo.BiometryPluginCondo.BPN_TYPE, true);
+            await plugin.ExecuteAsync(args.Length == 0 ? null : args);
+            var posted = sync.Posted();
+            Assert.True(posted.status == (int)EnumBiometryStatus.Done && posted.finished, posted.errors);
+            return sync;
+        }
+
+        [Fact]
+        public async Task Sync_WritesUsersCardsAndChangeNoticesIntoVirdi()
+        {
+            var seed = $@"INSERT INTO cOffice VALUES ('BA','Bloco A'),('BB','Bloco B');
+                INSERT INTO cPost VALUES ('P101','101');
+                INSERT INTO cStaff VALUES ('MOR','Morador'),('FUN','Funcionario');
+                INSERT INTO cAccessGroup (C_Code, C_Name) VALUES ('G0','Nenhum'),('G1','Geral');
+                INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (100001,'Ana Antiga','{Hash(U1)}',0),(100002,'Bruno Costa','{Hash(U2)}',0),(100003,'Sem Cadastro','#123',0);
+                INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}'),(100002,'{U2}'),(100003,'x');
+                INSERT INTO iUserCard (C_CardNum, L_UID) VALUES ('555',100001),('999',100001),('222',100002);
+                INSERT INTO iUserFinger (L_UID, L_FingerID) VALUES (100002,1);";
+            var data = $@"{{""users"":[
+                {User(U1, "Ana", "Lima", 'Y', "111", ",\"CNB_NAME\":\"Bloco A\",\"CNU_NAME\":\"101\"")},
+                {User(U2, "Bruno", "Costa", 'N', "222")},
+                {User(U3, "Carlos", "Melo", 'Y', "555", ",\"CNB_NAME\":\"Bloco B\",\"CNU_NAME\":\"101\"")},
+                {User(U4, "Dora", "Reis", 'N', "444")},
+                {User(U5, "Eva", "Visita", 'Y', "333", $",\"CGV_ID\":\"{G5}\",\"CGB_DATEIN\":\"{DateTime.Now.AddHours(-1):s}\"")}],
+              ""vehicles"":[{{""VEH_ID"":""{Guid.NewGuid()}"",""USR_ID"":""{U1}"",""VEH_LICENSEPLATE"":""ABC1D23"",""VEH_TAG"":""777""}}],
+              ""biometryextendedparam"":[{{""BPN_ID"":""40e8fb11-09c7-17f8-e04e-711fdfff3200"",""BEP_VALUE_1"":""defaultC_AccessGroup"",""BEP_VALUE_2"":""G1""}}]}}";
+
+            var virdi = await SyncAsync(seed, data);
+
+            // New L_IDs follow the highest one; the inactive user that was never in Virdi is not added.
+            Assert.Equal(new[] { "100001|Ana Lima|0|G1", "100004|Carlos Melo|0|G1", "100005|Eva Visita|1|G1" },
+                virdi.Rows("SELECT L_ID, C_Name, L_Type, C_AccessGroup FROM tUser ORDER BY L_ID"));
+            Assert.Equal(new[] { $"100001|BA|P101|FUN|{U1}", $"100004|BB|P101|FUN|{U3}" },
+                virdi.Rows("SELECT L_UID, C_Office, C_Post, C_Staff, C_Remark FROM tEmploye ORDER BY L_UID"));
+            Assert.Equal(new[] { $"100005|{G5}" }, virdi.Rows("SELECT L_UID, C_Remark FROM tVisitor"));
+            // Card 555 moves to its new holder, the vehicle's tag joins its owner, 999 (in no feed) and the removed user's cards go.
+            Assert.Equal(new[] { "111|100001", "333|100005", "555|100004", "777|100001" },
+                virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard ORDER BY C_CardNum"));
+            Assert.Empty(virdi.Rows("SELECT * FROM iUserFinger"));
+            // One notice a user: target 2 tEmploye / 3 tVisitor, procedure 2 add / 3 modify / 4 delete.
+            Assert.Equal(new[] { "100001|2|3", "100002|2|4", "100003|2|4", "100004|2|2", "100005|3|2" },
+                virdi.Rows("SELECT L_TargetID, L_Target, L_Procedure FROM tChangedInfo ORDER BY L_TargetID"));
+        }
+
+        [Fact]
+        public async Task Matching_ByHashKey_OrByIdOnlyForRowsWithoutOne()
+        {
+            const string L1 = "33333333-0000-0000-0000-000000000001", L2 = "33333333-0000-0000-0000-000000000002", L3 = "33333333-0000-0000-0000-000000000003";
+            var seed = $@"INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (500,'Legado','',0),(600,'Outro','#1',0),(700,'Cadastrado','CNTT_700',0);
+                INSERT INTO tEmploye (L_UID, C_Remark) VALUES (500,'x'),(700,'{L3}');";
+            var data = $@"{{""users"":[
+                {User(L1, "Legado", "Novo", 'Y', "", ",\"USR_BIOIDREF\":\"500\"")},
+                {User(L2, "Outro", "Novo", 'Y', "", ",\"USR_BIOIDREF\":\"600\"")},
+                {User(L3, "Cadastrado", "Novo", 'Y', "", ",\"USR_BIOIDREF\":\"700\"")}]}}";
+
+            var virdi = await SyncAsync(seed, data);
+
+            // 500 has no key and is found by its id; 600 carries another key, so it is replaced.
+            Assert.Equal(new[] { "500|Legado Novo|", "700|Cadastrado Novo|CNTT_700", "100701|Outro Novo|CNTT_600" },
+                virdi.Rows("SELECT L_ID, C_Name, C_Unique FROM tUser ORDER BY L_ID"));
+            Assert.Equal(new[] { "500|2|3", "600|2|4", "700|2|3", "100701|2|2" },
+                virdi.Rows("SELECT L_TargetID, L_Target, L_Procedure FROM tChangedInfo ORDER BY L_TargetID"));
+        }
+
+        [Fact]
+        public async Task PartialSync_LeavesTheUsersOutsideThePayload()
+        {
+            var seed = $@"INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (100001,'Ana','{Hash(U1)}',0),(100002,'Bruno','{Hash(U2)}',0);
+                INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}'),(100002,'{U2}');";
+            var data = $@"{{""users"":[{User(U1, "Ana", "Lima", 'Y', "111")},{User(U2, "Bruno", "Costa", 'N', "")}]}}";
+
+            var virdi = await SyncAsync(seed, data, new Payload { UserID = U1 });
+
+            Assert.Equal(new[] { "100001|Ana Lima", "100002|Bruno" }, virdi.Rows("SELECT L_ID, C_Name FROM tUser ORDER BY L_ID"));
+            Assert.Equal(new[] { "111|100001" }, virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard"));
+        }
+
+        [Fact]
+        public async Task Tags_AreReducedAndATagTakenInTheBatchStaysWithTheFirstUser()
+        {
+            const string N1 = "44444444-0000-0000-0000-000000000001", N2 = "44444444-0000-0000-0000-000000000002";
+            var seed = $@"INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (100001,'Ana Lima','{Hash(U1)}',0);
+                INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}');
+                INSERT INTO iUserCard (C_CardNum, L_UID) VALUES ('888',100001);";
+            var data = $@"{{""users"":[{User(U1, "Ana", "Lima", 'Y', "")},
+                {User(N1, "Caio", "Dias", 'Y', "0001,Çartão 1")},
+                {User(N2, "Duda", "Reis", 'Y', "0001, 123456789012345678901234567")}]}}";
+
+            var virdi = await SyncAsync(seed, data);
+
+            // The user without tags loses its cards.
+            Assert.Equal(new[] { "0001|100002", "123456789012345678901234|100003", "Cartao 1|100002" },
+                virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard ORDER BY C_CardNum"));
+        }
+    }
+}
