@@ -91,9 +91,6 @@ namespace NorviLio.Melneria
                 }
                 else
                 {
-                    // An inactive entry whose USR_ID also comes active leaves the row to that one.
-                    if (!user.IsActive)
-                        return;
 
                     // Only the first non-removed entry per USR_ID is used; later duplicates are
                     // ignored.

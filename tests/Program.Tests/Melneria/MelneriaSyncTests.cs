@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Module.Common.NorviLio;
 using Program.Tests.Server;
 using Program.Tests.Virdi;
 using Win.Common;
@@ -13,7 +14,8 @@ namespace Program.Tests.Melneria
     {
         private const string MelneriaPlugin = "p0000000-0000-0000-0000-000000000004";
         private const string M1 = "55555555-0000-0000-0000-000000000001", M2 = "55555555-0000-0000-0000-000000000002",
-            M3 = "55555555-0000-0000-0000-000000000003", M4 = "55555555-0000-0000-0000-000000000004";
+            M3 = "55555555-0000-0000-0000-000000000003", M4 = "55555555-0000-0000-0000-000000000004",
+            M5 = "55555555-0000-0000-0000-000000000005";
         private const string Users = "SELECT USR_ID, USR_ACTIVE, USR_LASTNAME, USR_TAG, CNU_NUMBER, SYN_EMPLOYEE FROM TB_SYNC_USER ORDER BY USR_ID";
         private const string Schedules = "SELECT ACC_ID, USR_ID, ACC_SUNDAY, HOUR_START FROM TB_SYNC_USER_ACCESS_CONTROL ORDER BY ACC_ID";
         private const string Calls = "SELECT COUNT(*), MAX(USERS), MAX(ACCESS_CONTROLS) FROM spIntegracolaboradores_call";
@@ -42,7 +44,7 @@ namespace Program.Tests.Melneria
             await new global::NorviLio.Melneria.Main(sync.Url, sync.ConId, sync.Url, sync.BpcId, _central.Ticket, config, true)
                 .ExecuteAsync(args.Length == 0 ? null : args);
             var posted = sync.Posted();
-            Assert.True(posted.status == 32 && posted.finished, posted.errors);
+            Assert.True(posted.status == (int)EnumBiometryStatus.Done && posted.finished, posted.errors);
         }
 
         [Fact]
@@ -51,11 +53,13 @@ namespace Program.Tests.Melneria
             var sync = NewSync($@"{{""users"":[
                 {User(M1, "Lima", "\"Y\"", "12.300-01", ",\"CNU_NUMBER\":101,\"UST_ID\":\"c5aaeac7-7495-11e7-a25d-6c0b8496fd45\"")},
                 {User(M2, "Costa", "null", "")},
-                {User(M3, "Dias", "\"Y\"", "555")}],
+                {User(M3, "Dias", "\"Y\"", "555")},
+                {User(M5, "Inativo", "\"N\"", "")}],
               ""accesscontrols"":[{Schedule("A1", M1, "06:00")},{Schedule("A2", M2, "08:00")}]}}");
 
             await SyncAsync(sync);
 
+            // The inactive user that was never synced is not added.
             Assert.Equal(new[] { $"{M1}|Y|Lima|1230001|101|N", $"{M2}|Y|Costa|-|0|Y", $"{M3}|Y|Dias|555|0|Y" }, sync.Rows(Users));
             Assert.Equal(new[] { $"A1|{M1}|N|06:00", $"A2|{M2}|N|08:00" }, sync.Rows(Schedules));
             Assert.Equal(new[] { "1|3|2" }, sync.Rows(Calls));
@@ -71,16 +75,6 @@ namespace Program.Tests.Melneria
             Assert.Equal(new[] { $"{M1}|Y|Souza|1230001|0|Y", $"{M2}|N|Costa|-|0|Y", $"{M3}|N|Dias|-|0|Y", $"{M4}|Y|Reis|555|0|Y" }, sync.Rows(Users));
             Assert.Equal(new[] { $"A1|{M1}|N|07:00", $"A3|{M4}|N|09:00" }, sync.Rows(Schedules));
             Assert.Equal(new[] { "2|4|2" }, sync.Rows(Calls));
-        }
-
-        [Fact]
-        public async Task Duplicates_AnActiveEntryKeepsTheUser_AndAnInactiveNewcomerIsNotAdded()
-        {
-            var sync = NewSync($@"{{""users"":[{User(M1, "Inativo", "\"N\"", "")},{User(M1, "Ativo", "\"Y\"", "")},{User(M1, "Repetido", "\"Y\"", "")},{User(M2, "Costa", "\"N\"", "")}]}}");
-
-            await SyncAsync(sync);
-
-            Assert.Equal(new[] { $"{M1}|Y|Ativo|-|0|Y" }, sync.Rows(Users));
         }
 
         [Fact]

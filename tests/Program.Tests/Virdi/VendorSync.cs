@@ -85,7 +85,7 @@ namespace Program.Tests.Virdi
         public (int status, bool finished, string errors) Posted()
         {
             var condo = _central.Server.Records("biometrycondo").Single(r => (string)r["BPC_ID"] == BpcId);
-            var errors = string.Join(" | ", _central.Server.Records("biometrylog").Where(r => (string)r["CON_ID"] == ConId).Select(r => (string)r["BLG_DESCRIPTION"] ?? r.ToString()));
+            var errors = string.Join(" | ", _central.Server.Records("biometrylog").Where(r => (string)r["CON_ID"] == ConId).Select(r => (string)r["BLG_DESC"] + " " + (string)r["BLG_LOG"]));
             return ((int)condo["BCD_STATUS_SYNC"], condo["BCD_LAST_DATE_SYNC"]?.Type == JTokenType.Date, errors);
         }
 

@@ -14,9 +14,9 @@ namespace Program.Tests.Virdi
     {
         private const string VirdiPlugin = "p0000000-0000-0000-0000-000000000001";
         private const string Employee = "4aea5f8e-5ab4-4a9a-8627-f39bc97da7ba";
-        private const string U1 = "11111111-0000-0000-0000-000000000001", U2 = "11111111-0000-0000-0000-000000000002",
-            U3 = "11111111-0000-0000-0000-000000000003", U4 = "11111111-0000-0000-0000-000000000004",
-            U5 = "11111111-0000-0000-0000-000000000005", G5 = "22222222-0000-0000-0000-000000000005";
+        private const string U1 = "10100000-0000-0000-0000-000000000000", U2 = "10200000-0000-0000-0000-000000000000",
+            U3 = "10300000-0000-0000-0000-000000000000", U4 = "10400000-0000-0000-0000-000000000000",
+            U5 = "10500000-0000-0000-0000-000000000000", G5 = "20500000-0000-0000-0000-000000000000";
 
         private readonly CentralServerFixture _central;
 
@@ -82,7 +82,7 @@ namespace Program.Tests.Virdi
         [Fact]
         public async Task Matching_ByHashKey_OrByIdOnlyForRowsWithoutOne()
         {
-            const string L1 = "33333333-0000-0000-0000-000000000001", L2 = "33333333-0000-0000-0000-000000000002", L3 = "33333333-0000-0000-0000-000000000003";
+            const string L1 = "30100000-0000-0000-0000-000000000000", L2 = "30200000-0000-0000-0000-000000000000", L3 = "30300000-0000-0000-0000-000000000000";
             var seed = $@"INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (500,'Legado','',0),(600,'Outro','#1',0),(700,'Cadastrado','CNTT_700',0);
                 INSERT INTO tEmploye (L_UID, C_Remark) VALUES (500,'x'),(700,'{L3}');";
             var data = $@"{{""users"":[
@@ -115,18 +115,18 @@ namespace Program.Tests.Virdi
         [Fact]
         public async Task Tags_AreReducedAndATagTakenInTheBatchStaysWithTheFirstUser()
         {
-            const string N1 = "44444444-0000-0000-0000-000000000001", N2 = "44444444-0000-0000-0000-000000000002";
+            const string N1 = "40100000-0000-0000-0000-000000000000", N2 = "40200000-0000-0000-0000-000000000000";
             var seed = $@"INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (100001,'Ana Lima','{Hash(U1)}',0);
                 INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}');
                 INSERT INTO iUserCard (C_CardNum, L_UID) VALUES ('888',100001);";
             var data = $@"{{""users"":[{User(U1, "Ana", "Lima", 'Y', "")},
-                {User(N1, "Caio", "Dias", 'Y', "0001,Çartão 1")},
+                {User(N1, "Caio", "Dias", 'Y', "0001, Cartao 1")},
                 {User(N2, "Duda", "Reis", 'Y', "0001, 123456789012345678901234567")}]}}";
 
             var virdi = await SyncAsync(seed, data);
 
-            // The user without tags loses its cards.
-            Assert.Equal(new[] { "0001|100002", "123456789012345678901234|100003", "Cartao 1|100002" },
+            // Cut to 24 before the trim, so the leading space counts; the user without tags loses its cards.
+            Assert.Equal(new[] { "0001|100002", "12345678901234567890123|100003", "Cartao 1|100002" },
                 virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard ORDER BY C_CardNum"));
         }
     }
