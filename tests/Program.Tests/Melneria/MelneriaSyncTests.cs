@@ -1,7 +1,9 @@
+using System.Linq;
 using System.Threading.Tasks;
 using Module.Common.NorviLio;
+using Newtonsoft.Json.Linq;
 using Program.Tests.Server;
-using Program.Tests.Virdi;
+using Program.Tests.Teltevel;
 using Win.Common;
 using Win.Common.Model;
 using Xunit;
@@ -12,7 +14,6 @@ namespace Program.Tests.Melneria
     [Collection("CentralServer")]
     public class MelneriaSyncTests
     {
-        private const string MelneriaPlugin = "p0000000-0000-0000-0000-000000000004";
         private const string M1 = "55555555-0000-0000-0000-000000000001", M2 = "55555555-0000-0000-0000-000000000002",
             M3 = "55555555-0000-0000-0000-000000000003", M4 = "55555555-0000-0000-0000-000000000004",
             M5 = "55555555-0000-0000-0000-000000000005";
@@ -32,19 +33,28 @@ namespace Program.Tests.Melneria
 
         private VendorSync NewSync(string data)
         {
-            var sync = new VendorSync(_central, "melneria_tests", "melneria.sql").Register(MelneriaPlugin, ConnectionProviderType.MySqlConnectionProvider);
-            sync.Data(data);
+            var sync = new VendorSync(_central, EnumBiometryPluginType.NorviLioMelneria, "melneria", "melneria_tests", provider: ConnectionProviderType.MySqlConnectionProvider);
+            Data(sync, data);
             return sync;
         }
 
-        /// <summary>A plug-in instance built as the service host builds it, run once.</summary>
+        private static void Data(VendorSync sync, string json)
+        {
+            foreach (var kind in JObject.Parse(json).Properties())
+                sync.Add(kind.Name, kind.Value.ToArray());
+        }
+
+        /// <summary>Takes a record out of the condo's sync data.</summary>
+        private void Remove(string kind, string key, string id) => _central.Server.Save(kind, new JObject { [key] = id, ["CON_ID"] = "removido" });
+
+        /// <summary>One sync from a plug-in instance built as the service host builds it.</summary>
         private async Task SyncAsync(VendorSync sync, params object[] args)
         {
-            var (_, config) = await sync.HostAsync();
-            await new global::NorviLio.Melneria.Main(sync.Url, sync.ConId, sync.Url, sync.BpcId, _central.Ticket, config, true)
+            WinAppContext.SelectedCondoId = sync.ConId;
+            WinAppContext.SelectedPluginCondo = sync.BpcId;
+            await new global::NorviLio.Melneria.Main(_central.Server.Url, sync.ConId, VendorSync.HubUrl, sync.BpcId, _central.Ticket, await sync.ConfigAsync(), true)
                 .ExecuteAsync(args.Length == 0 ? null : args);
-            var posted = sync.Posted();
-            Assert.True(posted.status == (int)EnumBiometryStatus.Done && posted.finished, posted.errors);
+            Assert.Equal((int)EnumBiometryStatus.Done, sync.Status());
         }
 
         [Fact]
@@ -60,19 +70,19 @@ namespace Program.Tests.Melneria
             await SyncAsync(sync);
 
             // The inactive user that was never synced is not added.
-            Assert.Equal(new[] { $"{M1}|Y|Lima|1230001|101|N", $"{M2}|Y|Costa|-|0|Y", $"{M3}|Y|Dias|555|0|Y" }, sync.Rows(Users));
+            Assert.Equal(new[] { $"{M1}|Y|Lima|1230001|101|N", $"{M2}|Y|Costa||0|Y", $"{M3}|Y|Dias|555|0|Y" }, sync.Rows(Users));
             Assert.Equal(new[] { $"A1|{M1}|N|06:00", $"A2|{M2}|N|08:00" }, sync.Rows(Schedules));
             Assert.Equal(new[] { "1|3|2" }, sync.Rows(Calls));
 
             // Next run: M1 changes, M2 turns inactive, M3 leaves and its tag goes to M4; A1 changes, A2 leaves.
-            sync.Data($@"{{""users"":[{User(M1, "Souza", "\"Y\"", "1230001")},{User(M2, "Costa", "\"N\"", "")},{User(M4, "Reis", "\"Y\"", "555")}],
+            Data(sync, $@"{{""users"":[{User(M1, "Souza", "\"Y\"", "1230001")},{User(M2, "Costa", "\"N\"", "")},{User(M4, "Reis", "\"Y\"", "555")}],
               ""accesscontrols"":[{Schedule("A1", M1, "07:00")},{Schedule("A3", M4, "09:00")}]}}");
-            sync.Remove("users", "USR_ID", M3);
-            sync.Remove("accesscontrols", "ACC_ID", "A2");
+            Remove("users", "USR_ID", M3);
+            Remove("accesscontrols", "ACC_ID", "A2");
 
             await SyncAsync(sync);
 
-            Assert.Equal(new[] { $"{M1}|Y|Souza|1230001|0|Y", $"{M2}|N|Costa|-|0|Y", $"{M3}|N|Dias|-|0|Y", $"{M4}|Y|Reis|555|0|Y" }, sync.Rows(Users));
+            Assert.Equal(new[] { $"{M1}|Y|Souza|1230001|0|Y", $"{M2}|N|Costa||0|Y", $"{M3}|N|Dias||0|Y", $"{M4}|Y|Reis|555|0|Y" }, sync.Rows(Users));
             Assert.Equal(new[] { $"A1|{M1}|N|07:00", $"A3|{M4}|N|09:00" }, sync.Rows(Schedules));
             Assert.Equal(new[] { "2|4|2" }, sync.Rows(Calls));
         }
@@ -83,13 +93,13 @@ namespace Program.Tests.Melneria
             var sync = NewSync($@"{{""users"":[{User(M1, "Lima", "\"Y\"", "")},{User(M2, "Costa", "\"Y\"", "")}],
               ""accesscontrols"":[{Schedule("A1", M1, "06:00")},{Schedule("A2", M2, "08:00")}]}}");
             await SyncAsync(sync);
-            sync.Data($@"{{""users"":[{User(M1, "Souza", "\"Y\"", "")},{User(M2, "Silva", "\"Y\"", "")}]}}");
-            sync.Remove("accesscontrols", "ACC_ID", "A1");
-            sync.Remove("accesscontrols", "ACC_ID", "A2");
+            Data(sync, $@"{{""users"":[{User(M1, "Souza", "\"Y\"", "")},{User(M2, "Silva", "\"Y\"", "")}]}}");
+            Remove("accesscontrols", "ACC_ID", "A1");
+            Remove("accesscontrols", "ACC_ID", "A2");
 
             await SyncAsync(sync, new Payload { UserID = M1 });
 
-            Assert.Equal(new[] { $"{M1}|Y|Souza|-|0|Y", $"{M2}|Y|Costa|-|0|Y" }, sync.Rows(Users));
+            Assert.Equal(new[] { $"{M1}|Y|Souza||0|Y", $"{M2}|Y|Costa||0|Y" }, sync.Rows(Users));
             Assert.Equal(new[] { $"A2|{M2}|N|08:00" }, sync.Rows(Schedules));
         }
     }

@@ -14,7 +14,8 @@ namespace Program.Tests.Teltevel
 {
     /// <summary>
     /// A vendor database made from stubs/sql, and a condominium of its own on the central server
-    /// stand-in whose plug-in configuration names that database through the SQL Server provider.
+    /// stand-in whose plug-in configuration names that database (through the SQL Server provider unless
+    /// told otherwise).
     /// </summary>
     public sealed class VendorSync
     {
@@ -25,7 +26,8 @@ namespace Program.Tests.Teltevel
         public string BpcId { get; } = Guid.NewGuid().ToString();
         public string Database { get; }
 
-        public VendorSync(CentralServerFixture f, EnumBiometryPluginType type, string sqlFile, string database, bool create = true, string cnpj = null)
+        public VendorSync(CentralServerFixture f, EnumBiometryPluginType type, string sqlFile, string database, bool create = true, string cnpj = null,
+                          ConnectionProviderType provider = ConnectionProviderType.MSSqlConnectionProvider)
         {
             _f = f;
             Database = database;
@@ -35,7 +37,7 @@ namespace Program.Tests.Teltevel
             var bcc = Guid.NewGuid().ToString();
             f.Server.Save("dbconficlient", JObject.FromObject(new BiometryDBConfgClient
             {
-                BCC_ID = bcc, CON_ID = ConId, BCC_PROVIDER = (int)ConnectionProviderType.MSSqlConnectionProvider, Type = 1,
+                BCC_ID = bcc, CON_ID = ConId, BCC_PROVIDER = (int)provider, Type = 1,
                 BCC_SERVER = "127.0.0.1", BCC_INSTANCE = database, BCC_USER = "program", BCC_PASSWORD = "program",
             }));
             var bpn = (string)f.Server.Records("biometryplugin").First(p => (int)p["BPN_TYPE"] == (int)type)["BPN_ID"];

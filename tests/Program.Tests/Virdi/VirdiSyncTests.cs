@@ -1,7 +1,10 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Module.Common.NorviLio;
+using Newtonsoft.Json.Linq;
 using Program.Tests.Server;
+using Program.Tests.Teltevel;
 using Win.Common;
 using Win.Common.Model;
 using Xunit;
@@ -12,7 +15,6 @@ namespace Program.Tests.Virdi
     [Collection("CentralServer")]
     public class VirdiSyncTests
     {
-        private const string VirdiPlugin = "p0000000-0000-0000-0000-000000000001";
         private const string Employee = "4aea5f8e-5ab4-4a9a-8627-f39bc97da7ba";
         private const string U1 = "10100000-0000-0000-0000-000000000000", U2 = "10200000-0000-0000-0000-000000000000",
             U3 = "10300000-0000-0000-0000-000000000000", U4 = "10400000-0000-0000-0000-000000000000",
@@ -27,18 +29,21 @@ namespace Program.Tests.Virdi
         private static string User(string id, string first, string last, char active, string tag, string more = "") =>
             $"{{\"USR_ID\":\"{id}\",\"USR_FIRSTNAME\":\"{first}\",\"USR_LASTNAME\":\"{last}\",\"USR_ACTIVE\":\"{active}\",\"USR_TAG\":\"{tag}\",\"ROL_ID\":\"{Employee}\"{more}}}";
 
-        /// <summary>A plug-in instance built as the service host builds it, run once.</summary>
+        /// <summary>
+        /// Seeds the Virdi tables and the condo's sync data, then runs one sync from a plug-in
+        /// instance built as the service host builds it.
+        /// </summary>
         private async Task<VendorSync> SyncAsync(string seedSql, string dataJson, params object[] args)
         {
-            var sync = new VendorSync(_central, "virdi_tests", "virdi.sql").Register(VirdiPlugin, ConnectionProviderType.MSSqlConnectionProvider);
+            var sync = new VendorSync(_central, EnumBiometryPluginType.NorviLioVIRDI, "virdi", "virdi_tests");
             sync.Exec(seedSql);
-            sync.Data(dataJson);
-            var (condo, config) = await sync.HostAsync();
-            var plugin = new global::NorviLio.Virdi.Main(sync.Url, sync.ConId, sync.Url, sync.BpcId, _central.Ticket, config,
-                (EnumBiometryPluginType)condo.BiometryPluginCondo.BPN_TYPE, true);
-            await plugin.ExecuteAsync(args.Length == 0 ? null : args);
-            var posted = sync.Posted();
-            Assert.True(posted.status == (int)EnumBiometryStatus.Done && posted.finished, posted.errors);
+            foreach (var kind in JObject.Parse(dataJson).Properties())
+                sync.Add(kind.Name, kind.Value.ToArray());
+            WinAppContext.SelectedCondoId = sync.ConId;
+            WinAppContext.SelectedPluginCondo = sync.BpcId;
+            await new global::NorviLio.Virdi.Main(_central.Server.Url, sync.ConId, VendorSync.HubUrl, sync.BpcId, _central.Ticket,
+                await sync.ConfigAsync(), EnumBiometryPluginType.NorviLioVIRDI, true).ExecuteAsync(args.Length == 0 ? null : args);
+            Assert.Equal((int)EnumBiometryStatus.Done, sync.Status());
             return sync;
         }
 
