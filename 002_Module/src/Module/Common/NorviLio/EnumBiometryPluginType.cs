@@ -11,7 +11,7 @@ namespace Module.Common.NorviLio
     public enum EnumBiometryPluginType
     {
         /// <summary>
-        /// Numbers are persisted identifiers with gaps, such as 3 and 11 to 19 unused; do not
+        /// Numbers are persisted identifiers with gaps, such as 3 and 13 to 19 unused; do not
         /// renumber them.
         /// </summary>
         NorviLioVIRDI = 1,
@@ -23,13 +23,12 @@ namespace Module.Common.NorviLio
         NorviLioForacesso = 8,
         HVX = 9,
         Siscond = 10,
+        FaceControl = 11,
+        AccessBoard = 12,
 
         Plate = 20,
         PrinterBrother = 100,
 
-        ControliD = 101,
-
-        FaceControl = 11,
-        AccessBoard = 12
+        ControliD = 101
     }
 }
