@@ -190,7 +190,7 @@ namespace Win.MDIClient.Controls
             // The first record gets "(Padrão)" when no description in the list contains it. After
             // that the name comes from the total count, for example 2 rows gives "Configuração
             // 002". API rows count too, because the list is shared.
-            if (!DBConfgClient.Any(i => i.BCC_DESCRIPTION?.Contains("(Padrão)") == true))
+            if (!DBConfgClient.Any(i => i.BCC_DESCRIPTION.Contains("(Padrão)")))
                 description = $"(Padrão)";
             else if (DBConfgClient.Count >= 1)
                 description = $"Configuração {(DBConfgClient.Count).ToString().PadLeft(3, '0')}";
