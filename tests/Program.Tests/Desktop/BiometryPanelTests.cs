@@ -18,13 +18,19 @@ namespace Program.Tests.Desktop
 {
     /// <summary>The Biometry panel (jobs 14 to 16) through its own handlers, against the central server stand-in.</summary>
     [Collection("CentralServer")]
-    public class BiometryPanelTests
+    public class BiometryPanelTests : IDisposable
     {
-        private const string ConId = CentralServerFixture.ConId;
+        private const string ConId = Condo;
         private const string Virdi = "p0000000-0000-0000-0000-000000000001";
         private readonly CentralServerFixture _central;
 
-        public BiometryPanelTests(CentralServerFixture central) => _central = central;
+        public BiometryPanelTests(CentralServerFixture central)
+        {
+            _central = central;
+            Win.Common.WinAppContext.SelectedCondoId = ConId;
+        }
+
+        public void Dispose() => Win.Common.WinAppContext.SelectedCondoId = CentralServerFixture.ConId;
 
         private static DesktopUi Open(out BiometryControl panel)
         {

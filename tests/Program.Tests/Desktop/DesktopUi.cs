@@ -14,6 +14,12 @@ namespace Program.Tests.Desktop
     /// </summary>
     public sealed class DesktopUi : IDisposable
     {
+        /// <summary>
+        /// The condominium of the panel tests: records of its own on the central server stand-in,
+        /// apart from those that other tests leave on the fixture's condominium.
+        /// </summary>
+        public const string Condo = "c0000000-0000-0000-0000-0000000000d1";
+
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         private static readonly Lazy<Control> Root = new Lazy<Control>(StartThread);
         private static DesktopUi _current;

@@ -21,13 +21,19 @@ namespace Program.Tests.Desktop
     /// configuration through sc (jobs 17, 18) and the logs tab (job 19).
     /// </summary>
     [Collection("CentralServer")]
-    public class PanelTests
+    public class PanelTests : IDisposable
     {
-        private const string ConId = CentralServerFixture.ConId;
+        private const string ConId = Condo;
         private const string Brother = "p0000000-0000-0000-0000-000000000100";
         private readonly CentralServerFixture _central;
 
-        public PanelTests(CentralServerFixture central) => _central = central;
+        public PanelTests(CentralServerFixture central)
+        {
+            _central = central;
+            Win.Common.WinAppContext.SelectedCondoId = ConId;
+        }
+
+        public void Dispose() => Win.Common.WinAppContext.SelectedCondoId = CentralServerFixture.ConId;
 
         [Fact]
         public async Task Printers_AreAddedEditedSavedAndRemoved()
