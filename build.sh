@@ -41,5 +41,6 @@ for lib in NorbeVoApi NorbeVoApiLxr; do
 done
 
 export MONO_IOMAP=all
+export PATH="$PWD/stubs/sc:$PATH"
 dotnet build Program.sln
 xvfb-run -a dotnet test Program.sln --no-build "$@"

@@ -19,7 +19,11 @@ namespace WindowsServiceApp
             }
 
             var service = new ServiceCtrl(args);
-            if (Environment.UserInteractive)
+            // Mono always reports UserInteractive false; there the service host is mono-service.
+            var asService = Type.GetType("Mono.Runtime") == null
+                ? !Environment.UserInteractive
+                : Environment.GetCommandLineArgs()[0].Contains("mono-service");
+            if (!asService)
             {
                 service.LoadControllers(args, true);
                 Thread.Sleep(Timeout.Infinite);

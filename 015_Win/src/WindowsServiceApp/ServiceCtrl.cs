@@ -101,17 +101,20 @@ namespace WindowsServiceApp
             }
 
             var controller = new PluginController(endpointUrl, conId, hubUrl, pluginCondoId, ticket, biometryCondo);
-            await controller.RunAsync(!keepRunning).ConfigureAwait(false);
-            if (keepRunning && !printer)
-                await KeepRunningAsync(controller, parameters["timeout"], parameters["hourexecsync"]).ConfigureAwait(false);
+            await StartAsync(controller, keepRunning, parameters["timeout"], parameters["hourexecsync"]).ConfigureAwait(false);
         }
 
         /// <summary>
-        /// Repeats the sync every timeout minutes and daily at hourexecsync, and runs a partial sync
-        /// for each message of the biometry hub.
+        /// Runs the plug-in once (forced without keepRunning); with keepRunning a sync plug-in then
+        /// repeats every timeout minutes and daily at hourexecsync, and runs a partial sync for each
+        /// message of the biometry hub.
         /// </summary>
-        private async Task KeepRunningAsync(PluginController controller, string timeout, string hourExecSync)
+        public async Task StartAsync(PluginController controller, bool keepRunning, string timeout, string hourExecSync)
         {
+            await controller.RunAsync(!keepRunning).ConfigureAwait(false);
+            if (!keepRunning || IsPrinter(controller.BiometryCondo))
+                return;
+
             lock (_timers)
             {
                 if (int.TryParse(timeout, out int minutes) && minutes > 0)
