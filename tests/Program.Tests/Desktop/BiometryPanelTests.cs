@@ -116,13 +116,13 @@ namespace Program.Tests.Desktop
                 // "Parâmetros Gerais" of the chosen plug-in: a parameter added, saved and removed.
                 Row<BiometryPluginCondo>(ui, view, p => p.BPC_ID == saved.BPC_ID);
                 ui.Post(Field<Control>(panel, "btnGeneralParameters"));
-                ui.Until(() => Application.OpenForms.OfType<AditionalParametersForm>().Any(f => f.Visible), "parâmetros gerais");
+                ui.Until(() => Application.OpenForms.OfType<AditionalParametersForm>().Any(f => f.Visible && f.Enabled), "parâmetros gerais");
                 var form = ui.Run(() => Application.OpenForms.OfType<AditionalParametersForm>().Single());
                 var items = Field<System.ComponentModel.BindingList<ExtendedParamItem>>(form, "_params");
                 ui.Click(Field<Button>(form, "btnNew"));
                 ui.Run(() => { items[0].BEP_TYPE = "Local"; items[0].BEP_VALUE_1 = "Portaria"; });
                 ui.Click(Field<Button>(form, "btnSave"));
-                ui.Until(() => items.Count == 1 && items[0].BEP_ID != null, "parâmetro salvo");
+                ui.Until(() => form.Enabled && items.Count == 1 && items[0].BEP_ID != null, "parâmetro salvo");
                 Assert.Contains(await new ApiBiometryExtendedParam(_central.Ticket).GetExtendedParams(ConId, Virdi), p => p.BEP_VALUE_1 == "Portaria");
                 ui.Run(() => { var grid = Field<DataGridView>(form, "gridParams"); grid.CurrentCell = grid.Rows[0].Cells[0]; });
                 ui.Click(Field<Button>(form, "btnRemove"));

@@ -48,12 +48,23 @@ namespace Win.MDIClient
 
         private ApiBiometryExtendedParam Api => new ApiBiometryExtendedParam(WinAppContext.AuthenticationTicket);
 
+        /// <summary>
+        /// The form stays disabled while the list is read, so nothing typed is lost when it arrives.
+        /// </summary>
         private async Task LoadParamsAsync()
         {
-            var items = await Api.GetExtendedParams(WinAppContext.SelectedCondoId, _bpnId);
-            _params.Clear();
-            foreach (var item in items ?? Enumerable.Empty<ExtendedParamItem>())
-                _params.Add(item);
+            Enabled = false;
+            try
+            {
+                var items = await Api.GetExtendedParams(WinAppContext.SelectedCondoId, _bpnId);
+                _params.Clear();
+                foreach (var item in items ?? Enumerable.Empty<ExtendedParamItem>())
+                    _params.Add(item);
+            }
+            finally
+            {
+                Enabled = true;
+            }
         }
 
         private async void btnSave_Click(object sender, EventArgs e)
