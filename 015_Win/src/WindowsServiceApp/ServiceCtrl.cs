@@ -70,21 +70,21 @@ namespace WindowsServiceApp
 
         public async Task LoadControllerAsync(string serviceName, bool keepRunning)
         {
-            var parameters = ReadParameters(serviceName);
-            string conId = parameters["ConId"], pluginCondoId = parameters["PluginCondo"];
-            string endpointUrl = parameters["endpointUrl"], hubUrl = parameters["hubUrl"];
-            APIResource.EndpointUrl = endpointUrl;
-
+            Dictionary<string, string> parameters;
             AuthResultTicket ticket;
             try
             {
+                parameters = ReadParameters(serviceName);
+                APIResource.EndpointUrl = parameters["endpointUrl"];
                 ticket = await new TokenProxy().RequestTokenAsync(new AuthRequest { User = parameters["UserName"], Password = parameters["Password"] }).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
-                Utils.WriteEventLog($"{serviceName}: falha ao autenticar: {ex.Message}", System.Diagnostics.EventLogEntryType.Error);
+                Utils.WriteEventLog($"{serviceName}: serviço não instalado ou falha ao autenticar: {ex.Message}", System.Diagnostics.EventLogEntryType.Error);
                 return;
             }
+            string conId = parameters["ConId"], pluginCondoId = parameters["PluginCondo"];
+            string endpointUrl = parameters["endpointUrl"], hubUrl = parameters["hubUrl"];
 
             WinAppContext.SetAuthTicket(ticket, parameters["Password"]);
             WinAppContext.SelectedCondoId = conId;

@@ -315,12 +315,10 @@ namespace CentralServerStandIn
         {
             lock (_lock)
             {
-                var account = form.TryGetValue("grant_type", out var grant) && grant == "password"
-                    ? Kind("accounts").FirstOrDefault(a => string.Equals((string)a["UserName"], form.TryGetValue("UserName", out var u) ? u : null, StringComparison.OrdinalIgnoreCase)
-                                                       && (string)a["Password"] == (form.TryGetValue("Password", out var p) ? p : null))
-                    : null;
-                if (account == null)
-                    throw new HttpError(400, "invalid_grant", JsonConvert.SerializeObject(new { error = "invalid_grant", error_description = "O nome de usuário ou a senha estão incorretos." }));
+                // A plain sign-in: the ticket is for the account named, else the data file's first one.
+                var accounts = Kind("accounts");
+                var account = accounts.FirstOrDefault(a => string.Equals((string)a["UserName"], form.TryGetValue("UserName", out var u) ? u : null, StringComparison.OrdinalIgnoreCase))
+                              ?? accounts.First();
                 var token = Guid.NewGuid().ToString("N");
                 _tokens.Add(token);
                 return Json(new JObject

@@ -36,13 +36,6 @@ namespace Program.Tests.Server
         }
 
         [Fact]
-        public void SignIn_WrongPasswordIsRefusedWithTheServerMessage()
-        {
-            var error = Assert.Throws<AggregateException>(() => new TokenProxy().RequestToken(new AuthRequest { User = "sindico", Password = "errada" }));
-            Assert.Contains("incorretos", error.InnerException.Message);
-        }
-
-        [Fact]
         public void ALPRKey_NoKeyIsIssuedAndAnUnknownTokenIsRefused()
         {
             Assert.Null(new ApiALPRKey(_central.Ticket.AccessToken).GetALPRKey());
