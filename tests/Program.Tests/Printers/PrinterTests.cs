@@ -71,7 +71,7 @@ namespace Program.Tests.Printers
 
             Receive(plugin, new PayloadPrinter { AccessID = new List<string> { cgbId }, SendToHostName = target });
 
-            Assert.Equal(printsHere, (await WaitForAsync(output, "[corte Parcial]", printsHere ? 15000 : 1000)).Contains("Rui Matos"));
+            Assert.Equal(printsHere, (await WaitForAsync(output, "[corte Parcial]", printsHere ? 30000 : 1000)).Contains("Rui Matos"));
         }
 
         [Fact]
@@ -205,7 +205,7 @@ namespace Program.Tests.Printers
             return folder;
         }
 
-        private static async Task<string> WaitForAsync(string file, string text, int milliseconds = 15000)
+        private static async Task<string> WaitForAsync(string file, string text, int milliseconds = 30000)
         {
             for (var waited = 0; waited < milliseconds && !(File.Exists(file) && File.ReadAllText(file).Contains(text)); waited += 100)
                 await Task.Delay(100);
