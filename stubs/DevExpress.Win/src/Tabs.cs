@@ -9,28 +9,13 @@ namespace DevExpress.XtraTab
 {
     public class XtraTabPage : TabPage { }
 
-    public class XtraTabControl : TabControl, ISupportInitialize
+    public class XtraTabControl : DeferredSelectionTabControl<XtraTabPage>
     {
-        private XtraTabPage _selected;
-
         /// <summary>The page shown; a page chosen before it is added is shown once it is.</summary>
         public XtraTabPage SelectedTabPage
         {
-            get { return SelectedTab as XtraTabPage ?? _selected; }
-            set
-            {
-                _selected = value;
-                if (value != null && TabPages.Contains(value))
-                    SelectedTab = value;
-            }
-        }
-
-        public void BeginInit() { }
-
-        public void EndInit()
-        {
-            if (_selected != null && TabPages.Contains(_selected))
-                SelectedTab = _selected;
+            get { return Selected; }
+            set { Selected = value; }
         }
     }
 }
@@ -62,10 +47,8 @@ namespace DevExpress.XtraBars.Navigation
         }
     }
 
-    public class TabPane : TabControl, ISupportInitialize
+    public class TabPane : DeferredSelectionTabControl<NavigationPageBase>
     {
-        private NavigationPageBase _selected;
-
         public TabPane() { Pages = new NavigationPageCollection(this); }
 
         public NavigationPageCollection Pages { get; }
@@ -73,7 +56,22 @@ namespace DevExpress.XtraBars.Navigation
 
         public NavigationPageBase SelectedPage
         {
-            get { return SelectedTab as NavigationPageBase ?? _selected; }
+            get { return Selected; }
+            set { Selected = value; }
+        }
+    }
+}
+
+namespace DevExpress.Utils
+{
+    /// <summary>A tab control whose page may be chosen before it is added: it is shown once it is.</summary>
+    public abstract class DeferredSelectionTabControl<TPage> : TabControl, ISupportInitialize where TPage : TabPage
+    {
+        private TPage _selected;
+
+        protected TPage Selected
+        {
+            get { return SelectedTab as TPage ?? _selected; }
             set
             {
                 _selected = value;

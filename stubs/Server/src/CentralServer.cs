@@ -151,9 +151,7 @@ namespace CentralServerStandIn
             string answer;
             try
             {
-                string body;
-                using (var reader = new StreamReader(req.InputStream, req.ContentEncoding ?? Encoding.UTF8))
-                    body = reader.ReadToEnd();
+                var body = ReadBody(req);
                 var segs = req.Url.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries)
                     .Select(Uri.UnescapeDataString).ToArray();
                 var query = Form(req.Url.Query.TrimStart('?'));
@@ -172,6 +170,18 @@ namespace CentralServerStandIn
                 status = 500;
                 answer = JsonConvert.SerializeObject(new { Message = e.Message });
             }
+            Answer(context, status, answer);
+        }
+
+        internal static string ReadBody(HttpListenerRequest req)
+        {
+            using (var reader = new StreamReader(req.InputStream, req.ContentEncoding ?? Encoding.UTF8))
+                return reader.ReadToEnd();
+        }
+
+        /// <summary>Writes a JSON answer with its status; a client that has gone is ignored.</summary>
+        internal static void Answer(HttpListenerContext context, int status, string answer)
+        {
             try
             {
                 var bytes = Encoding.UTF8.GetBytes(answer ?? "");

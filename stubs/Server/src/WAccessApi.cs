@@ -58,9 +58,7 @@ namespace CentralServerStandIn
             if (!path.StartsWith(Prefix, StringComparison.OrdinalIgnoreCase))
                 return false;
             var segs = path.Substring(Prefix.Length).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-            string body;
-            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                body = reader.ReadToEnd();
+            var body = CentralServer.ReadBody(context.Request);
             int status;
             string answer;
             try
@@ -73,12 +71,7 @@ namespace CentralServerStandIn
                 status = 400;
                 answer = JsonConvert.SerializeObject(Error(e.Message));
             }
-            var bytes = Encoding.UTF8.GetBytes(answer);
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json; charset=utf-8";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            CentralServer.Answer(context, status, answer);
             return true;
         }
 
