@@ -37,6 +37,8 @@ namespace WindowsServiceApp
             {
                 case EnumBiometryPluginType.NorviLioVIRDI:
                 case EnumBiometryPluginType.NorviLioVIRDI_V2:
+                case EnumBiometryPluginType.HVX:
+                case EnumBiometryPluginType.Siscond:
                     return new NorviLio.Virdi.Main(EndpointUrl, ConId, HubUrl, PluginCondoId, Ticket, config, type, forceSync);
                 case EnumBiometryPluginType.NorviLioTELTEVEL:
                     return new NorviLio.Teltevel.Main(EndpointUrl, ConId, HubUrl, PluginCondoId, Ticket, config, forceSync);

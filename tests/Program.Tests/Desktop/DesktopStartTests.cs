@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
 using Program.Tests.Server;
 using Win.Common;
 using Win.Common.API;
@@ -54,6 +55,11 @@ namespace Program.Tests.Desktop
 
                 ui.Click(Field<Button>(form, "btnClose"));
                 Assert.Equal(new[] { "Biometria" }, ui.Run(() => tabs.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray()));
+
+                var added = (string)_central.Server.Save("plugincondo", JObject.FromObject(new { CON_ID = CentralServerFixture.ConId, BPC_DESCRIPTION = "Adicionado no servidor", BPN_ID = "p0000000-0000-0000-0000-000000000001" }))[0]["BPC_ID"];
+                var biometry = ui.Run(() => (BiometryControl)tabs.SelectedTab.Controls[0]);
+                ui.Click(Field<Button>(form, "btnRefresh"));
+                ui.Until(() => biometry.Enabled && biometry.BiometryPluginCondo.Any(p => p.BPC_ID == added), "configuração nova após Atualizar");
                 Assert.Single(ui.Messages);
             }
         }

@@ -4,9 +4,12 @@ using System.Threading.Tasks;
 using CentralServerStandIn;
 using Module.Common.NorviLio;
 using Newtonsoft.Json.Linq;
+using NorviLio;
 using Program.Tests.Server;
 using Program.Tests.WAccess;
+using Win.Common;
 using Win.Common.Model;
+using WindowsServiceApp;
 using Xunit;
 
 namespace Program.Tests.Foracesso
@@ -34,8 +37,12 @@ namespace Program.Tests.Foracesso
         private Task<PluginHost> CondoAsync(object users, object vehicles = null, object accessControls = null) =>
             PluginHost.NewAsync(_central, ForacessoPlugin, ForacessoApi.Prefix, Site.User, Site.Password, users, vehicles, accessControls);
 
-        private static Task SyncAsync(PluginHost host, object[] args = null) =>
-            host.SyncAsync((url, con, bpc, hub, ticket, config, force) => new global::NorviLio.Foracesso.Main(url, con, bpc, hub, ticket, config, force), args);
+        /// <summary>One forced sync of the plug-in that the service host's PluginController makes, with the host's settings.</summary>
+        private async Task SyncAsync(PluginHost host, object[] args = null)
+        {
+            var condo = await new ApiBiometryCondo(_central.Ticket).GetBiometryCondoAsync(host.ConId, host.BpcId);
+            await host.SyncAsync((url, con, bpc, hub, ticket, config, force) => (ProcessData)new PluginController(url, con, hub, bpc, ticket, condo).CreatePlugin(force), args);
+        }
 
         private JObject Visit(string hashId) => Site.Visitas.TryGetValue(hashId, out var visit) ? visit : null;
 

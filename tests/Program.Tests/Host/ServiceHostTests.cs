@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.ServiceProcess;
 using System.Threading.Tasks;
@@ -33,6 +34,13 @@ namespace Program.Tests.Host
             return value;
         }
 
+        /// <summary>The arguments of a process, as /proc gives them (NUL after each), or "" once it has ended.</summary>
+        private static string CommandLine(string procDir)
+        {
+            try { return File.ReadAllText(Path.Combine(procDir, "cmdline")); }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException) { return string.Empty; }
+        }
+
         [Fact]
         public async Task InstalledService_StartsSignsInFindsTheLicenceRefusedAndRunsNothing()
         {
@@ -59,6 +67,7 @@ namespace Program.Tests.Host
 
                 ProjectInstaller.Stop(serviceName);
                 Assert.Equal(ServiceControllerStatus.Stopped, ProjectInstaller.ServiceStatus(serviceName));
+                Assert.DoesNotContain(Directory.GetDirectories("/proc"), d => CommandLine(d).Contains("-m:" + serviceName + "\0"));
             }
             finally
             {

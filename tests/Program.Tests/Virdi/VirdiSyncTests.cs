@@ -3,10 +3,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using Module.Common.NorviLio;
 using Newtonsoft.Json.Linq;
+using NorviLio;
 using Program.Tests.Server;
 using Program.Tests.Teltevel;
 using Win.Common;
 using Win.Common.Model;
+using WindowsServiceApp;
 using Xunit;
 
 namespace Program.Tests.Virdi
@@ -30,19 +32,20 @@ namespace Program.Tests.Virdi
             $"{{\"USR_ID\":\"{id}\",\"USR_FIRSTNAME\":\"{first}\",\"USR_LASTNAME\":\"{last}\",\"USR_ACTIVE\":\"{active}\",\"USR_TAG\":\"{tag}\",\"ROL_ID\":\"{Employee}\"{more}}}";
 
         /// <summary>
-        /// Seeds the Virdi tables and the condo's sync data, then runs one sync from a plug-in
-        /// instance built as the service host builds it.
+        /// Seeds the Virdi tables and the condo's sync data, then runs one sync of the plug-in that
+        /// the service host's PluginController makes for the type.
         /// </summary>
-        private async Task<VendorSync> SyncAsync(string seedSql, string dataJson, params object[] args)
+        private async Task<VendorSync> SyncAsync(string seedSql, string dataJson, EnumBiometryPluginType type = EnumBiometryPluginType.NorviLioVIRDI, params object[] args)
         {
-            var sync = new VendorSync(_central, EnumBiometryPluginType.NorviLioVIRDI, "virdi", "virdi_tests");
+            var sync = new VendorSync(_central, type, "virdi", "virdi_tests");
             sync.Exec(seedSql);
             foreach (var kind in JObject.Parse(dataJson).Properties())
                 sync.Add(kind.Name, kind.Value.ToArray());
             WinAppContext.SelectedCondoId = sync.ConId;
             WinAppContext.SelectedPluginCondo = sync.BpcId;
-            await new global::NorviLio.Virdi.Main(_central.Server.Url, sync.ConId, VendorSync.HubUrl, sync.BpcId, _central.Ticket,
-                await sync.ConfigAsync(), EnumBiometryPluginType.NorviLioVIRDI, true).ExecuteAsync(args.Length == 0 ? null : args);
+            var condo = await new ApiBiometryCondo(_central.Ticket).GetBiometryCondoAsync(sync.ConId, sync.BpcId);
+            await new PluginController(_central.Server.Url, sync.ConId, VendorSync.HubUrl, sync.BpcId, _central.Ticket, condo)
+                .CreatePlugin(true).ExecuteAsync(args.Length == 0 ? null : args);
             Assert.Equal((int)EnumBiometryStatus.Done, sync.Status());
             return sync;
         }
@@ -85,6 +88,22 @@ namespace Program.Tests.Virdi
         }
 
         [Fact]
+        public async Task HvxQueuesNoChangeNotices_SiscondFillsAuthServerAndPassback()
+        {
+            const string seed = "INSERT INTO cAccessGroup (C_Code, C_Name) VALUES ('G1','Geral');";
+            var data = $@"{{""users"":[{User(U1, "Ana", "Lima", 'Y', "111")},{User(U5, "Eva", "Visita", 'Y', "333", $",\"CGV_ID\":\"{G5}\"")}]}}";
+            const string fields = "SELECT L_ID, L_Type, L_AuthValue, L_RegServer, C_PassbackTime IS NOT NULL FROM tUser ORDER BY L_ID";
+
+            var hvx = await SyncAsync(seed, data, EnumBiometryPluginType.HVX);
+            Assert.Equal(new[] { "100001|0|||0", "100002|1|||0" }, hvx.Rows(fields));
+            Assert.Empty(hvx.Rows("SELECT * FROM tChangedInfo"));
+
+            var siscond = await SyncAsync(seed, data, EnumBiometryPluginType.Siscond);
+            Assert.Equal(new[] { "100001|0|73|1|1", "100002|1|72|1|1" }, siscond.Rows(fields));
+            Assert.Equal(2, siscond.Rows("SELECT * FROM tChangedInfo").Count);
+        }
+
+        [Fact]
         public async Task Matching_ByHashKey_OrByIdOnlyForRowsWithoutOne()
         {
             const string L1 = "30100000-0000-0000-0000-000000000000", L2 = "30200000-0000-0000-0000-000000000000", L3 = "30300000-0000-0000-0000-000000000000";
@@ -111,7 +130,7 @@ namespace Program.Tests.Virdi
                 INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}'),(100002,'{U2}');";
             var data = $@"{{""users"":[{User(U1, "Ana", "Lima", 'Y', "111")},{User(U2, "Bruno", "Costa", 'N', "")}]}}";
 
-            var virdi = await SyncAsync(seed, data, new Payload { UserID = U1 });
+            var virdi = await SyncAsync(seed, data, EnumBiometryPluginType.NorviLioVIRDI, new Payload { UserID = U1 });
 
             Assert.Equal(new[] { "100001|Ana Lima", "100002|Bruno" }, virdi.Rows("SELECT L_ID, C_Name FROM tUser ORDER BY L_ID"));
             Assert.Equal(new[] { "111|100001" }, virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard"));

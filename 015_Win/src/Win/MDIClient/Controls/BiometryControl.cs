@@ -672,6 +672,7 @@ namespace Win.MDIClient.Controls
         #region IUserControl implementation
         public void RefreshUserControl()
         {
+            LoadData();
         }
 
         public void ClosingUserControl()
