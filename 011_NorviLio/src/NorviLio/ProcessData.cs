@@ -379,7 +379,7 @@ namespace NorviLio
     public static class XpoExtensions
     {
         /// <summary>
-        /// Marca um registro lido do banco como alterado, para que seja gravado como UPDATE pela chave.
+        /// Marks a record read from the database as changed, so that it is saved as an UPDATE by its key.
         /// </summary>
         public static void SetModified<T>(ref T obj) where T : XPBaseObject
         {

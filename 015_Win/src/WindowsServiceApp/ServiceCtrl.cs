@@ -58,7 +58,7 @@ namespace WindowsServiceApp
         }
 
         /// <summary>
-        /// Os parâmetros que o ProjectInstaller gravou para o serviço.
+        /// The parameters that ProjectInstaller wrote for the service.
         /// </summary>
         public static Dictionary<string, string> ReadParameters(string serviceName)
         {

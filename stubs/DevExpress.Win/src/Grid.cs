@@ -142,13 +142,8 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
-        {
-            PrevFocusedRowHandle = prevFocusedRowHandle;
-            FocusedRowHandle = focusedRowHandle;
-        }
+        public FocusedRowChangedEventArgs(int focusedRowHandle) => FocusedRowHandle = focusedRowHandle;
 
-        public int PrevFocusedRowHandle { get; }
         public int FocusedRowHandle { get; }
     }
 
@@ -333,7 +328,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 finally { _busy = false; }
             }
             if (previous != rowHandle)
-                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, rowHandle));
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(rowHandle));
         }
 
         internal void OnCurrentCellChanged()

@@ -20,7 +20,6 @@ namespace DevExpress.Xpo
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
     public sealed class SizeAttribute : Attribute
     {
-        public const int Unlimited = -1;
         public SizeAttribute(int size) { Size = size; }
         public int Size { get; }
     }

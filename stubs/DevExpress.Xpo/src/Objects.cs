@@ -117,10 +117,9 @@ namespace DevExpress.Xpo
 
     public class ObjectChangeEventArgs : EventArgs
     {
-        public ObjectChangeEventArgs(Session session, object theObject, ObjectChangeReason reason) { Session = session; Object = theObject; Reason = reason; }
+        public ObjectChangeEventArgs(Session session, object theObject, ObjectChangeReason reason) { Session = session; Object = theObject; }
         public Session Session { get; }
         public object Object { get; }
-        public ObjectChangeReason Reason { get; }
     }
 
     public class ObjectManipulationEventArgs : EventArgs

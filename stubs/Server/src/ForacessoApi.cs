@@ -23,10 +23,10 @@ namespace CentralServerStandIn
         private readonly Dictionary<string, JObject> _visitas = new Dictionary<string, JObject>();
 
         /// <summary>The client (Basic credentials of the token request) and the user of the password grant.</summary>
-        public string ClientId { get; set; } = "norvilio";
-        public string ClientSecret { get; set; } = "norvilio-segredo";
-        public string User { get; set; } = "foracesso";
-        public string Password { get; set; } = "foracesso";
+        public string ClientId { get; } = "norvilio";
+        public string ClientSecret { get; } = "norvilio-segredo";
+        public string User { get; } = "foracesso";
+        public string Password { get; } = "foracesso";
 
         /// <summary>The visits stored, by hashID.</summary>
         public Dictionary<string, JObject> Visitas { get { lock (_lock) return _visitas.ToDictionary(v => v.Key, v => (JObject)v.Value.DeepClone()); } }

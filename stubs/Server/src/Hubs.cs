@@ -112,7 +112,7 @@ namespace CentralServerStandIn
             }
         }
 
-        /// <summary>A hub invocation {H, M, A, I}: Join and Leave put the connection in or out of a group.</summary>
+        /// <summary>A hub invocation {H, M, A, I}: Join puts the connection in a group.</summary>
         private static string Invoke(Connection conn, JObject call)
         {
             var hub = ((string)call["H"] ?? "").ToLowerInvariant();
@@ -123,8 +123,6 @@ namespace CentralServerStandIn
             {
                 if (string.Equals(method, "Join", StringComparison.OrdinalIgnoreCase) && args.Count == 1)
                     conn.Groups.Add(hub + "/" + ((string)args[0] ?? "").ToLowerInvariant());
-                else if (string.Equals(method, "Leave", StringComparison.OrdinalIgnoreCase) && args.Count == 1)
-                    conn.Groups.Remove(hub + "/" + ((string)args[0] ?? "").ToLowerInvariant());
                 else
                     return JsonConvert.SerializeObject(new { I = id, E = $"'{method}' method could not be resolved." });
             }

@@ -25,9 +25,9 @@ namespace Program.Tests.AcessoNET
 
         public AcessoNETSyncTests(CentralServerFixture f) => _f = f;
 
-        private VendorSync NewSync(string cnpj = null)
+        private async Task<VendorSync> NewSyncAsync(string cnpj = null)
         {
-            var s = new VendorSync(_f, EnumBiometryPluginType.NorviLioAcessoNET, "acessonet", "acessonet", !_created, cnpj);
+            var s = await VendorSync.NewAsync(_f, EnumBiometryPluginType.NorviLioAcessoNET, "acessonet", "acessonet", !_created, cnpj);
             _created = true;
             return s;
         }
@@ -42,7 +42,7 @@ namespace Program.Tests.AcessoNET
         [Fact]
         public async Task Sync_WritesIntegrationRows_AndSendsExitTimesAfterTheRun()
         {
-            var s = NewSync("12345678000199");
+            var s = await NewSyncAsync("12345678000199");
             s.Exec($"insert into integracao_externa {Fields} values ('CNTT_aj2', 'Bruno', 0,0,0,0,0,0,0), ('CNTT_aj3', 'Carla', 0,0,0,0,0,0,0), ('#99001', 'Antigo', 0,0,0,0,0,0,0);" +
                    "insert into PESSOAS (ID, N_IDENTIFICADOR) values (9001, '4455');" +
                    "insert into EVENTOS_ACESSOS (PESSOA_ID, DATA, HORA, TIPO_ACESSO) values (9001, '2024-05-10', 52205, 2);");
@@ -75,7 +75,7 @@ namespace Program.Tests.AcessoNET
         [Fact]
         public async Task PartialSync_TakesClassAndLevelFromExtendedParams_CutsTags_InsertsAKeyOnce_AndRemovesNobody()
         {
-            var s = NewSync();
+            var s = await NewSyncAsync();
             s.Exec($"insert into integracao_externa {Fields} values ('#77001', 'Resto', 0,0,0,0,0,0,0)");
             s.Add("users",
                 User("ar-1", "Rita", "ar1", "123456789012345678901234",

@@ -18,19 +18,13 @@ namespace Program.Tests.Desktop
 {
     /// <summary>The Biometry panel (jobs 14 to 16) through its own handlers, against the central server stand-in.</summary>
     [Collection("CentralServer")]
-    public class BiometryPanelTests : IDisposable
+    public class BiometryPanelTests : CondoPanelTests
     {
-        private const string ConId = Condo;
         private const string Virdi = "p0000000-0000-0000-0000-000000000001";
-        private readonly CentralServerFixture _central;
 
-        public BiometryPanelTests(CentralServerFixture central)
+        public BiometryPanelTests(CentralServerFixture central) : base(central)
         {
-            _central = central;
-            Win.Common.WinAppContext.SelectedCondoId = ConId;
         }
-
-        public void Dispose() => Win.Common.WinAppContext.SelectedCondoId = CentralServerFixture.ConId;
 
         private static DesktopUi Open(out BiometryControl panel)
         {
@@ -46,12 +40,6 @@ namespace Program.Tests.Desktop
             view.FocusedRowHandle = Enumerable.Range(0, 1000).First(h => view.GetRow(h) is T row && match(row));
             return (T)view.GetRow(view.FocusedRowHandle);
         });
-
-        private async Task<BiometryPluginCondo> SavedPluginAsync(string description)
-        {
-            var config = await new ApiDBConfgClient(_central.Ticket).PostDBConfiClientAsync(new BiometryDBConfgClient { CON_ID = ConId, BCC_DESCRIPTION = description, BCC_SERVER = "127.0.0.1", Type = 1 });
-            return await new ApiPluginCondo(_central.Ticket).PostPluginCondoAsync(new BiometryPluginCondo { CON_ID = ConId, BPC_DESCRIPTION = description, BCC_ID = config.BCC_ID, BPN_ID = Virdi });
-        }
 
         [Fact]
         public async Task Connections_DatabaseAndApi_AreAddedEditedSavedAndRemoved_AndADatabaseWithoutUserIsRefused()
@@ -140,7 +128,8 @@ namespace Program.Tests.Desktop
         [Fact]
         public async Task Status_OfTheChosenPlugIn_ShowsTheSyncInProgressAndThenItsLastDate()
         {
-            var pluginCondo = await SavedPluginAsync("Status da catraca");
+            var pluginCondo = await _central.SavePluginCondoAsync(new BiometryPluginCondo { CON_ID = ConId, BPC_DESCRIPTION = "Status da catraca", BPN_ID = Virdi },
+                new BiometryDBConfgClient { BCC_DESCRIPTION = "Status da catraca", BCC_SERVER = "127.0.0.1", Type = 1 });
             var condos = new ApiBiometryCondo(_central.Ticket);
             var condo = await condos.GetBiometryCondoAsync(ConId, pluginCondo.BPC_ID);
             condo.BCD_STATUS_SYNC = (int)EnumBiometryStatus.InProgress;

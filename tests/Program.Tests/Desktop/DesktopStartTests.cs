@@ -1,6 +1,7 @@
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
-using Newtonsoft.Json.Linq;
+using Module.Common.NorviLio;
 using Program.Tests.Server;
 using Win.Common;
 using Win.Common.API;
@@ -20,7 +21,7 @@ namespace Program.Tests.Desktop
         public DesktopStartTests(CentralServerFixture central) => _central = central;
 
         [Fact]
-        public void SignIn_FailsWhileTheServerIsDown_ThenChoosesTheCondoAndOpensThePanels()
+        public async Task SignIn_FailsWhileTheServerIsDown_ThenChoosesTheCondoOpensRefreshesAndClosesThePanels()
         {
             using (var ui = new DesktopUi(() => new MainForm()))
             {
@@ -56,7 +57,7 @@ namespace Program.Tests.Desktop
                 ui.Click(Field<Button>(form, "btnClose"));
                 Assert.Equal(new[] { "Biometria" }, ui.Run(() => tabs.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray()));
 
-                var added = (string)_central.Server.Save("plugincondo", JObject.FromObject(new { CON_ID = CentralServerFixture.ConId, BPC_DESCRIPTION = "Adicionado no servidor", BPN_ID = "p0000000-0000-0000-0000-000000000001" }))[0]["BPC_ID"];
+                var added = (await _central.SavePluginCondoAsync(new BiometryPluginCondo { CON_ID = CentralServerFixture.ConId, BPC_DESCRIPTION = "Adicionado no servidor", BPN_ID = "p0000000-0000-0000-0000-000000000001" })).BPC_ID;
                 var biometry = ui.Run(() => (BiometryControl)tabs.SelectedTab.Controls[0]);
                 ui.Click(Field<Button>(form, "btnRefresh"));
                 ui.Until(() => biometry.Enabled && biometry.BiometryPluginCondo.Any(p => p.BPC_ID == added), "configuração nova após Atualizar");

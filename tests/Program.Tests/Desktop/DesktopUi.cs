@@ -118,4 +118,22 @@ namespace Program.Tests.Desktop
 
         public void Dispose() => Run(() => Form.Close());
     }
+
+    /// <summary>
+    /// A panel test on the panel tests' condominium (DesktopUi.Condo): the session's condominium
+    /// while it runs, the fixture's again after it.
+    /// </summary>
+    public abstract class CondoPanelTests : IDisposable
+    {
+        protected const string ConId = DesktopUi.Condo;
+        protected readonly Server.CentralServerFixture _central;
+
+        protected CondoPanelTests(Server.CentralServerFixture central)
+        {
+            _central = central;
+            Win.Common.WinAppContext.SelectedCondoId = ConId;
+        }
+
+        public void Dispose() => Win.Common.WinAppContext.SelectedCondoId = Server.CentralServerFixture.ConId;
+    }
 }

@@ -21,19 +21,13 @@ namespace Program.Tests.Desktop
     /// configuration through sc (jobs 17, 18) and the logs tab (job 19).
     /// </summary>
     [Collection("CentralServer")]
-    public class PanelTests : IDisposable
+    public class PanelTests : CondoPanelTests
     {
-        private const string ConId = Condo;
         private const string Brother = "p0000000-0000-0000-0000-000000000100";
-        private readonly CentralServerFixture _central;
 
-        public PanelTests(CentralServerFixture central)
+        public PanelTests(CentralServerFixture central) : base(central)
         {
-            _central = central;
-            Win.Common.WinAppContext.SelectedCondoId = ConId;
         }
-
-        public void Dispose() => Win.Common.WinAppContext.SelectedCondoId = CentralServerFixture.ConId;
 
         [Fact]
         public async Task Printers_AreAddedEditedSavedAndRemoved()
@@ -68,10 +62,9 @@ namespace Program.Tests.Desktop
         public async Task Service_OfTheChosenConfiguration_IsInstalledStartedStoppedAndRemovedThroughSc(Type panelType, string bpnId)
         {
             var name = "Servico" + panelType.Name;
-            var config = await new ApiDBConfgClient(_central.Ticket).PostDBConfiClientAsync(new BiometryDBConfgClient { CON_ID = ConId, BCC_DESCRIPTION = name, Type = 2 });
-            var pluginCondo = await new ApiPluginCondo(_central.Ticket).PostPluginCondoAsync(new BiometryPluginCondo { CON_ID = ConId, BPC_DESCRIPTION = name, BCC_ID = config.BCC_ID, BPN_ID = bpnId });
+            var pluginCondo = await _central.SavePluginCondoAsync(new BiometryPluginCondo { CON_ID = ConId, BPC_DESCRIPTION = name, BPN_ID = bpnId }, new BiometryDBConfgClient { BCC_DESCRIPTION = name, Type = 2 });
             var path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", System.IO.Path.Combine(Repository(), "stubs", "sc") + ":" + path);
+            Environment.SetEnvironmentVariable("PATH", CentralServerFixture.Repository("stubs", "sc") + ":" + path);
             Environment.SetEnvironmentVariable("SC_STATE_DIR", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "program-sc-tests"));
             try
             {
@@ -111,14 +104,6 @@ namespace Program.Tests.Desktop
                 ui.Click(Field<Control>(panel, "btnRefreshLogs"));
                 ui.Until(() => grid.DataSource is List<BiometryLog> logs && logs.Any(l => l.BLG_DESC == text && l.BLG_DATE != null), "logs do condomínio");
             }
-        }
-
-        private static string Repository()
-        {
-            for (var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-                if (System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "sc")))
-                    return dir.FullName;
-            throw new System.IO.DirectoryNotFoundException("stubs/sc");
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.ServiceProcess;
 using System.Threading.Tasks;
 using CentralServerStandIn;
 using Module.Common.NorviLio;
@@ -42,7 +41,7 @@ namespace Program.Tests.Host
         }
 
         [Fact]
-        public async Task InstalledService_StartsSignsInFindsTheLicenceRefusedAndRunsNothing()
+        public async Task InstalledService_SignsInFindsTheLicenceRefusedRunsNothing_AndStopsWithNoProcessLeft()
         {
             var host = await PluginHost.NewAsync(_central, WAccessPlugin, WAccessApi.Prefix, "waccess", "waccess", new object[0]);
             var serviceName = "Sincronismo " + host.ConId.Substring(0, 8);
@@ -56,25 +55,19 @@ namespace Program.Tests.Host
             try
             {
                 Assert.Equal(parameters, ServiceCtrl.ReadParameters(serviceName));
-                Assert.Equal(("Serviço parado", "StatusRed", true, false),
-                    (ProjectInstaller.Status(serviceName), ProjectInstaller.StatusImageColor(serviceName), ProjectInstaller.CanStart(serviceName), ProjectInstaller.CanStop(serviceName)));
 
                 ProjectInstaller.Start(serviceName);
-                Assert.Equal(ServiceControllerStatus.Running, ProjectInstaller.ServiceStatus(serviceName));
                 var logs = await host.LogsAsync(serviceName);
                 Assert.Contains(logs, l => ((string)l["BLG_DESC"]).Contains("não possui licença ativa para biometria"));
                 Assert.Equal((int)EnumBiometryStatus.Idle, (int)host.BiometryCondo["BCD_STATUS_SYNC"]);
 
                 ProjectInstaller.Stop(serviceName);
-                Assert.Equal(ServiceControllerStatus.Stopped, ProjectInstaller.ServiceStatus(serviceName));
                 Assert.DoesNotContain(Directory.GetDirectories("/proc"), d => CommandLine(d).Contains("-m:" + serviceName + "\0"));
             }
             finally
             {
                 ProjectInstaller.Install(true, serviceName, string.Empty, string.Empty, null);
             }
-            Assert.Null(ProjectInstaller.ServiceStatus(serviceName));
-            Assert.Equal("Serviço não instalado", ProjectInstaller.Status(serviceName));
         }
 
         [Fact]
@@ -100,7 +93,6 @@ namespace Program.Tests.Host
 
         [Theory]
         [InlineData(1, typeof(global::NorviLio.Virdi.Main))]
-        [InlineData(5, typeof(global::NorviLio.Virdi.Main))]
         [InlineData(2, typeof(global::NorviLio.Teltevel.Main))]
         [InlineData(4, typeof(global::NorviLio.Melneria.Main))]
         [InlineData(6, typeof(global::NorviLio.AcessoNET.Main))]

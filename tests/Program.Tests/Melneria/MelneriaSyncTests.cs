@@ -31,9 +31,9 @@ namespace Program.Tests.Melneria
         private static string Schedule(string accId, string usrId, string hourStart) =>
             $"{{\"ACC_ID\":\"{accId}\",\"USR_ID\":\"{usrId}\",\"HOUR_START\":\"{hourStart}\",\"HOUR_END\":\"22:00\",\"ACC_SUNDAY\":\"N\"}}";
 
-        private VendorSync NewSync(string data)
+        private async Task<VendorSync> NewSyncAsync(string data)
         {
-            var sync = new VendorSync(_central, EnumBiometryPluginType.NorviLioMelneria, "melneria", "melneria_tests", provider: ConnectionProviderType.MySqlConnectionProvider);
+            var sync = await VendorSync.NewAsync(_central, EnumBiometryPluginType.NorviLioMelneria, "melneria", "melneria_tests", provider: ConnectionProviderType.MySqlConnectionProvider);
             Data(sync, data);
             return sync;
         }
@@ -60,7 +60,7 @@ namespace Program.Tests.Melneria
         [Fact]
         public async Task Sync_WritesUsersAndSchedulesAndCallsTheProcedure()
         {
-            var sync = NewSync($@"{{""users"":[
+            var sync = await NewSyncAsync($@"{{""users"":[
                 {User(M1, "Lima", "\"Y\"", "12.300-01", ",\"CNU_NUMBER\":101,\"UST_ID\":\"c5aaeac7-7495-11e7-a25d-6c0b8496fd45\"")},
                 {User(M2, "Costa", "null", "")},
                 {User(M3, "Dias", "\"Y\"", "555")},
@@ -90,7 +90,7 @@ namespace Program.Tests.Melneria
         [Fact]
         public async Task PartialSync_TouchesOnlyTheUsersOfThePayload()
         {
-            var sync = NewSync($@"{{""users"":[{User(M1, "Lima", "\"Y\"", "")},{User(M2, "Costa", "\"Y\"", "")}],
+            var sync = await NewSyncAsync($@"{{""users"":[{User(M1, "Lima", "\"Y\"", "")},{User(M2, "Costa", "\"Y\"", "")}],
               ""accesscontrols"":[{Schedule("A1", M1, "06:00")},{Schedule("A2", M2, "08:00")}]}}");
             await SyncAsync(sync);
             Data(sync, $@"{{""users"":[{User(M1, "Souza", "\"Y\"", "")},{User(M2, "Silva", "\"Y\"", "")}]}}");

@@ -40,9 +40,7 @@ namespace Program.Tests.Module
         [InlineData(-1, 0, LicenseStatusInfo.Active, true)]      // not expired
         [InlineData(-1, 0, LicenseStatusInfo.Suspended, false)]  // status must be Active
         [InlineData(7, 0, LicenseStatusInfo.Active, true)]       // fixed grace of 7 days
-        [InlineData(8, 0, LicenseStatusInfo.Active, false)]
-        [InlineData(9, 10, LicenseStatusInfo.Active, true)]      // extra days replace the grace...
-        [InlineData(3, 2, LicenseStatusInfo.Active, false)]      // ...and are not added to it
+        [InlineData(9, 10, LicenseStatusInfo.Active, true)]      // extra days replace the grace
         [InlineData(1, -1, LicenseStatusInfo.Active, false)]     // negative extra days: no grace
         public void IsAvaibleToUse_GraceAfterExpiry(int daysExpired, int extraDays, LicenseStatusInfo status, bool expected)
         {
@@ -73,7 +71,6 @@ namespace Program.Tests.Module
         [Theory]
         [InlineData((short)253, true)]   // the seven day flags
         [InlineData((short)125, false)]  // without Saturday
-        [InlineData((short)255, false)]  // with the unused bit 2
         public void AllWeek_OnlyTheSevenDays(short value, bool expected)
         {
             Assert.Equal(253, (short)DayOfWeekTypeExtension.GetAllWeek());

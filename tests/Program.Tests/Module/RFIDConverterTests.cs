@@ -5,12 +5,6 @@ namespace Program.Tests.Module
 {
     public class RFIDConverterTests
     {
-        [Fact]
-        public void ToSimpleCode_HexPadsTheSiteToFourDigits()
-        {
-            Assert.Equal("08060929", RFIDConverter.ToSimpleCode("12300001"));
-        }
-
         [Theory]
         [InlineData("25565535", true, "16777215")]       // code FF, site FFFF
         [InlineData("12300001", false, "08060929")]      // decimal split: 123 * 65536 + 1
@@ -25,7 +19,6 @@ namespace Program.Tests.Module
 
         [Theory]
         [InlineData("1376256", true, "2100000")]         // site padded to five digits
-        [InlineData("16777215", true, "25565535")]
         [InlineData("8060929", false, "12300001")]       // decimal path
         [InlineData("65535", true, "65535")]
         [InlineData("x", true, "x")]

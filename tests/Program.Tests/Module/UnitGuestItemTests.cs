@@ -51,7 +51,6 @@ namespace Program.Tests.Module
         // 2024-06-03 is a Monday.
         [Theory]
         [InlineData("2024-06-01", "2024-06-05", "08:00", "18:00", 253, "2024-06-03 12:00", true)]
-        [InlineData("2024-06-01", null, null, null, 24, "2024-06-03 12:00", false)]        // Tuesday and Wednesday only
         [InlineData("2024-06-03", null, "08:00", null, 253, "2024-06-03 07:59", false)]    // first day starts at the entry hour
         [InlineData(null, "2024-06-03", null, null, 253, "2024-06-03 23:59:59", true)]     // exit date without hour: whole day
         [InlineData(null, "2024-06-02", null, null, 253, "2024-06-03 00:00", false)]

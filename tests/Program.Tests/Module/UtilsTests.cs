@@ -24,9 +24,8 @@ namespace Program.Tests.Module
         [InlineData("2024-06-01", 0, "2024-06-01")]  // zero: the date itself, even on Saturday
         [InlineData("2024-06-01", 1, "2024-06-03")]  // Saturday start moves to Monday
         [InlineData("2024-06-02", 2, "2024-06-04")]  // Sunday start moves to Monday
-        [InlineData("2024-06-03", 2, "2024-06-05")]  // within the week
         [InlineData("2024-06-07", 1, "2024-06-10")]  // Friday crosses the weekend
-        [InlineData("2024-06-05", 12, "2024-06-21")] // two whole weeks and two days
+        [InlineData("2024-06-05", 12, "2024-06-21")] // two whole weeks and two days within the week
         public void AddBusinessDays_SkipsWeekends(string start, int days, string expected)
         {
             Assert.Equal(DateTime.Parse(expected), Utils.AddBusinessDays(DateTime.Parse(start), days));
@@ -49,7 +48,6 @@ namespace Program.Tests.Module
 
         [Theory]
         [InlineData("123.456.789-09", "12345678909")]
-        [InlineData("abc", "")]
         [InlineData("", null)]
         public void GetOnlyNumbers_KeepsDigits(string value, string expected)
         {

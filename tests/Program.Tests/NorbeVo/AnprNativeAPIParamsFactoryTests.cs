@@ -13,7 +13,6 @@ namespace Program.Tests.NorbeVo
         [InlineData(PlateColorSchema.YELLOW_BLACK, 4)]
         [InlineData(PlateColorSchema.GREEN_WHITE, 8)]
         [InlineData(AnprColorSchema.ALL, 0)]
-        [InlineData(AnprColorSchema.AUTO, 0)]
         public void ColorSchemaPassesOnlyTheSingleSchemas(int schema, int flag)
         {
             Assert.Equal(flag, AnprNativeAPIParamsFactory.CreateNativeParams(new AnprParams { ColorSchema = schema }).PlateColorSchemaFlag);

@@ -42,28 +42,14 @@ namespace Program.Tests.NorviLio
 
         private async Task<string> NewPluginCondoAsync()
         {
-            var config = await new ApiDBConfgClient(_central.Ticket).PostDBConfiClientAsync(new BiometryDBConfgClient { CON_ID = ConId, BCC_SERVER = "127.0.0.1", Type = 2 });
-            var pluginCondo = await new ApiPluginCondo(_central.Ticket).PostPluginCondoAsync(new BiometryPluginCondo { CON_ID = ConId, BPC_DESCRIPTION = Guid.NewGuid().ToString(), BCC_ID = config.BCC_ID, BPN_ID = "p0000000-0000-0000-0000-000000000007" });
+            var pluginCondo = await _central.SavePluginCondoAsync(new BiometryPluginCondo { CON_ID = ConId, BPC_DESCRIPTION = Guid.NewGuid().ToString(), BPN_ID = "p0000000-0000-0000-0000-000000000007" },
+                new BiometryDBConfgClient { BCC_SERVER = "127.0.0.1", Type = 2 });
             return pluginCondo.BPC_ID;
         }
 
         private Task<BiometryCondo> StatusAsync(string pluginCondoId) => new ApiBiometryCondo(_central.Ticket).GetBiometryCondoAsync(ConId, pluginCondoId);
 
         private bool Logged(string text) => _central.Server.Records("biometrylog").Any(l => ((string)l["BLG_DESC"] ?? "").Contains(text));
-
-        [Fact]
-        public async Task Sync_PostsStartWhileRunningAndFinishAfter()
-        {
-            var pluginCondoId = await NewPluginCondoAsync();
-            var sync = new RecordingSync(pluginCondoId, _central.Ticket, false);
-
-            await sync.ExecuteAsync();
-
-            Assert.Equal((int)EnumBiometryStatus.InProgress, sync.StatusWhileRunning);
-            var condo = await StatusAsync(pluginCondoId);
-            Assert.Equal((int)EnumBiometryStatus.Done, condo.BCD_STATUS_SYNC);
-            Assert.True(DateTime.Now - condo.BCD_START_SYNC < TimeSpan.FromMinutes(1));
-        }
 
         [Fact]
         public async Task Sync_RefusedWhileAnotherRunsUnlessForced()
@@ -86,13 +72,14 @@ namespace Program.Tests.NorviLio
         }
 
         [Fact]
-        public async Task Sync_FailureIsLoggedToTheServerAndTheRunFinished()
+        public async Task Sync_PostsStartWhileRunning_AndAFailureIsLoggedAndTheRunFinished()
         {
             var pluginCondoId = await NewPluginCondoAsync();
             var sync = new RecordingSync(pluginCondoId, _central.Ticket, false) { Failure = new InvalidOperationException("falha do dispositivo " + pluginCondoId) };
 
             await sync.ExecuteAsync();
 
+            Assert.Equal((int)EnumBiometryStatus.InProgress, sync.StatusWhileRunning);
             Assert.True(Logged("falha do dispositivo " + pluginCondoId));
             Assert.Equal((int)EnumBiometryStatus.Done, (await StatusAsync(pluginCondoId)).BCD_STATUS_SYNC);
         }

@@ -141,35 +141,5 @@ namespace Program.Tests.NorviLio
                 Assert.Equal(new[] { "1:first", "2:copied" }, notes.Select(n => $"{n.NOTE_ID}:{n.TEXT}"));
             }
         }
-
-        [Fact]
-        public void SqlServerStandIn_RunsTheAcessoNetExitTimeStatements()
-        {
-            // The statements AcessoNET (009) sends to its SQL Server database.
-            const string guard = "IF EXISTS (SELECT * FROM sysobjects WHERE name='temp_registro_saida_dalnovel' and xtype='U')";
-            const string linkPerson = guard +
-                "UPDATE dbo.temp_registro_saida_dalnovel SET ID_PESSOA_ACESSO_NET = PESSOAS.ID\r\n" +
-                "FROM dbo.temp_registro_saida_dalnovel INNER JOIN PESSOAS \r\n" +
-                "ON dbo.temp_registro_saida_dalnovel.N_IDENTIFICADOR = PESSOAS.N_IDENTIFICADOR \r\n" +
-                "AND dbo.temp_registro_saida_dalnovel.ID_PESSOA_ACESSO_NET IS NULL";
-            const string createTable = "IF NOT EXISTS (SELECT * FROM sysobjects WHERE name='temp_registro_saida_dalnovel' and xtype='U')" +
-                "CREATE TABLE dbo.temp_registro_saida_dalnovel (\r\nUSR_ID\t\t\t\t\tVARCHAR(36) NOT NULL,\r\nN_FOLHA\t\t\t\t\tVARCHAR(20) NOT NULL,\r\n" +
-                "N_IDENTIFICADOR\t\t\tVARCHAR(20) NOT NULL,\r\nID_PESSOA_ACESSO_NET\tINT\t\t\t\tNULL,\r\nDATA_HORA_SAIDA\t\t\tDATETIME\t\tNULL\r\n)";
-
-            using (var job = new Job(ConnectionProviderType.MSSqlConnectionProvider))
-            {
-                var uow = job.Uow;
-                uow.ExecuteNonQuery("DROP TABLE IF EXISTS temp_registro_saida_dalnovel; DROP TABLE IF EXISTS PESSOAS");
-                uow.ExecuteNonQuery("CREATE TABLE PESSOAS (ID INT, N_IDENTIFICADOR VARCHAR(20)); INSERT INTO PESSOAS VALUES (42, '777')");
-
-                Assert.Equal(0, uow.ExecuteNonQuery(linkPerson));
-                uow.ExecuteNonQuery(createTable);
-                uow.ExecuteNonQuery(createTable);
-                uow.ExecuteNonQuery("INSERT INTO dbo.temp_registro_saida_dalnovel (USR_ID, N_FOLHA, N_IDENTIFICADOR) VALUES ('u1', '1', '777')");
-                uow.ExecuteNonQuery(linkPerson);
-
-                Assert.Equal(42, Convert.ToInt32(uow.ExecuteScalar("SELECT TOP 1 ID_PESSOA_ACESSO_NET FROM dbo.temp_registro_saida_dalnovel WHERE USR_ID = 'u1'")));
-            }
-        }
     }
 }

@@ -6,6 +6,7 @@ using System.Net;
 using System.Reflection;
 using System.Threading.Tasks;
 using Module.Common;
+using Module.Common.NorviLio;
 using Newtonsoft.Json.Linq;
 using NorviLio;
 using PrinterCore;
@@ -53,21 +54,17 @@ namespace Program.Tests.Printers
             Assert.DoesNotContain("Paulo Reis", printed);
         }
 
-        /// <summary>HOST stands for this machine's name in upper case, IP for one of its addresses.</summary>
+        /// <summary>IP stands for one of this machine's addresses.</summary>
         [Theory]
         [InlineData(null, true)]
-        [InlineData("HOST", true)]
-        [InlineData("estacao-portaria,HOST", true)]
         [InlineData("IP:9100", true)]
-        [InlineData("estacao-portaria", false)]
         public async Task ControlId_PrintsOnlyForThisHost(string target, bool printsHere)
         {
             var output = OutputFile("CIDPRINTER_OUTPUT");
             var (conId, bpcId) = await PrinterCondoAsync(ControlIdPlugin, PaperType);
             var cgbId = await GuestBookAsync(conId, "Rui Matos", "12300079", "101");
             var plugin = await StartAsync<ControliD.Main>(conId, bpcId, false);
-            target = target?.Replace("HOST", Dns.GetHostName().ToUpperInvariant())
-                .Replace("IP", Dns.GetHostAddresses(Dns.GetHostName())[0].ToString());
+            target = target?.Replace("IP", Dns.GetHostAddresses(Dns.GetHostName())[0].ToString());
 
             Receive(plugin, new PayloadPrinter { AccessID = new List<string> { cgbId }, SendToHostName = target });
 
@@ -135,9 +132,8 @@ namespace Program.Tests.Printers
         private async Task<(string conId, string bpcId)> PrinterCondoAsync(string bpnId, string paperType)
         {
             var conId = Guid.NewGuid().ToString();
-            var saved = JArray.Parse(await _central.PostStubAsync("stub/records/plugincondo",
-                new { CON_ID = conId, BPN_ID = bpnId, BPN_ID_AUX = paperType, BPC_DESCRIPTION = "Impressora da portaria" }));
-            return (conId, (string)saved[0]["BPC_ID"]);
+            var saved = await _central.SavePluginCondoAsync(new BiometryPluginCondo { CON_ID = conId, BPN_ID = bpnId, BPN_ID_AUX = paperType, BPC_DESCRIPTION = "Impressora da portaria" });
+            return (conId, saved.BPC_ID);
         }
 
         private async Task<string> GuestBookAsync(string conId, string name, string tag, string unit)

@@ -1,10 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using CentralServerStandIn;
+using Module.Common.NorviLio;
 using Newtonsoft.Json;
+using NorviLio;
 using Win.Client;
 using Win.Common;
 using Win.Common.API;
@@ -27,7 +30,7 @@ namespace Program.Tests.Server
 
         public CentralServerFixture()
         {
-            Server = new CentralServer(CentralServer.FreePrefix(), DataFile()).Start();
+            Server = new CentralServer(CentralServer.FreePrefix(), Repository("stubs", "Server", "data.json")).Start();
             APIResource.EndpointUrl = Server.Url;
             Ticket = new TokenProxy().RequestToken(new AuthRequest { User = "sindico", Password = "sindico123" });
             WinAppContext.SetAuthTicket(Ticket);
@@ -45,15 +48,27 @@ namespace Program.Tests.Server
             }
         }
 
-        private static string DataFile()
+        /// <summary>
+        /// Stores a plug-in configuration through the program's API clients, after its connection
+        /// configuration when one is given, and answers it as the server does.
+        /// </summary>
+        public async Task<BiometryPluginCondo> SavePluginCondoAsync(BiometryPluginCondo pluginCondo, BiometryDBConfgClient connection = null)
+        {
+            if (connection != null)
+            {
+                connection.CON_ID = pluginCondo.CON_ID;
+                pluginCondo.BCC_ID = (await new ApiDBConfgClient(Ticket).PostDBConfiClientAsync(connection)).BCC_ID;
+            }
+            return await new ApiPluginCondo(Ticket).PostPluginCondoAsync(pluginCondo);
+        }
+
+        /// <summary>A path in the repository, whose folder is found by walking up from the test assembly's.</summary>
+        public static string Repository(params string[] path)
         {
             for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                var file = Path.Combine(dir.FullName, "stubs", "Server", "data.json");
-                if (File.Exists(file))
-                    return file;
-            }
-            throw new FileNotFoundException("stubs/Server/data.json");
+                if (Directory.Exists(Path.Combine(dir.FullName, "stubs")))
+                    return Path.Combine(new[] { dir.FullName }.Concat(path).ToArray());
+            throw new DirectoryNotFoundException("stubs");
         }
 
         public void Dispose() => Server.Stop();

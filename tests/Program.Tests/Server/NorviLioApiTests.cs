@@ -22,8 +22,8 @@ namespace Program.Tests.Server
 
         private async Task<BiometryPluginCondo> NewPluginCondoAsync(string description)
         {
-            var config = await new ApiDBConfgClient(_central.Ticket).PostDBConfiClientAsync(new BiometryDBConfgClient { CON_ID = ConId, BCC_DESCRIPTION = description, BCC_SERVER = "127.0.0.1", Type = 2 });
-            return await new ApiPluginCondo(_central.Ticket).PostPluginCondoAsync(new BiometryPluginCondo { CON_ID = ConId, BPC_DESCRIPTION = description, BCC_ID = config.BCC_ID, BPN_ID = ControliD, BPN_ID_AUX = "p0000000-0000-0000-0000-000000000130" });
+            return await _central.SavePluginCondoAsync(new BiometryPluginCondo { CON_ID = ConId, BPC_DESCRIPTION = description, BPN_ID = ControliD, BPN_ID_AUX = "p0000000-0000-0000-0000-000000000130" },
+                new BiometryDBConfgClient { BCC_DESCRIPTION = description, BCC_SERVER = "127.0.0.1", Type = 2 });
         }
 
         [Fact]

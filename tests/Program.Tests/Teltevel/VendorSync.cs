@@ -23,25 +23,28 @@ namespace Program.Tests.Teltevel
         private readonly CentralServerFixture _f;
 
         public string ConId { get; } = Guid.NewGuid().ToString();
-        public string BpcId { get; } = Guid.NewGuid().ToString();
+        public string BpcId { get; private set; }
         public string Database { get; }
 
-        public VendorSync(CentralServerFixture f, EnumBiometryPluginType type, string sqlFile, string database, bool create = true, string cnpj = null,
-                          ConnectionProviderType provider = ConnectionProviderType.MSSqlConnectionProvider)
+        private VendorSync(CentralServerFixture f, string database)
         {
             _f = f;
             Database = database;
+        }
+
+        public static async Task<VendorSync> NewAsync(CentralServerFixture f, EnumBiometryPluginType type, string sqlFile, string database, bool create = true, string cnpj = null,
+                          ConnectionProviderType provider = ConnectionProviderType.MSSqlConnectionProvider)
+        {
             if (create)
                 using (var con = Open(null))
-                    Run(con, $"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; USE {database};\n" + File.ReadAllText(SqlFile(sqlFile)));
-            var bcc = Guid.NewGuid().ToString();
-            f.Server.Save("dbconficlient", JObject.FromObject(new BiometryDBConfgClient
-            {
-                BCC_ID = bcc, CON_ID = ConId, BCC_PROVIDER = (int)provider, Type = 1,
-                BCC_SERVER = "127.0.0.1", BCC_INSTANCE = database, BCC_USER = "program", BCC_PASSWORD = "program",
-            }));
+                    Run(con, $"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; USE {database};\n" + File.ReadAllText(CentralServerFixture.Repository("stubs", "sql", sqlFile + ".sql")));
+            var sync = new VendorSync(f, database);
             var bpn = (string)f.Server.Records("biometryplugin").First(p => (int)p["BPN_TYPE"] == (int)type)["BPN_ID"];
-            f.Server.Save("plugincondo", JObject.FromObject(new BiometryPluginCondo { BPC_ID = BpcId, CON_ID = ConId, BCC_ID = bcc, BPN_ID = bpn, BPN_AUX_EMP_CNPJ = cnpj }));
+            sync.BpcId = (await f.SavePluginCondoAsync(new BiometryPluginCondo { CON_ID = sync.ConId, BPN_ID = bpn, BPN_AUX_EMP_CNPJ = cnpj }, new BiometryDBConfgClient
+            {
+                BCC_PROVIDER = (int)provider, Type = 1, BCC_SERVER = "127.0.0.1", BCC_INSTANCE = database, BCC_USER = "program", BCC_PASSWORD = "program",
+            })).BPC_ID;
+            return sync;
         }
 
         /// <summary>Stores records of one kind (users, vehicles, guestbooks) in this condominium.</summary>
@@ -89,17 +92,6 @@ namespace Program.Tests.Teltevel
         {
             using (var cmd = new MySqlCommand(sql, con))
                 cmd.ExecuteNonQuery();
-        }
-
-        private static string SqlFile(string name)
-        {
-            for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                var file = Path.Combine(dir.FullName, "stubs", "sql", name + ".sql");
-                if (File.Exists(file))
-                    return file;
-            }
-            throw new FileNotFoundException($"stubs/sql/{name}.sql");
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Program.Tests.Virdi
         /// </summary>
         private async Task<VendorSync> SyncAsync(string seedSql, string dataJson, EnumBiometryPluginType type = EnumBiometryPluginType.NorviLioVIRDI, params object[] args)
         {
-            var sync = new VendorSync(_central, type, "virdi", "virdi_tests");
+            var sync = await VendorSync.NewAsync(_central, type, "virdi", "virdi_tests");
             sync.Exec(seedSql);
             foreach (var kind in JObject.Parse(dataJson).Properties())
                 sync.Add(kind.Name, kind.Value.ToArray());

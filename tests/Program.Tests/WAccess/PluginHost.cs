@@ -29,14 +29,9 @@ namespace Program.Tests.WAccess
             object users, object vehicles = null, object accessControls = null)
         {
             var host = new PluginHost(central);
-            var config = await new ApiDBConfgClient(central.Ticket).PostDBConfiClientAsync(new BiometryDBConfgClient
+            host.BpcId = (await central.SavePluginCondoAsync(new BiometryPluginCondo { CON_ID = host.ConId, BPC_DESCRIPTION = "Integração", BPN_ID = bpnId }, new BiometryDBConfgClient
             {
-                CON_ID = host.ConId, BCC_DESCRIPTION = "Integração", BCC_SERVER = central.Server.Url + vendorPrefix.TrimEnd('/'),
-                BCC_USER = user, BCC_PASSWORD = password, Type = 2,
-            });
-            host.BpcId = (await new ApiPluginCondo(central.Ticket).PostPluginCondoAsync(new BiometryPluginCondo
-            {
-                CON_ID = host.ConId, BPC_DESCRIPTION = "Integração", BCC_ID = config.BCC_ID, BPN_ID = bpnId,
+                BCC_DESCRIPTION = "Integração", BCC_SERVER = central.Server.Url + vendorPrefix.TrimEnd('/'), BCC_USER = user, BCC_PASSWORD = password, Type = 2,
             })).BPC_ID;
             foreach (var (kind, items) in new[] { ("users", users), ("vehicles", vehicles), ("accesscontrols", accessControls) })
             {

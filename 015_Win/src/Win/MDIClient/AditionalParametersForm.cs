@@ -10,8 +10,8 @@ using Win.Common;
 namespace Win.MDIClient
 {
     /// <summary>
-    /// Parâmetros estendidos (gerais) de um plug-in no condomínio escolhido: lidos, editados,
-    /// salvos e removidos no servidor central.
+    /// Extended (general) parameters of a plug-in in the chosen condominium: read, edited, saved
+    /// and removed on the central server.
     /// </summary>
     public class AditionalParametersForm : Form
     {

@@ -10,8 +10,8 @@ using Win.MDIClient.Controls;
 namespace Win.MDIClient
 {
     /// <summary>
-    /// Janela principal: autentica o usuário, oferece os condomínios do ticket e abre os painéis
-    /// de biometria e de impressão do condomínio escolhido, cada um em sua aba.
+    /// Main window: signs the user in, offers the ticket's condominiums and opens the biometry
+    /// and print panels of the chosen condominium, each in its own tab.
     /// </summary>
     public class MainForm : Form
     {
@@ -56,8 +56,8 @@ namespace Win.MDIClient
         }
 
         /// <summary>
-        /// Pede o ticket ao servidor central; uma falha (servidor fora do ar, senha errada) é
-        /// mostrada ao usuário e a janela segue aguardando nova tentativa.
+        /// Asks the central server for the ticket; a failure (server down, wrong password) is
+        /// shown to the user and the window waits for another try.
         /// </summary>
         private async Task LoginAsync()
         {
@@ -78,7 +78,7 @@ namespace Win.MDIClient
             {
                 btnLogin.Enabled = true;
             }
-            // Ligar a lista já escolhe o primeiro condomínio (SelectedIndexChanged).
+            // Binding the list already chooses the first condominium (SelectedIndexChanged).
             cboCondo.DataSource = WinAppContext.CondoList.ToList();
             cboCondo.Enabled = true;
         }
@@ -86,8 +86,8 @@ namespace Win.MDIClient
 
         #region Painéis
         /// <summary>
-        /// O condomínio escolhido vale para os painéis abertos daqui em diante; os abertos para
-        /// outro condomínio são fechados.
+        /// The chosen condominium holds for the panels opened from now on; those open for another
+        /// condominium are closed.
         /// </summary>
         private void cboCondo_SelectedIndexChanged(object sender, EventArgs e)
         {

@@ -6,7 +6,7 @@ namespace Win.MDIClient
     static class Program
     {
         /// <summary>
-        /// Abre a janela principal: autenticação, escolha do condomínio e os painéis.
+        /// Opens the main window: sign-in, choice of the condominium and the panels.
         /// </summary>
         [STAThread]
         static void Main()
