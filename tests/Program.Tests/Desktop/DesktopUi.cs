@@ -35,6 +35,7 @@ namespace Program.Tests.Desktop
             var ready = new ManualResetEventSlim();
             var thread = new Thread(() =>
             {
+                OpenDisplay();
                 root = new Control();
                 root.CreateControl();
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -47,6 +48,29 @@ namespace Program.Tests.Desktop
             thread.Start();
             ready.Wait();
             return root;
+        }
+
+        /// <summary>
+        /// Mono's X11 back end opens the display once, in a type initializer: when that one
+        /// XOpenDisplay fails, as it now and then does on a loaded machine, no window can be made in
+        /// the process again. Its instance is made here first, trying again while the display does
+        /// not open; the back end then takes that instance.
+        /// </summary>
+        private static void OpenDisplay()
+        {
+            var x11 = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+            for (var attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    x11?.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, null);
+                    return;
+                }
+                catch (TargetInvocationException) when (attempt < 50)
+                {
+                    Thread.Sleep(100);
+                }
+            }
         }
 
         public DesktopUi(Func<Form> create)
