@@ -4,12 +4,9 @@ using System.Threading.Tasks;
 using CentralServerStandIn;
 using Module.Common.NorviLio;
 using Newtonsoft.Json.Linq;
-using NorviLio;
 using Program.Tests.Server;
 using Program.Tests.WAccess;
-using Win.Common;
 using Win.Common.Model;
-using WindowsServiceApp;
 using Xunit;
 
 namespace Program.Tests.Foracesso
@@ -37,13 +34,6 @@ namespace Program.Tests.Foracesso
         private Task<PluginHost> CondoAsync(object users, object vehicles = null, object accessControls = null) =>
             PluginHost.NewAsync(_central, ForacessoPlugin, ForacessoApi.Prefix, Site.User, Site.Password, users, vehicles, accessControls);
 
-        /// <summary>One forced sync of the plug-in that the service host's PluginController makes, with the host's settings.</summary>
-        private async Task SyncAsync(PluginHost host, object[] args = null)
-        {
-            var condo = await new ApiBiometryCondo(_central.Ticket).GetBiometryCondoAsync(host.ConId, host.BpcId);
-            await host.SyncAsync((url, con, bpc, hub, ticket, config, force) => (ProcessData)new PluginController(url, con, hub, bpc, ticket, condo).CreatePlugin(force), args);
-        }
-
         private JObject Visit(string hashId) => Site.Visitas.TryGetValue(hashId, out var visit) ? visit : null;
 
         private JObject[] AccessPoints(PluginHost host) => _central.Server.Records("biometryextendedparam")
@@ -70,7 +60,7 @@ namespace Program.Tests.Foracesso
             new[] { new { ACC_ID = Id(), USR_ID = visitor, GAC_DATEENTRY = new DateTime(2030, 1, 5), GAC_DATEEXIT = new DateTime(2030, 1, 10) } });
             _central.Server.Save("biometryextendedparam", JObject.FromObject(new { CON_ID = host.ConId, BPN_ID = ForacessoPlugin, BEP_TYPE = "Locais", BEP_VALUE_1 = "Antigo", BEP_VALUE_2 = "7" }));
 
-            await SyncAsync(host);
+            await host.SyncAsync();
 
             Assert.Equal(new[] { "Locais Portaria 1", "Locais Garagem 2" }, AccessPoints(host).Select(p => $"{p["BEP_TYPE"]} {p["BEP_VALUE_1"]} {p["BEP_VALUE_2"]}"));
             var sent = Visit("cgv-" + visitor);
@@ -103,7 +93,7 @@ namespace Program.Tests.Foracesso
                 new { ACC_ID = Id(), USR_ID = late, GAC_DATEENTRY = (DateTime?)null, GAC_DATEEXIT = (DateTime?)new DateTime(2030, 1, 20) },
             });
 
-            await SyncAsync(host);
+            await host.SyncAsync();
 
             Assert.Equal(("6201", "2030-02-01"), ((string)Visit(late)["identificacao"], (string)Visit(late)["validade"]));
             Assert.Equal(("6202", null), ((string)Visit(none)["identificacao"], (string)Visit(none)["validade"]));
@@ -121,7 +111,7 @@ namespace Program.Tests.Foracesso
                 new { USR_ID = left, USR_FIRSTNAME = "Leo", USR_TAG = "6302", ROL_ID = VisitorRole, extendedParamUserItems = Locais("1") },
             });
 
-            await SyncAsync(host, new object[] { new Payload { UserID = named } });
+            await host.SyncAsync(new object[] { new Payload { UserID = named } });
 
             Assert.NotNull(Visit(named));
             Assert.Null(Visit(left));

@@ -78,8 +78,7 @@ namespace Program.Tests.Host
                 new[] { new { USR_ID = ana, USR_FIRSTNAME = "Ana", USR_LASTNAME = "Hub", USR_ACTIVE = "Y", USR_TAG = "", UST_ID = "1" } });
             WinAppContext.SelectedCondoId = host.ConId;
             WinAppContext.SelectedPluginCondo = host.BpcId;
-            var biometryCondo = await new ApiBiometryCondo(_central.Ticket).GetBiometryCondoAsync(host.ConId, host.BpcId);
-            var controller = new PluginController(_central.Server.Url, host.ConId, _central.Server.Url, host.BpcId, _central.Ticket, biometryCondo);
+            var controller = await _central.PluginControllerAsync(host.ConId, host.BpcId, _central.Server.Url);
 
             await new ServiceCtrl(new[] { "Hub" }).StartAsync(controller, true, "0", string.Empty);
             Assert.NotNull(_central.Server.WAccess.Cardholders.SingleOrDefault(c => c.AuxText10 == ana));

@@ -11,6 +11,7 @@ using NorviLio;
 using Win.Client;
 using Win.Common;
 using Win.Common.API;
+using WindowsServiceApp;
 using Xunit;
 
 namespace Program.Tests.Server
@@ -61,6 +62,10 @@ namespace Program.Tests.Server
             }
             return await new ApiPluginCondo(Ticket).PostPluginCondoAsync(pluginCondo);
         }
+
+        /// <summary>The service host's PluginController for a stored plug-in configuration, built from its BiometryCondo as the host builds it.</summary>
+        public async Task<PluginController> PluginControllerAsync(string conId, string bpcId, string hubUrl) =>
+            new PluginController(Server.Url, conId, hubUrl, bpcId, Ticket, await new ApiBiometryCondo(Ticket).GetBiometryCondoAsync(conId, bpcId));
 
         /// <summary>A path in the repository, whose folder is found by walking up from the test assembly's.</summary>
         public static string Repository(params string[] path)

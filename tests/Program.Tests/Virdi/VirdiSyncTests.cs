@@ -3,12 +3,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using Module.Common.NorviLio;
 using Newtonsoft.Json.Linq;
-using NorviLio;
 using Program.Tests.Server;
 using Program.Tests.Teltevel;
 using Win.Common;
 using Win.Common.Model;
-using WindowsServiceApp;
 using Xunit;
 
 namespace Program.Tests.Virdi
@@ -43,9 +41,7 @@ namespace Program.Tests.Virdi
                 sync.Add(kind.Name, kind.Value.ToArray());
             WinAppContext.SelectedCondoId = sync.ConId;
             WinAppContext.SelectedPluginCondo = sync.BpcId;
-            var condo = await new ApiBiometryCondo(_central.Ticket).GetBiometryCondoAsync(sync.ConId, sync.BpcId);
-            await new PluginController(_central.Server.Url, sync.ConId, VendorSync.HubUrl, sync.BpcId, _central.Ticket, condo)
-                .CreatePlugin(true).ExecuteAsync(args.Length == 0 ? null : args);
+            await (await _central.PluginControllerAsync(sync.ConId, sync.BpcId, VendorSync.HubUrl)).CreatePlugin(true).ExecuteAsync(args.Length == 0 ? null : args);
             Assert.Equal((int)EnumBiometryStatus.Done, sync.Status());
             return sync;
         }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Module.Common.NorviLio;
 using Newtonsoft.Json.Linq;
-using NorviLio;
 using Program.Tests.Server;
 using Win.Common;
 
@@ -44,18 +43,17 @@ namespace Program.Tests.WAccess
         }
 
         /// <summary>
-        /// Fills the session as the service host does, builds the configuration from the condo's
-        /// BiometryCondo and runs one forced sync of the plug-in that create makes from it.
+        /// Fills the session as the service host does and runs one forced sync of the plug-in that
+        /// the host's PluginController makes for the configuration.
         /// </summary>
-        public async Task SyncAsync(Func<string, string, string, string, AuthResultTicket, ConfigGeralConnection, bool, ProcessData> create, object[] args = null)
+        public async Task SyncAsync(object[] args = null)
         {
             var (condo, plugin) = (WinAppContext.SelectedCondoId, WinAppContext.SelectedPluginCondo);
             WinAppContext.SelectedCondoId = ConId;
             WinAppContext.SelectedPluginCondo = BpcId;
             try
             {
-                var biometryCondo = await new ApiBiometryCondo(_central.Ticket).GetBiometryCondoAsync(ConId, BpcId);
-                var sync = create(_central.Server.Url, ConId, BpcId, _central.Server.Url, _central.Ticket, ProcessDataCore.NewConfigGeralConnection(biometryCondo), true);
+                var sync = (await _central.PluginControllerAsync(ConId, BpcId, _central.Server.Url)).CreatePlugin(true);
                 await Task.Run(() => sync.ExecuteAsync(args));
             }
             finally

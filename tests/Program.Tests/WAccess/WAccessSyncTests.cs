@@ -25,9 +25,6 @@ namespace Program.Tests.WAccess
         private Task<PluginHost> CondoAsync(object users, object vehicles = null) =>
             PluginHost.NewAsync(_central, WAccessPlugin, WAccessApi.Prefix, Site.User, Site.Password, users, vehicles);
 
-        private static Task SyncAsync(PluginHost host) =>
-            host.SyncAsync((url, con, bpc, hub, ticket, config, force) => new global::NorviLio.W_Access.Main(url, con, bpc, hub, ticket, config, force));
-
         /// <summary>A cardholder already on the site for a user of the central data.</summary>
         private Cardholder Existing(string usrId, string firstName, params long[] cardNumbers)
         {
@@ -59,7 +56,7 @@ namespace Program.Tests.WAccess
                 new { USR_ID = semNome, USR_FIRSTNAME = (string)null, USR_LASTNAME = "Sem Nome", USR_ACTIVE = "Y", USR_TAG = "", UST_ID = "1" },
             }, new[] { new { VEH_ID = carro, VEH_LICENSEPLATE = "WAC1A23", VEH_TAG = "5104", VEH_ACTIVE = "Y" } });
 
-            await SyncAsync(host);
+            await host.SyncAsync();
 
             Assert.Equal(("Ana", (short)1), (Holder(ana).FirstName, Holder(ana).CHType));
             Assert.Equal(Holder(ana).CHID, HolderOf(5101));
@@ -90,7 +87,7 @@ namespace Program.Tests.WAccess
                 new { USR_ID = neverSent, USR_BIOIDREF = (string)null, USR_FIRSTNAME = "Fábio", USR_LASTNAME = "Inativo", USR_ACTIVE = "N" },
             });
 
-            await SyncAsync(host);
+            await host.SyncAsync();
 
             Assert.Equal((byBioRef.CHID, "Reis"), (Holder(biometric).CHID, Holder(biometric).LastName));
             Assert.Equal(new[] { "Eva", "Eva Nova" }, Site.Cardholders.Where(c => c.AuxText10 == otherKey).Select(c => (c.FirstName + " " + c.LastName).Trim()));
@@ -109,7 +106,7 @@ namespace Program.Tests.WAccess
                 new { USR_ID = yara, USR_FIRSTNAME = "Yara", USR_ACTIVE = "Y", USR_TAG = "5201,abc,5299" },
             });
 
-            await SyncAsync(host);
+            await host.SyncAsync();
 
             Assert.Equal(Holder(yara).CHID, HolderOf(5201));
             Assert.Equal(oldXavier.CHID, HolderOf(5202));
