@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -31,6 +32,8 @@ namespace Program.Tests.Desktop
             var ui = Panel(out panel);
             var p = panel;
             ui.Until(() => p.Plugins != null, "plug-ins carregados");
+            Assert.Superset(new HashSet<EnumBiometryPluginType> { EnumBiometryPluginType.HVX, EnumBiometryPluginType.Siscond },
+                ui.Run(() => new HashSet<EnumBiometryPluginType>(p.Plugins.Select(b => (EnumBiometryPluginType)b.BPN_TYPE))));
             return ui;
         }
 

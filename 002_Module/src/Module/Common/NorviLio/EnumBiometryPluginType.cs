@@ -11,7 +11,7 @@ namespace Module.Common.NorviLio
     public enum EnumBiometryPluginType
     {
         /// <summary>
-        /// Numbers are persisted identifiers with gaps, such as 3 and 9 to 19 unused; do not
+        /// Numbers are persisted identifiers with gaps, such as 3 and 13 to 19 unused; do not
         /// renumber them.
         /// </summary>
         NorviLioVIRDI = 1,
@@ -21,12 +21,12 @@ namespace Module.Common.NorviLio
         NorviLioAcessoNET = 6,
         NorviLioWAccess = 7,
         NorviLioForacesso = 8,
+        HVX = 9,
+        Siscond = 10,
+        FaceControl = 11,
+        AccessBoard = 12,
 
         Plate = 20,
-        HVX = 21,
-        Siscond = 22,
-        FaceControl = 23,
-        AccessBoard = 24,
         PrinterBrother = 100,
 
         ControliD = 101
