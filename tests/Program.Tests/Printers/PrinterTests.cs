@@ -110,7 +110,7 @@ namespace Program.Tests.Printers
             for (var i = 0; i < 150 && !Logs(conId).Any(l => l.EndsWith(error)); i++)
                 await Task.Delay(100);
             Assert.Contains(Logs(conId), l => l.EndsWith(error));
-            var printed = File.ReadAllText(output);
+            var printed = Printed(output);
             Assert.Contains($"modelo: {Directory.GetParent(folder).FullName}\\checkin.lbx", printed);
             Assert.DoesNotContain("imprimir:", printed);
         }
@@ -203,9 +203,21 @@ namespace Program.Tests.Printers
 
         private static async Task<string> WaitForAsync(string file, string text, int milliseconds = 30000)
         {
-            for (var waited = 0; waited < milliseconds && !(File.Exists(file) && File.ReadAllText(file).Contains(text)); waited += 100)
+            for (var waited = 0; waited < milliseconds && !Printed(file).Contains(text); waited += 100)
                 await Task.Delay(100);
-            return File.Exists(file) ? File.ReadAllText(file) : "";
+            return Printed(file);
+        }
+
+        /// <summary>
+        /// What the printer SDK stand-in wrote so far, read without keeping it from appending (a
+        /// read that shares the file only for reading makes its next append fail).
+        /// </summary>
+        private static string Printed(string file)
+        {
+            if (!File.Exists(file))
+                return "";
+            using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
         }
 
         #endregion
