@@ -48,7 +48,7 @@ namespace NorviLio.W_Access
 
         private async Task SyncUsers(List<BiometryDataUser> users, List<BiometryDataVehicle> dalnoVelVehicles, List<BiometryDataUserAccessControl> accessControls, object[] args)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             string strData = string.Empty;
             List<Cardholder> _usersWAccess = new List<Cardholder>();
             client.BaseAddress = new Uri(_serverAPI);
@@ -232,10 +232,9 @@ namespace NorviLio.W_Access
                     {
                         try
                         {
-                            // Compared as text, so a tag with spaces or leading zeros, such as "
-                            // 0123", does not match card 123 and that card is detached right after
-                            // being attached.
-                            string exist = tags.FirstOrDefault(t => t == card.CardNumber.ToString());
+                            // Compared as numbers, as the tags were parsed above, so a tag with
+                            // spaces or leading zeros, such as " 0123", keeps card 123.
+                            string exist = tags.FirstOrDefault(t => int.TryParse(t, out int number) && number == card.CardNumber);
                             if (exist == null)
                             {
                                 response = await client.DeleteAsync($"v1/cardholders/{card.CHID}/cards/{card.CardID}");

@@ -96,14 +96,16 @@ namespace Program.Tests.WAccess
         }
 
         [Fact]
-        public async Task Tags_ACardMovesToItsNewHolderUnknownTagsAreSkippedAndNoTagKeepsTheCards()
+        public async Task Tags_ACardMovesToItsNewHolderUnknownTagsAreSkippedNoTagKeepsTheCardsAndPaddedTagsMatch()
         {
-            string xavier = Id(), yara = Id();
+            string xavier = Id(), yara = Id(), zeca = Id();
             var oldXavier = Existing(xavier, "Xavier", 5201, 5202);
+            var oldZeca = Existing(zeca, "Zeca", 5203, 5204);
             var host = await CondoAsync(new[]
             {
                 new { USR_ID = xavier, USR_FIRSTNAME = "Xavier", USR_ACTIVE = "Y", USR_TAG = "" },
                 new { USR_ID = yara, USR_FIRSTNAME = "Yara", USR_ACTIVE = "Y", USR_TAG = "5201,abc,5299" },
+                new { USR_ID = zeca, USR_FIRSTNAME = "Zeca", USR_ACTIVE = "Y", USR_TAG = "5203, 05204" },
             });
 
             await host.SyncAsync();
@@ -111,6 +113,7 @@ namespace Program.Tests.WAccess
             Assert.Equal(Holder(yara).CHID, HolderOf(5201));
             Assert.Equal(oldXavier.CHID, HolderOf(5202));
             Assert.Single(Site.Cards, c => c.CHID == Holder(yara).CHID);
+            Assert.Equal(new int?[] { oldZeca.CHID, oldZeca.CHID }, new[] { HolderOf(5203), HolderOf(5204) });
             Assert.Empty(await host.LogsAsync());
         }
     }
