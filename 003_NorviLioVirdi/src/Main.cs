@@ -66,8 +66,9 @@ namespace NorviLio.Virdi
                 
                 await GetBaseDataVirdi();
                 // Users are sorted by entry date so that duplicates are processed oldest first.
-                // New L_IDs are then handed out in entry order.
-                dataCondo.Users = dataCondo.Users?.OrderBy(u => u.CGB_DATEIN).ToList();
+                // New L_IDs are then handed out in entry order. A feed of vehicles only has no
+                // user list, which counts as an empty one.
+                dataCondo.Users = dataCondo.Users?.OrderBy(u => u.CGB_DATEIN).ToList() ?? new List<BiometryDataUser>();
 
                 // The whole sync of users, vehicles, tags and cleanup runs under a static lock, so
                 // concurrent instances cannot hand out the same new L_ID.
@@ -210,7 +211,9 @@ namespace NorviLio.Virdi
                             continue; //Visitas que já saíram ou que entraram há 24 horas ou mais são ignoradas
                         }
 
-                        user.USR_ID = user.CGV_ID;
+                        // A visitor by role alone has no CGV_ID and keeps its USR_ID.
+                        if (!string.IsNullOrWhiteSpace(user.CGV_ID))
+                            user.USR_ID = user.CGV_ID;
                     }
 
                     user.HashCodeUser = BiometryUtils.GetHashCodeUser(user.USR_BIOIDREF, user.USR_ID, _sizeKey);
@@ -239,7 +242,8 @@ namespace NorviLio.Virdi
                     // entry falls back to 2017-01-01, and a missing exit falls back to 2100-12-31
                     // 23:59:59. Without such entries, the stored C_DateLimit is kept. Failing
                     // that, the stored C_RegDate is used, padded with two spaces, and failing
-                    // that, the current time.
+                    // that, the current time; a new user gets an empty limit instead, which
+                    // NewVirdiUser replaces with its 20-year default.
                     if (accessControls != null && accessControls.Count > 0 && accessControls.Any(a => a.USR_ID == user.USR_ID && (a.GAC_DATEENTRY.HasValue || a.GAC_DATEEXIT.HasValue)))
                     {
                         var aAccessControls = accessControls.Where(a => a.USR_ID == user.USR_ID && (a.GAC_DATEENTRY.HasValue || a.GAC_DATEEXIT.HasValue)).ToList();
@@ -250,7 +254,7 @@ namespace NorviLio.Virdi
                             ? virdiUser.C_DateLimit
                             : virdiUser != null && !string.IsNullOrEmpty(virdiUser.C_RegDate)
                                 ? $"{virdiUser.C_RegDate}  "
-                                : ConfigGeral.DefaultDateTimeFormat(dateNow);
+                                : virdiUser == null ? string.Empty : ConfigGeral.DefaultDateTimeFormat(dateNow);
 
                     if (virdiUser == null)
                     {
@@ -278,8 +282,9 @@ namespace NorviLio.Virdi
                                     // same value therefore count as one card.
                                     var num = TagReduce(tag);
                                     // A card already taken in this batch is not reassigned. The
-                                    // first user in the processing order keeps it.
-                                    if (!virdiModifieds.OfType<iUserCard>().Any(f => f.C_CardNum == num))
+                                    // first user in the processing order keeps it. Empty pieces
+                                    // are skipped.
+                                    if (!string.IsNullOrEmpty(num) && !virdiModifieds.OfType<iUserCard>().Any(f => f.C_CardNum == num))
                                     {
                                        var virdiUserCard = virdiUserCards.OfType<iUserCard>().FirstOrDefault(f => f.C_CardNum == num);
                                         if (virdiUserCard == null)
@@ -561,21 +566,21 @@ namespace NorviLio.Virdi
             var tagsDalnovel = data.Users?.Select(s => {
                 var hashCodeUser = BiometryUtils.GetHashCodeUser(s.USR_BIOIDREF, s.USR_ID, _sizeKey);
 
-                return new { HashCodeUser = hashCodeUser, USR_BIOIDREF = s.USR_BIOIDREF, USR_ID = s.USR_ID, TAG = $"{s.USR_TAG}, {string.Join(",", data.Vehicles?.Where(v => v.USR_ID == s.USR_ID && !string.IsNullOrEmpty(v.VEH_TAG))?.Select(v => v.VEH_TAG))}" };
-            });
+                return new { HashCodeUser = hashCodeUser, USR_BIOIDREF = s.USR_BIOIDREF, USR_ID = s.USR_ID, TAG = $"{s.USR_TAG}, {string.Join(",", (data.Vehicles ?? new List<BiometryDataVehicle>()).Where(v => v.USR_ID == s.USR_ID && !string.IsNullOrEmpty(v.VEH_TAG)).Select(v => v.VEH_TAG))}" };
+            }).ToList();
 
 
-            var tagsVehiclesWithoutUser = data.Vehicles?.Where(s => !tagsDalnovel.Any(f => f.USR_ID == s.USR_ID))?.Select(s => new
+            var tagsVehiclesWithoutUser = (data.Vehicles ?? new List<BiometryDataVehicle>()).Where(s => !string.IsNullOrEmpty(s.VEH_TAG) && !tagsDalnovel.Any(f => f.USR_ID == s.USR_ID)).Select(s => new
             {
                 HashCodeUser = BiometryUtils.GetHashCodeUser(s.USR_BIOIDREF, s.USR_ID, _sizeKey),
                 USR_BIOIDREF = s.USR_BIOIDREF,
                 USR_ID = s.USR_ID,
-                TAG = s.USR_ID
+                TAG = s.VEH_TAG
             });
 
-            // AddRange works on a new list that is thrown away. tagsDalnovel itself never gains the
-            // owner-less vehicles.
-            tagsDalnovel.ToList().AddRange(tagsVehiclesWithoutUser);
+            // Tagged vehicles whose owner is not in the user list join it with their own tags, so
+            // their cards count as present in the feed.
+            tagsDalnovel.AddRange(tagsVehiclesWithoutUser);
 
             string sqlTUser = $"select {_columnstUser} from tuser u ";
             XPCollection virdiUsers = FetchTargetData<tUser>(sqlTUser);
@@ -636,10 +641,10 @@ namespace NorviLio.Virdi
                 }
             }
 
-            // On a partial run (args set), cards belonging to users in the Payload list are left
-            // out of the stale-card check. Every other card whose number is missing from the feed
-            // gets deleted.
-            foreach (var virdiUserCard in (args != null && args.Length > 0 ? virdiUserCards.Where(v => !args.Any(a => (a as Payload)?.UserID == v.C_Remark)).ToList() : virdiUserCards))
+            // On a partial run (args set), only cards belonging to users in the Payload list go
+            // through the stale-card check, as only they are in the feed. Every checked card whose
+            // number is missing from the feed gets deleted.
+            foreach (var virdiUserCard in (args != null && args.Length > 0 ? virdiUserCards.Where(v => args.Any(a => (a as Payload)?.UserID == v.C_Remark)).ToList() : virdiUserCards))
             {
                 if (virdiUserCard.L_UID != null && !string.IsNullOrEmpty(virdiUserCard.C_CardNum) && !string.IsNullOrWhiteSpace(virdiUserCard.C_CardNum))
                 {
@@ -1007,8 +1012,8 @@ namespace NorviLio.Virdi
 
         /// <summary>
         /// Runs after every sync inside the same lock. For Siscond it fills in missing auth, server
-        /// and passback fields. It also replaces the all-ones placeholder limit with a date 20
-        /// years ahead and deletes card, employee and visitor rows that no longer have a tUser. All
+        /// and passback fields. It also replaces the all-ones placeholder limit with the start of
+        /// this month through the end of that month 20 years ahead, and deletes card, employee and visitor rows that no longer have a tUser. All
         /// of this happens in one transaction that is rolled back on error.
         /// </summary>
         private void UpdateOthersFields()
@@ -1024,7 +1029,7 @@ namespace NorviLio.Virdi
                     UnitOfWork.ExecuteNonQuery($"update tUser set C_PassbackTime = {ConfigGeral.DefaultDateTimeFormat(DateTime.Now)} where C_PassbackTime is null");
                 }
 
-                UnitOfWork.ExecuteNonQuery($"update tuser set C_DateLimit = '{ConfigGeral.DefaultDateTimeFormat(DateTime.Now.AddYears(20))}' where C_DateLimit = '0001010100010101'");
+                UnitOfWork.ExecuteNonQuery($"update tuser set C_DateLimit = '{ConfigGeral.DefaultDateFormat(ConfigGeral.BeginningOfMonth(DateTime.Now))}{ConfigGeral.DefaultDateFormat(ConfigGeral.EndOfMonth(DateTime.Now.AddYears(20)))}' where C_DateLimit = '0001010100010101'");
                 UnitOfWork.ExecuteNonQuery("delete iUserCard where not exists (select 1 from tUser t where t.l_id = iUserCard.l_uid)");
                 UnitOfWork.ExecuteNonQuery("delete tEmploye where not exists (select 1 from tUser t where t.l_id = tEmploye.l_uid)");
                 UnitOfWork.ExecuteNonQuery("delete tVisitor where not exists (select 1 from tUser t where t.l_id = tVisitor.l_uid)");

@@ -451,15 +451,31 @@ namespace NorviLio.Virdi
     }
     
     /// <summary>
+    /// tEnterLog Key
+    /// </summary>
+    public struct tEnterKey
+    {
+        [DevExpress.Xpo.Persistent("C_Date")]
+        [DevExpress.Xpo.Size(8)]
+        public string C_Date { get; set; }
+
+        [DevExpress.Xpo.Persistent("C_Time")]
+        [DevExpress.Xpo.Size(6)]
+        public string C_Time { get; set; }
+
+        [DevExpress.Xpo.Persistent("L_TID")]
+        public int L_TID { get; set; }
+
+        [DevExpress.Xpo.Persistent("L_UID")]
+        public int L_UID { get; set; }
+    }
+
+    /// <summary>
     /// tEnterLog
     /// 단말기 출입로그 수집 테이블
     /// </summary>
     public class tEnter : DevExpress.Xpo.XPLiteObject
     {
-        private string _cDate;
-        private string _cTime;
-        private int _lTid;
-        private int _lUid;
         private string _cName;
         private string _cUnique;
         private string _cOffice;
@@ -492,43 +508,26 @@ namespace NorviLio.Virdi
         }
 
         /// <summary>
-        /// C_Date, C_Time, L_TID and L_UID together form the composite key, so a second entry by
-        /// the same user at the same terminal within the same second overwrites or collides with
-        /// the first rather than adding a row.
+        /// PK. C_Date, C_Time, L_TID and L_UID together form the composite key, so a second entry
+        /// by the same user at the same terminal within the same second overwrites or collides
+        /// with the first rather than adding a row.
         /// </summary>
         [DevExpress.Xpo.Key]
-        [DevExpress.Xpo.Size(8)]
-        [DevExpress.Xpo.Nullable(false)]
-        public string C_Date
-        {
-            get { return _cDate; }
-            set { SetPropertyValue(nameof(C_Date), ref _cDate, value); }
-        }
+        [DevExpress.Xpo.Persistent]
+        [System.ComponentModel.Browsable(false)]
+        public tEnterKey Key { get; set; }
 
-        [DevExpress.Xpo.Key]
-        [DevExpress.Xpo.Size(6)]
-        [DevExpress.Xpo.Nullable(false)]
-        public string C_Time
-        {
-            get { return _cTime; }
-            set { SetPropertyValue(nameof(C_Time), ref _cTime, value); }
-        }
+        [DevExpress.Xpo.PersistentAlias("Key.C_Date")]
+        public string C_Date => System.Convert.ToString(EvaluateAlias(nameof(C_Date)));
 
-        [DevExpress.Xpo.Key]
-        [DevExpress.Xpo.Nullable(false)]
-        public int L_TID
-        {
-            get { return _lTid; }
-            set { SetPropertyValue(nameof(L_TID), ref _lTid, value); }
-        }
+        [DevExpress.Xpo.PersistentAlias("Key.C_Time")]
+        public string C_Time => System.Convert.ToString(EvaluateAlias(nameof(C_Time)));
 
-        [DevExpress.Xpo.Key]
-        [DevExpress.Xpo.Nullable(false)]
-        public int L_UID
-        {
-            get { return _lUid; }
-            set { SetPropertyValue(nameof(L_UID), ref _lUid, value); }
-        }
+        [DevExpress.Xpo.PersistentAlias("Key.L_TID")]
+        public int L_TID => System.Convert.ToInt32(EvaluateAlias(nameof(L_TID)));
+
+        [DevExpress.Xpo.PersistentAlias("Key.L_UID")]
+        public int L_UID => System.Convert.ToInt32(EvaluateAlias(nameof(L_UID)));
 
         [DevExpress.Xpo.Size(30)]
         public string C_Name
@@ -864,6 +863,11 @@ namespace NorviLio.Virdi
         /// the object is not marked as modified by the setter itself.
         /// </summary>
         public int? L_Type { get; set; }
+
+        /// <summary>
+        /// The card number is the key, as in iUserCard.
+        /// </summary>
+        [DevExpress.Xpo.Key]
         public string C_CardNum { get; set; }
 
         /// <summary>

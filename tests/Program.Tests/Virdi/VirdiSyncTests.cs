@@ -120,16 +120,29 @@ namespace Program.Tests.Virdi
         }
 
         [Fact]
-        public async Task PartialSync_LeavesTheUsersOutsideThePayload()
+        public async Task PartialSync_LeavesTheUsersOutsideThePayloadAndTheirCards()
         {
             var seed = $@"INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (100001,'Ana','{Hash(U1)}',0),(100002,'Bruno','{Hash(U2)}',0);
-                INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}'),(100002,'{U2}');";
+                INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}'),(100002,'{U2}');
+                INSERT INTO iUserCard (C_CardNum, L_UID) VALUES ('999',100001),('222',100002);";
             var data = $@"{{""users"":[{User(U1, "Ana", "Lima", 'Y', "111")},{User(U2, "Bruno", "Costa", 'N', "")}]}}";
 
             var virdi = await SyncAsync(seed, data, EnumBiometryPluginType.NorviLioVIRDI, new Payload { UserID = U1 });
 
             Assert.Equal(new[] { "100001|Ana Lima", "100002|Bruno" }, virdi.Rows("SELECT L_ID, C_Name FROM tUser ORDER BY L_ID"));
-            Assert.Equal(new[] { "111|100001" }, virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard"));
+            // Ana's card missing from her tags goes; Bruno's card stays with him.
+            Assert.Equal(new[] { "111|100001", "222|100002" }, virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard ORDER BY C_CardNum"));
+        }
+
+        [Fact]
+        public async Task VisitorByRoleAlone_KeepsItsUserIdAsKeyAndRemark()
+        {
+            const string R1 = "50100000-0000-0000-0000-000000000000";
+            var data = $@"{{""users"":[{{""USR_ID"":""{R1}"",""USR_FIRSTNAME"":""Rosa"",""USR_ACTIVE"":""Y"",""ROL_ID"":""e33a7895-2513-11e7-a05c-6c0b8496fd45""}}]}}";
+
+            var virdi = await SyncAsync("INSERT INTO cAccessGroup (C_Code, C_Name) VALUES ('G1','Geral');", data);
+
+            Assert.Equal(new[] { $"100001|1|{Hash(R1)}|{R1}" }, virdi.Rows("SELECT u.L_ID, u.L_Type, u.C_Unique, v.C_Remark FROM tUser u JOIN tVisitor v ON v.L_UID = u.L_ID"));
         }
 
         [Fact]
