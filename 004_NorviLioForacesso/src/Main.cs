@@ -86,7 +86,7 @@ namespace NorviLio.Foracesso
         {
             // The client is created for each sync and carries the auth header for every later call
             // in this run.
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             string result = string.Empty;
             HttpResponseMessage response = null;
             client.BaseAddress = new Uri(_serverAPI);
@@ -130,17 +130,18 @@ namespace NorviLio.Foracesso
                 string bpn_id = _condo.BiometryPluginCondo.BPN_ID;
 
                 response = client.GetAsync("localAcesso").Result;
+                // A failed call, or a body that holds no list, throws here, before the stored
+                // access points are deleted.
+                response.EnsureSuccessStatusCode();
                 result = response.Content.ReadAsStringAsync().Result;
-                // The body is read without checking the status code. A failed call may make
-                // deserialization throw or give null, and a null list throws in the foreach below.
-                var myLocals = JsonConvert.DeserializeObject<List<Locais>>(result);
+                var myLocals = JsonConvert.DeserializeObject<List<Locais>>(result) ?? throw new Exception("O Foracesso não retornou a lista de locais de acesso.");
 
                 ApiBiometryExtendedParam apiParam = new ApiBiometryExtendedParam(Win.Common.WinAppContext.AuthenticationTicket);
                 List<ExtendedParamItem> old_locals = apiParam.GetExtendedParams(Win.Common.WinAppContext.SelectedCondoId, bpn_id).Result;
 
                 // All stored access points for this plugin are deleted before the new ones are
-                // posted. If the post fails, the condominium is left with none. Delete results are
-                // ignored.
+                // posted. If the post fails, the condominium is left with none. A failed delete
+                // throws and stops the sync before the post; a false result is ignored.
                 foreach (var item in old_locals)
                 {
                     bool status = apiParam.DeleteExtendedParam(item.BEP_ID).Result;
