@@ -43,7 +43,8 @@ namespace NorviLio.Teltevel
 
                 // Users are ordered by CGB_DATEIN before syncing, which fixes the order in which
                 // inserts draw new ids.
-                dataCondo.Users = dataCondo.Users?.OrderBy(u => u.CGB_DATEIN).ToList();
+                // A feed of vehicles only has no user list, which counts as an empty one.
+                dataCondo.Users = dataCondo.Users?.OrderBy(u => u.CGB_DATEIN).ToList() ?? new List<BiometryDataUser>();
 
                 // The lock is static, so syncs from every instance in the process run one at a
                 // time.
@@ -173,8 +174,7 @@ namespace NorviLio.Teltevel
             var inactives = new List<string>();
 
             // Each vehicle is appended to the user list as a pseudo-user with UST_ID "7", so the
-            // same insert, update and inactivate path handles it. dalnoVelUsers must not be null
-            // here.
+            // same insert, update and inactivate path handles it.
             if (dalnoVelVehicles?.Count > 0)
                 dalnoVelVehicles.ForEach(v =>
                 {
@@ -284,9 +284,9 @@ namespace NorviLio.Teltevel
                 var perfil = Convert.ToInt32(newUser.UST_ID);
                 decimal? org = null;
                 // UST_ID indexes the tree array directly. ConvertTree fills only slots 1, 2, 3, 4,
-                // 6 and 7, so a null slot or a value of 8 or more throws, and the catch logs the
-                // error.
-                foreach (var row in teltevelTree[perfil])
+                // 6 and 7; a null slot matches no unit, and a value of 8 or more throws, and the
+                // catch logs the error.
+                foreach (var row in teltevelTree[perfil] ?? new Dictionary<decimal, string>())
                     if (row.Value == newUser.CNU_NAME)
                     {
                         org = row.Key;
@@ -378,9 +378,8 @@ namespace NorviLio.Teltevel
                 sql = $@"
                 insert into dbo.CREDENCIAL(CD_TIPO_CREDENCIAL, CD_ESTRUTURA_ORGANIZACIONAL, TP_TECNOLOGIA, NU_CREDENCIAL, FL_PERMANENTE, FL_BLOQUEADA, TP_MASTER,
                                 FL_REENTRADA, FL_DISPONIVEL_USO, FL_DISPENSA_SENHA, FL_SUPERVISOR_EQUIPAMENTO, FL_CREDENCIAL_PUBLICA)
-                            SELECT  TOP 1 4, 1, 5, @tag, 1, 0, 0, 0, 1, 0, 0, 0
-                            FROM dbo.CREDENCIAL
-                            where @tipo = 7 and not exists(select * from dbo.credencial where nu_credencial = @tag);
+                            SELECT  4, 1, 5, @tag, 1, 0, 0, 0, 1, 0, 0, 0
+                            where @tipo = 7 and @tag is not null and not exists(select * from dbo.credencial where nu_credencial = @tag);
 
                 insert into dbo.CREDENCIAL_PESSOA(CD_CREDENCIAL, CD_PESSOA, DT_INICIO, FL_PERMANENTE, TP_TECNOLOGIA)
                             select cd_credencial, @nextId, current_timestamp,1,5
@@ -429,7 +428,7 @@ namespace NorviLio.Teltevel
                 var perfil = Convert.ToInt32(newUser.UST_ID);
 
                 decimal? org = null;
-                foreach (var row in teltevelTree[perfil])
+                foreach (var row in teltevelTree[perfil] ?? new Dictionary<decimal, string>())
                     if (row.Value == newUser.CNU_NAME)
                     {
                         org = row.Key;
@@ -445,12 +444,12 @@ namespace NorviLio.Teltevel
                             insert into dbo.CREDENCIAL(CD_TIPO_CREDENCIAL, CD_ESTRUTURA_ORGANIZACIONAL, TP_TECNOLOGIA, NU_CREDENCIAL, FL_PERMANENTE, FL_BLOQUEADA, TP_MASTER,
                                 FL_REENTRADA, FL_DISPONIVEL_USO, FL_DISPENSA_SENHA, FL_SUPERVISOR_EQUIPAMENTO, FL_CREDENCIAL_PUBLICA)
                             SELECT  4, 1, 5, @tag, 1, 0, 0, 0, 1, 0, 0, 0
-                            where @tipo = 7 and not exists(select * from dbo.credencial where nu_credencial = @tag);
+                            where @tipo = 7 and @tag <> '0' and not exists(select * from dbo.credencial where nu_credencial = @tag);
 
             insert into dbo.CREDENCIAL_PESSOA(CD_CREDENCIAL, CD_PESSOA, DT_INICIO, FL_PERMANENTE, TP_TECNOLOGIA)
                             select cd_credencial, @nextId, current_timestamp,1,5
                             FROM dbo.CREDENCIAL c
-                            where @tipo = 7 and nu_credencial = @tag and not exists(select * from dbo.CREDENCIAL_PESSOA cp where cp.cd_credencial = c.cd_credencial and cp.cd_pessoa = @nextId);
+                            where @tipo = 7 and @tag <> '0' and nu_credencial = @tag and not exists(select * from dbo.CREDENCIAL_PESSOA cp where cp.cd_credencial = c.cd_credencial and cp.cd_pessoa = @nextId);
 
             update dbo.PESSOA
              set nm_pessoa = @nomePessoa, tx_campo05 = @tag, cd_estrutura_organizacional = @org
@@ -481,7 +480,8 @@ namespace NorviLio.Teltevel
                 values.Add(newUser.HashCodeUser);
                 names.Add("tag");
                 // When there is no tag, "0" is stored. Sync reads a stored "0" in TX_CAMPO05 as
-                // "no tag" and skips tag-only updates for that row.
+                // "no tag" and skips tag-only updates for that row; no credential is created or
+                // linked for it.
                 values.Add(!string.IsNullOrEmpty(newUser.USR_TAG) ? newUser.USR_TAG : "0");
 
                 UnitOfWork.ExecuteNonQuery(sql, names.ToArray(), values.ToArray());
