@@ -394,7 +394,7 @@ namespace NorviLio.AcessoNET.Tables
         public DateTime? data_inclusao
         {
             get { return _data_inclusao; }
-            set { try { SetPropertyValue<DateTime?>(nameof(data_inclusao), ref _data_inclusao, value); } catch { } }
+            set { SetPropertyValue<DateTime?>(nameof(data_inclusao), ref _data_inclusao, value); }
         }
     }
 }
