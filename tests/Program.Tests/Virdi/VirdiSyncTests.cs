@@ -122,16 +122,18 @@ namespace Program.Tests.Virdi
         [Fact]
         public async Task PartialSync_LeavesTheUsersOutsideThePayloadAndTheirCards()
         {
-            var seed = $@"INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (100001,'Ana','{Hash(U1)}',0),(100002,'Bruno','{Hash(U2)}',0);
-                INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}'),(100002,'{U2}');
+            var seed = $@"INSERT INTO tUser (L_ID, C_Name, C_Unique, L_Type) VALUES (100001,'Ana','{Hash(U1)}',0),(100002,'Bruno','{Hash(U2)}',0),(100003,'Carlos','{Hash(U3)}',0);
+                INSERT INTO tEmploye (L_UID, C_Remark) VALUES (100001,'{U1}'),(100002,'{U2}'),(100003,'{U3}');
                 INSERT INTO iUserCard (C_CardNum, L_UID) VALUES ('999',100001),('222',100002);";
-            var data = $@"{{""users"":[{User(U1, "Ana", "Lima", 'Y', "111")},{User(U2, "Bruno", "Costa", 'N', "")}]}}";
+            var data = $@"{{""users"":[{User(U1, "Ana", "Lima", 'Y', "111")},{User(U2, "Bruno", "Costa", 'N', "")}],
+              ""vehicles"":[{{""VEH_ID"":""{Guid.NewGuid()}"",""USR_ID"":""{U3}"",""VEH_LICENSEPLATE"":""CAR1A23"",""VEH_TAG"":""777""}}]}}";
 
-            var virdi = await SyncAsync(seed, data, EnumBiometryPluginType.NorviLioVIRDI, new Payload { UserID = U1 });
+            var virdi = await SyncAsync(seed, data, EnumBiometryPluginType.NorviLioVIRDI, new Payload { UserID = U1 }, new Payload { UserID = U3 });
 
-            Assert.Equal(new[] { "100001|Ana Lima", "100002|Bruno" }, virdi.Rows("SELECT L_ID, C_Name FROM tUser ORDER BY L_ID"));
-            // Ana's card missing from her tags goes; Bruno's card stays with him.
-            Assert.Equal(new[] { "111|100001", "222|100002" }, virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard ORDER BY C_CardNum"));
+            Assert.Equal(new[] { "100001|Ana Lima", "100002|Bruno", "100003|Carlos" }, virdi.Rows("SELECT L_ID, C_Name FROM tUser ORDER BY L_ID"));
+            // Ana's card missing from her tags goes; Bruno's card stays with him; Carlos, named
+            // but with only his vehicle in the feed, keeps the vehicle's card.
+            Assert.Equal(new[] { "111|100001", "222|100002", "777|100003" }, virdi.Rows("SELECT C_CardNum, L_UID FROM iUserCard ORDER BY C_CardNum"));
         }
 
         [Fact]
