@@ -576,7 +576,7 @@ namespace NorviLio.Virdi
                 USR_BIOIDREF = s.USR_BIOIDREF,
                 USR_ID = s.USR_ID,
                 TAG = s.VEH_TAG
-            });
+            }).ToList();
 
             // Tagged vehicles whose owner is not in the user list join it with their own tags, so
             // their cards count as present in the feed.
@@ -1013,8 +1013,9 @@ namespace NorviLio.Virdi
         /// <summary>
         /// Runs after every sync inside the same lock. For Siscond it fills in missing auth, server
         /// and passback fields. It also replaces the all-ones placeholder limit with the start of
-        /// this month through the end of that month 20 years ahead, and deletes card, employee and visitor rows that no longer have a tUser. All
-        /// of this happens in one transaction that is rolled back on error.
+        /// this month through the end of that month 20 years ahead, and deletes card, employee
+        /// and visitor rows that no longer have a tUser. All of this happens in one transaction
+        /// that is rolled back on error.
         /// </summary>
         private void UpdateOthersFields()
         {
