@@ -51,9 +51,8 @@ namespace NorviLio
             // The new type derives from T's base type, not from T, so T's own members are copied
             // as properties instead.
             Type sourceType = (sourceObj.GetType().BaseType != null ? sourceObj.GetType().BaseType : sourceObj.GetType());
-            // The cache key is the short type name plus NP, so types with the same name in
-            // different namespaces share one entry; for example, Foo becomes FooNP.
-            var _fullName = sourceObj.GetType().Name + "NP";
+            // The cache key is the full type name plus NP; for example, App.Foo becomes App.FooNP.
+            var _fullName = sourceObj.GetType().FullName + "NP";
 
             Type _result = null;
             TypeBuilder builder = null;
@@ -66,9 +65,8 @@ namespace NorviLio
             else
             {
                 builder = GetTypeBuilder(_fullName, sourceType);
-                // Constructors are copied from T, but the new type derives from T's base type, so
-                // the emitted call targets a constructor outside the hierarchy.
-                CreatePassThroughConstructors(builder, typeof(T));
+                // Constructors are copied from the base type the new type derives from.
+                CreatePassThroughConstructors(builder, sourceType);
 
                 //Cria as propriedades que não existem na classe que precisam existir
                 if (forceCreateProperties)
@@ -208,9 +206,7 @@ namespace NorviLio
             FieldBuilder fieldBuilder = tb.DefineField("_" + propertyName, propertyType, FieldAttributes.Private);
 
             PropertyBuilder propertyBuilder = tb.DefineProperty(propertyName, System.Reflection.PropertyAttributes.HasDefault, propertyType, null);
-            // FamANDAssem combined with Family gives FamORAssem, so the accessors are protected
-            // internal, not public.
-            MethodBuilder getPropMthdBldr = tb.DefineMethod("get_" + propertyName, MethodAttributes.FamANDAssem | MethodAttributes.Family | MethodAttributes.HideBySig | MethodAttributes.SpecialName, propertyType, Type.EmptyTypes);
+            MethodBuilder getPropMthdBldr = tb.DefineMethod("get_" + propertyName, MethodAttributes.Public | MethodAttributes.HideBySig | MethodAttributes.SpecialName, propertyType, Type.EmptyTypes);
             ILGenerator getIl = getPropMthdBldr.GetILGenerator();
 
             getIl.Emit(OpCodes.Ldarg_0);
@@ -219,7 +215,7 @@ namespace NorviLio
 
             MethodBuilder setPropMthdBldr =
                 tb.DefineMethod("set_" + propertyName,
-                  MethodAttributes.FamANDAssem | MethodAttributes.Family | MethodAttributes.HideBySig | MethodAttributes.SpecialName,
+                  MethodAttributes.Public | MethodAttributes.HideBySig | MethodAttributes.SpecialName,
                   null, new Type[] { propertyType });
 
             ILGenerator setIl = setPropMthdBldr.GetILGenerator();

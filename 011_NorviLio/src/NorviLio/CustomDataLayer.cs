@@ -95,7 +95,7 @@ namespace NorviLio
                             _sb.AppendLine(string.Format("-- {0} : {1} [{2}]",
                                 q.ParametersNames.Count > p ? q.ParametersNames[p] : "parâmetro não definido",
                                 q.Parameters.Count > p ? q.Parameters[p].Value : "valor do parâmetro não definido",
-                                q.Parameters.Count > p ? q.Parameters[p].Value.GetType().ToString() : "não é possível definir o tipo"));
+                                q.Parameters.Count > p ? q.Parameters[p].Value?.GetType().ToString() : "não é possível definir o tipo"));
                         }
                     }
                 }
@@ -104,10 +104,10 @@ namespace NorviLio
                 this.InterceptionQuery?.Invoke(SQL);
             }
 
-            // While intercepting, an empty result is returned and the database is never queried;
-            // with only a callback, the query still runs.
+            // While intercepting, an empty result per select is returned and the database is never
+            // queried; with only a callback, the query still runs.
             if (fIsInterception == true)
-                return new SelectedData(new SelectStatementResult() { });
+                return new SelectedData(selects.Select(s => new SelectStatementResult()).ToArray());
             else
                 return base.SelectData(selects);
         }
@@ -132,7 +132,7 @@ namespace NorviLio
                     _sb.AppendLine(string.Format("-- {0} : {1} [{2}]",
                         pNames.Count() > p ? pNames[p] : "parâmetro não definido",
                         pValues.Count() > p ? pValues[p] : "valor do parâmetro não definido",
-                        pValues.Count() > p ? pValues[p].GetType().ToString() : "não é possível definir o tipo"));
+                        pValues.Count() > p ? pValues[p]?.GetType().ToString() : "não é possível definir o tipo"));
                 }
             }
             this.InterceptionQuery?.Invoke(_sb.ToString());

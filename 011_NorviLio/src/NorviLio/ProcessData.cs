@@ -301,9 +301,9 @@ namespace NorviLio
                 }
                 catch (Exception ex)
                 {
-                    // Failures are only written to the event log; the caller then receives the
-                    // previous cached value, possibly null.
+                    // Failures are written to the event log and passed on to the caller.
                     Utils.WriteEventLog("FetchBiometryDataAsync: " + ex.Message, EventLogEntryType.Warning);
+                    throw;
                 }
             }
             return _biometryData;

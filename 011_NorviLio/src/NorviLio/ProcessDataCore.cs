@@ -159,11 +159,11 @@ namespace NorviLio
             // key and tableName are placed into the SQL text as they are, not passed as
             // parameters.
             object obj = UnitOfWork.ExecuteScalar(string.Format("select max({0}) from {1}", key, tableName));
-            if (obj == null)
+            if (obj == null || obj is DBNull)
                 obj = default(T);
-            // This is an unboxing cast, so T must match the exact boxed type the provider returns.
-            // A null result (empty table) becomes T's zero.
-            return (T)obj;
+            // The value is converted to T, whatever numeric type the provider returns. A null
+            // result (empty table) becomes T's zero.
+            return (T)Convert.ChangeType(obj, typeof(T));
         }
 
         protected bool Exists(string tableName, string[] parNames, object[] parValues)
@@ -341,14 +341,21 @@ namespace NorviLio
         {
             if (data == null)
                 throw new ArgumentNullException("Nenhuma informação foi passada para atualização");
-            // All items go into one explicit transaction and one commit. Nothing here rolls it
-            // back if a save fails.
+            // All items go into one explicit transaction and one commit; a failure rolls it back.
             UnitOfWork.DropChanges();
             UnitOfWork.ExplicitBeginTransaction();
-            foreach (var item in data)
-                UnitOfWork.Save(item);
-            UnitOfWork.CommitChanges();
-            UnitOfWork.ExplicitCommitTransaction();
+            try
+            {
+                foreach (var item in data)
+                    UnitOfWork.Save(item);
+                UnitOfWork.CommitChanges();
+                UnitOfWork.ExplicitCommitTransaction();
+            }
+            catch
+            {
+                UnitOfWork.ExplicitRollbackTransaction();
+                throw;
+            }
         }
 
         protected void Save(IEnumerable data, int batchSize)
@@ -373,13 +380,15 @@ namespace NorviLio
                     UnitOfWork.Save(enumerator.Current);
                     flag = enumerator.MoveNext();
                     count++;
-                    // Every batchSize items, and after the last one, the changes are committed.
-                    // For example, 250 items with batchSize 100 commit after items 100, 200 and
-                    // 250.
+                    // Every batchSize items, and after the last one, the changes are committed,
+                    // each batch in its own transaction. For example, 250 items with batchSize
+                    // 100 commit after items 100, 200 and 250.
                     if (!flag || count >= batchSize)
                     {
                         UnitOfWork.CommitChanges();
                         UnitOfWork.ExplicitCommitTransaction();
+                        if (flag)
+                            UnitOfWork.ExplicitBeginTransaction();
                         count = 0;
                     }
                 }

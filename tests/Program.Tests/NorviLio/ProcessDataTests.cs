@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
 using NorviLio;
 using Win.Common;
 using Xunit;
@@ -43,6 +44,8 @@ namespace Program.Tests.NorviLio
             }
             protected override IEnumerable<Type> Objects => new[] { typeof(NlRow) };
             public CustomUnitOfWork Uow => UnitOfWork;
+            public CustomDataLayer Layer => DataLayer;
+            public SelectedData Query(string sql, params object[] values) => GetData(sql, values);
             public XPCollection Fetch<T>(string sql) where T : XPBaseObject => FetchTargetData<T>(sql);
             public T Max<T>(string key) => GetMax<T>(key, "nl_row");
             public bool Has(string column, object value) => Exists("nl_row", new[] { column }, new[] { value });
@@ -84,7 +87,7 @@ namespace Program.Tests.NorviLio
         }
 
         [Fact]
-        public void GetMax_GivesTheLargestValue_AndZeroOnAnEmptyTable()
+        public void GetMax_GivesTheLargestValueInTheTypeAsked_AndZeroOnAnEmptyTable()
         {
             using (var job = NewJob())
             {
@@ -92,6 +95,37 @@ namespace Program.Tests.NorviLio
                 Insert(job, "ana", 7m);
                 Insert(job, "bia", 12.25m);
                 Assert.Equal(12.25m, job.Max<decimal>("AMOUNT"));
+                Assert.Equal(job.Max<long>("ROW_ID"), job.Max<int>("ROW_ID"));
+            }
+        }
+
+        [Fact]
+        public void WithTheSqlCallback_AQueryWithANullValueIsLoggedAndRuns()
+        {
+            using (var job = NewJob())
+            {
+                Insert(job, "ana", 1m);
+                var logged = new List<string>();
+                job.Layer.InterceptionQuery = logged.Add;
+
+                var result = job.Query("SELECT NAME FROM nl_row WHERE NAME = {0} OR AMOUNT = {1}", "ana", null);
+
+                Assert.Equal("ana", result.ResultSet[0].Rows.Single().Values[0]);
+                Assert.Equal(2, logged.Count);
+            }
+        }
+
+        [Fact]
+        public void CreateNewObject_GivesANonPersistentCopyWithTheClassProperties()
+        {
+            using (var job = NewJob())
+            {
+                var copy = BuilderClassHelper.CreateNewObject<NlRow>(job.Uow);
+                var name = copy.GetType().GetProperty("NAME");
+
+                name.SetValue(copy, "ana");
+
+                Assert.Equal("ana", name.GetValue(copy));
             }
         }
 
