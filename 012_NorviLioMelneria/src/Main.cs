@@ -45,12 +45,14 @@ namespace NorviLio.Melneria
                 if (dataCondo == null || (dataCondo.Users == null && dataCondo.Vehicles == null && dataCondo.AccessControls == null))
                     return true;
 
-                dataCondo.Users = dataCondo.Users.ToList();
+                dataCondo.Users = dataCondo.Users?.ToList();
 
                 // Users are synced before schedules, and the procedure runs only after both have
-                // been written.
-                SyncUsers(dataCondo.Users, args);
-                SyncUsersAccessControl(dataCondo.AccessControls, args);
+                // been written; a list missing from the payload leaves its table untouched.
+                if (dataCondo.Users != null)
+                    SyncUsers(dataCondo.Users, args);
+                if (dataCondo.AccessControls != null)
+                    SyncUsersAccessControl(dataCondo.AccessControls, args);
 
                 ExecuteProcedureSyncMelneria();
 
@@ -92,11 +94,11 @@ namespace NorviLio.Melneria
                 else
                 {
 
-                    // Only the first non-removed entry per USR_ID is used; later duplicates are
-                    // ignored.
+                    // Only the first active entry per USR_ID is used; inactive entries and later
+                    // duplicates are ignored.
                     var anotherUserModified = usersModified.OfType<TB_SYNC_USER>().Any(f => f.USR_ID == user.USR_ID);
 
-                    if (!anotherUserModified)
+                    if (!anotherUserModified && user.IsActive)
                     {
                         var _user = new TB_SYNC_USER(UnitOfWork)
                         {
@@ -152,11 +154,11 @@ namespace NorviLio.Melneria
             if (usersRemove != null && usersRemove.Count > 0)
                 UnitOfWork.ExecuteNonQuery($"update TB_SYNC_USER set USR_ACTIVE = 'N' where USR_ID in ({string.Join(",", usersRemove.Select(f => $"'{f?.Replace("'", "''")}'"))})");
 
-            // Nulls every local row holding any incoming tag, including the current holder. Save
-            // below then writes the tag back only to its new owner, so a moved tag ends on one
-            // user. This must run before Save.
-            if (users != null && users.Any(u => !string.IsNullOrEmpty(u.USR_TAG)))
-                UnitOfWork.ExecuteNonQuery($"update TB_SYNC_USER set USR_TAG = NULL where USR_TAG in ({string.Join(",", users.Select(u => $"'{u.USR_TAG?.Replace("'", "''")}'"))})");
+            // Nulls every local row holding any incoming tag (in its stored, digits-only form),
+            // including the current holder. Save below then writes the tag back only to its new
+            // owner, so a moved tag ends on one user. This must run before Save.
+            if (users != null && users.Any(u => !string.IsNullOrEmpty(Utils.GetOnlyNumbers(u.USR_TAG))))
+                UnitOfWork.ExecuteNonQuery($"update TB_SYNC_USER set USR_TAG = NULL where USR_TAG in ({string.Join(",", users.Select(u => Utils.GetOnlyNumbers(u.USR_TAG)).Where(t => !string.IsNullOrEmpty(t)).Select(t => $"'{t.Replace("'", "''")}'"))})");
 
             if (usersModified.Count > 0)
                 Save(usersModified);

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Module.Common.NorviLio;
 using Newtonsoft.Json.Linq;
@@ -48,12 +49,21 @@ namespace Program.Tests.Melneria
         private void Remove(string kind, string key, string id) => _central.Server.Save(kind, new JObject { [key] = id, ["CON_ID"] = "removido" });
 
         /// <summary>One sync from a plug-in instance built as the service host builds it.</summary>
-        private async Task SyncAsync(VendorSync sync, params object[] args)
+        private Task SyncAsync(VendorSync sync, params object[] args) => SyncAsync(sync, null, args);
+
+        /// <summary>
+        /// The same, where fetched (when given) is the sync data the plug-in's fetch hands over
+        /// instead of the central server's, which always sends every list, one entry per id.
+        /// </summary>
+        private async Task SyncAsync(VendorSync sync, string fetched, object[] args)
         {
             WinAppContext.SelectedCondoId = sync.ConId;
             WinAppContext.SelectedPluginCondo = sync.BpcId;
-            await new global::NorviLio.Melneria.Main(_central.Server.Url, sync.ConId, VendorSync.HubUrl, sync.BpcId, _central.Ticket, await sync.ConfigAsync(), true)
-                .ExecuteAsync(args.Length == 0 ? null : args);
+            var plugin = new global::NorviLio.Melneria.Main(_central.Server.Url, sync.ConId, VendorSync.HubUrl, sync.BpcId, _central.Ticket, await sync.ConfigAsync(), true);
+            if (fetched != null)
+                typeof(global::NorviLio.ProcessData).GetField("_biometryData", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(plugin, JObject.Parse(fetched).ToObject<BiometryData>());
+            await plugin.ExecuteAsync(args.Length == 0 ? null : args);
             Assert.Equal((int)EnumBiometryStatus.Done, sync.Status());
         }
 
@@ -85,6 +95,33 @@ namespace Program.Tests.Melneria
             Assert.Equal(new[] { $"{M1}|Y|Souza|1230001|0|Y", $"{M2}|N|Costa||0|Y", $"{M3}|N|Dias||0|Y", $"{M4}|Y|Reis|555|0|Y" }, sync.Rows(Users));
             Assert.Equal(new[] { $"A1|{M1}|N|07:00", $"A3|{M4}|N|09:00" }, sync.Rows(Schedules));
             Assert.Equal(new[] { "2|4|2" }, sync.Rows(Calls));
+        }
+
+        [Fact]
+        public async Task Sync_TakesTheActiveEntryOfAUser_AndLeavesTheTableOfAMissingListAsItIs()
+        {
+            var sync = await NewSyncAsync($@"{{""users"":[{User(M1, "Lima", "\"Y\"", "")}],""accesscontrols"":[{Schedule("A1", M1, "06:00")}]}}");
+            await SyncAsync(sync);
+
+            // M2 listed inactive and then active, with no schedule list; then no user list.
+            await SyncAsync(sync, $@"{{""CON_ID"":""{sync.ConId}"",""users"":[{User(M1, "Lima", "\"Y\"", "")},{User(M2, "Costa", "\"N\"", "")},{User(M2, "Costa", "\"Y\"", "")}],""accesscontrols"":null}}", new object[0]);
+            await SyncAsync(sync, $@"{{""CON_ID"":""{sync.ConId}"",""users"":null,""accesscontrols"":[{Schedule("A1", M1, "07:00")}]}}", new object[0]);
+
+            Assert.Equal(new[] { $"{M1}|Y|Lima||0|Y", $"{M2}|Y|Costa||0|Y" }, sync.Rows(Users));
+            Assert.Equal(new[] { $"A1|{M1}|N|07:00" }, sync.Rows(Schedules));
+            Assert.Equal(new[] { "3|2|1" }, sync.Rows(Calls));
+        }
+
+        [Fact]
+        public async Task PartialSync_TakesATagWrittenWithOtherCharactersFromItsHolder()
+        {
+            var sync = await NewSyncAsync($@"{{""users"":[{User(M1, "Lima", "\"Y\"", "")},{User(M2, "Costa", "\"Y\"", "1230001")}]}}");
+            await SyncAsync(sync);
+            Data(sync, $@"{{""users"":[{User(M1, "Lima", "\"Y\"", "12.300-01")}]}}");
+
+            await SyncAsync(sync, new Payload { UserID = M1 });
+
+            Assert.Equal(new[] { $"{M1}|Y|Lima|1230001|0|Y", $"{M2}|Y|Costa||0|Y" }, sync.Rows(Users));
         }
 
         [Fact]
