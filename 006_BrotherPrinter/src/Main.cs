@@ -52,7 +52,7 @@ namespace BrotherPrinter
                 TemplateName nomeLabel = TemplateName.VISITANTE;
 
                 //detectar o nome do label de acordo com o checkin ele será alterado
-                switch (GestOn.GetStrValueFromCammelCase(nomeLabel.ToString()))
+                switch (GestOn.GetStrValueFromCammelCase(guestBook?.UserRegName))
                 {
                     case GestOn.Auto_cadastro:
                         nomeLabel = TemplateName.AUTO_CADASTRO;
@@ -76,12 +76,16 @@ namespace BrotherPrinter
                 Dictionary<string, PrinterCore.PrinterConfig> parameters =
                     new Dictionary<string, PrinterCore.PrinterConfig>();
 
-                // Without checkin.json the whole method returns, so this identifier and any later
-                // ones are never printed, even though their check-in has already been sent.
+                // Without checkin.json there is no printer to use: the failure is logged and the loop
+                // moves on to the next identifier.
                 if (File.Exists(alternatePath))
                     parameters = JsonConvert.DeserializeObject<Dictionary<string, PrinterCore.PrinterConfig>>(File.ReadAllText(alternatePath));
                 else
-                    return;
+                {
+                    doc.Close();
+                    Error("PrinterError: PrinterNull_Label", PrinterErrors.PrinterNull);
+                    continue;
+                }
 
                 this.SetParameterToPrint(ref doc, parameters, item);
                 //Setar o Parametro de impressão
@@ -91,6 +95,7 @@ namespace BrotherPrinter
                 // is skipped without printing and the loop moves on.
                 if (!item.HasInformationEnough())
                 {
+                    doc.Close();
                     Error("Faltando informações para impressão da etiqueta do visitante", PrinterErrors.NotEnoughInformationOnLabel);
                     continue;
                 }
@@ -101,6 +106,7 @@ namespace BrotherPrinter
                 }
                 else
                 {
+                    doc.Close();
                     Error("PrinterError: PrinterNull_Label", PrinterErrors.PrinterNull);
                     continue;
                 }
@@ -113,6 +119,7 @@ namespace BrotherPrinter
                 var endedTicket = doc.PrintOut(1, bpac.PrintOptionConstants.bpoNone);
 
                 doc.EndPrint();
+                doc.Close();
 
             }
         }

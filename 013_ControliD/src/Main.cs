@@ -45,15 +45,16 @@ namespace ControliD
 
                     var hosts = Dns.GetHostAddresses(Dns.GetHostName());
 
-                    // The request is for this machine when no target list is given, when the raw
-                    // list contains this host name, when a listed entry contains one of this
-                    // machine's IP addresses, or when an address contains the text before the
-                    // first colon of the raw list (so a "host:port" value still matches).
-                    var valid = ((sendToHostName == null || sendToHostName.Count == 0 || payload.SendToHostName.IndexOf(Dns.GetHostName(), StringComparison.OrdinalIgnoreCase) > -1)
+                    // The request is for this machine when no target list is given, when a listed
+                    // entry is this host name, when a listed entry is one of this machine's IP
+                    // addresses, or when an address is the text before the first colon of the raw
+                    // list; an entry is compared without its ":port" (so a "host:port" value
+                    // still matches).
+                    var valid = ((sendToHostName == null || sendToHostName.Count == 0 || sendToHostName.Any(h => string.Equals(h.Split(':')[0].Trim(), Dns.GetHostName(), StringComparison.OrdinalIgnoreCase)))
                           || (hosts != null
                              && hosts.Any(x =>
-                                          sendToHostName.Any(h => h.IndexOf(x.ToString(), StringComparison.OrdinalIgnoreCase) > -1)
-                                          || x.ToString().IndexOf(payload.SendToHostName.Split(':')[0], StringComparison.OrdinalIgnoreCase) > -1)));
+                                          sendToHostName.Any(h => string.Equals(h.Split(':')[0].Trim(), x.ToString(), StringComparison.OrdinalIgnoreCase))
+                                          || string.Equals(x.ToString(), payload.SendToHostName.Split(':')[0], StringComparison.OrdinalIgnoreCase))));
 
                     if (valid)
                     {

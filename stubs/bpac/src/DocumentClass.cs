@@ -1,8 +1,8 @@
 // Stand-in for the label printer SDK (COM interop assembly bpac). Nothing is sent to a device:
 // each call on a label document (template opened, printer chosen, fields filled, print job
-// started, printed and ended) appends one line to the file named by the environment variable
-// BPAC_OUTPUT (default bpac-output.txt in the working folder), and a printed job raises the
-// printer's printed event.
+// started, printed and ended, template closed) appends one line to the file named by the
+// environment variable BPAC_OUTPUT (default bpac-output.txt in the working folder), and a printed
+// job raises the printer's printed event.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,6 +64,15 @@ namespace bpac
         {
             _started = false;
             Write("fim da impressão");
+            return true;
+        }
+
+        /// <summary>
+        /// Closes the template opened by Open.
+        /// </summary>
+        public bool Close()
+        {
+            Write("modelo fechado");
             return true;
         }
 

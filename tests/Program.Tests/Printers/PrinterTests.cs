@@ -54,17 +54,24 @@ namespace Program.Tests.Printers
             Assert.DoesNotContain("Paulo Reis", printed);
         }
 
-        /// <summary>IP stands for one of this machine's addresses.</summary>
+        /// <summary>
+        /// {0} stands for one of this machine's addresses, {1} for its name, {2} for that address
+        /// without its first character (27.0.0.1 beside 127.0.0.1).
+        /// </summary>
         [Theory]
         [InlineData(null, true)]
-        [InlineData("IP:9100", true)]
+        [InlineData("{0}:9100", true)]
+        [InlineData("{0}0", false)]
+        [InlineData("{2}", false)]
+        [InlineData("{1}-2", false)]
         public async Task ControlId_PrintsOnlyForThisHost(string target, bool printsHere)
         {
             var output = OutputFile("CIDPRINTER_OUTPUT");
             var (conId, bpcId) = await PrinterCondoAsync(ControlIdPlugin, PaperType);
             var cgbId = await GuestBookAsync(conId, "Rui Matos", "12300079", "101");
             var plugin = await StartAsync<ControliD.Main>(conId, bpcId, false);
-            target = target?.Replace("IP", Dns.GetHostAddresses(Dns.GetHostName())[0].ToString());
+            var ip = Dns.GetHostAddresses(Dns.GetHostName())[0].ToString();
+            target = target == null ? null : string.Format(target, ip, Dns.GetHostName(), ip.Substring(1));
 
             Receive(plugin, new PayloadPrinter { AccessID = new List<string> { cgbId }, SendToHostName = target });
 
@@ -92,6 +99,21 @@ namespace Program.Tests.Printers
             var entry = _central.Server.Records("guestbooks").Single(g => (string)g["CGB_ID"] == cgbId);
             Assert.Equal(3, (int)entry["DeviceId"]);
             Assert.True((DateTime)entry["CGB_DATEIN"] > DateTime.Now.AddMinutes(-1));
+        }
+
+        [Fact]
+        public async Task Brother_PrintsASelfRegistrationOnItsOwnTemplate()
+        {
+            var output = OutputFile("BPAC_OUTPUT");
+            var folder = PrinterConfigFolder("QL-800", true);
+            File.WriteAllText(Path.Combine(folder, "AUTO_CADASTRO.lbx"), "");
+            var (conId, bpcId) = await PrinterCondoAsync(BrotherPlugin, PaperType);
+            await GuestBookAsync(conId, "Ivo Sales", "12300083", "101", "AutoCadastro");
+            var plugin = await StartAsync<BrotherPrinter.Main>(conId, bpcId, false);
+
+            Receive(plugin, new PayloadPrinter { ControlledIdList = new List<string> { "12300083" }, PersonId = "9", DeviceId = "3" });
+
+            Assert.Contains($"modelo: {Path.Combine(folder, "AUTO_CADASTRO.lbx")}", await WaitForAsync(output, "fim da impressão"));
         }
 
         [Theory]
@@ -136,12 +158,13 @@ namespace Program.Tests.Printers
             return (conId, saved.BPC_ID);
         }
 
-        private async Task<string> GuestBookAsync(string conId, string name, string tag, string unit)
+        private async Task<string> GuestBookAsync(string conId, string name, string tag, string unit, string userRegName = null)
         {
             var saved = JArray.Parse(await _central.PostStubAsync("stub/records/guestbooks", new
             {
                 CON_ID = conId, CON_NAME = "Condomínio Jardim das Flores", CGB_NAME = name, CGB_ACCESSTAG = tag,
                 BlockName = "Bloco A", UnitName = unit, CGT_NAME = "Visitante", CGB_DATEIN = new DateTime(2024, 5, 10, 9, 0, 0),
+                UserRegName = userRegName,
             }));
             return (string)saved[0]["CGB_ID"];
         }
