@@ -155,7 +155,7 @@ namespace NorbeVo
             if (hDll.ToInt64() == 0)
             {
                 // The error code belongs to the last LoadLibraryW attempt, the system-folder one.
-                int err = GetLastError();
+                int err = Marshal.GetLastWin32Error();
                 throw new FileNotFoundException("Unable to load dependency library: " + currentFolderPath + " Kernel error code: " + err);
             }
             return hDll;
