@@ -13,7 +13,8 @@ namespace Program.Tests.Module
 
         [Theory]
         [InlineData("42", Guid1, 10, "CNTT_42")]                    // the person id wins, with its prefix
-        [InlineData("0", Guid1, 10, "#506660481424032516")]         // "0" is absent: first 8 GUID bytes as Int64
+        [InlineData("0", Guid1, 20, "#506660481424032516")]         // "0" is absent: first 8 GUID bytes as Int64
+        [InlineData("0", Guid1, 10, "#16909060")]                   // longer than the size: first 4 bytes as Int32
         [InlineData(" ", "ffffffff-ffff-ffff-0000-000000000000", 10, "#1")] // blank is absent; minus sign dropped
         [InlineData(null, Guid1, 36, "#" + Guid1)]                  // size 36 keeps the GUID text
         public void GetHashCodeUser_PrefixedForm(string idPessoa, string userId, int size, string expected)

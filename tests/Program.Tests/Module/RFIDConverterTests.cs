@@ -9,6 +9,9 @@ namespace Program.Tests.Module
         [InlineData("25565535", true, "16777215")]       // code FF, site FFFF
         [InlineData("12300001", false, "08060929")]      // decimal split: 123 * 65536 + 1
         [InlineData(" 123 00001 ,99900001", true, "08060929")] // first entry only, blanks dropped
+        [InlineData("12399999", true, "08160927")]       // site above FFFF: 123 * 65536 + 99999
+        [InlineData("2100000", false, "01376256")]       // two-digit code: 21 * 65536 + 0
+        [InlineData("2100000", true, "01376256")]
         [InlineData("65535", true, "65535")]             // below the radix: unchanged
         [InlineData("12A00001", true, "12A00001")]       // not a number: unchanged
         [InlineData(null, true, null)]
@@ -20,6 +23,7 @@ namespace Program.Tests.Module
         [Theory]
         [InlineData("1376256", true, "2100000")]         // site padded to five digits
         [InlineData("8060929", false, "12300001")]       // decimal path
+        [InlineData("98304", false, "132768")]           // decimal path truncates: 1 * 65536 + 32768
         [InlineData("65535", true, "65535")]
         [InlineData("x", true, "x")]
         public void ToWiegandAcura_WritesCodeThenSite(string input, bool useInt64, string expected)

@@ -57,6 +57,10 @@ namespace Program.Tests.Module
         [InlineData("2024-06-01", null, "08:00", "18:00", 253, "2024-06-04 07:59", false)] // hour window every day
         [InlineData("2024-06-01", null, "08:00", "18:00", 253, "2024-06-04 18:00:59", true)] // the exit minute counts
         [InlineData("2024-06-01", null, "08:00", "18:00", 253, "2024-06-04 18:01", false)]
+        [InlineData(null, null, null, null, 8, "2024-06-03 10:00", false)]                // only Tuesdays
+        [InlineData(null, null, "22:00", "06:00", 253, "2024-06-03 23:30", true)]         // window past midnight
+        [InlineData(null, null, "22:00", "06:00", 253, "2024-06-04 05:00", true)]
+        [InlineData(null, null, "22:00", "06:00", 253, "2024-06-03 12:00", false)]
         public void AccessAllowed_DatesDaysAndHours(string entry, string exit, string hourIn, string hourOut, short days, string at, bool expected)
         {
             Assert.Equal(expected, Allowed(Guest(Item(entry, exit, hourIn, hourOut, days)), at));

@@ -75,10 +75,8 @@ namespace Module.Common
                 if (!decimal.TryParse(input?.ToString(), out decimal aux) || aux < MAX_VALUE_CONST)
                     return input;
 
-                // The decimal path rounds instead of truncating, so code can be one higher. Abs
-                // then keeps site positive. This can give a different result from the Int64 path
-                // for the same number.
-                decimal code = Math.Round(aux / MAX_VALUE_CONST);
+                // The decimal path truncates like the Int64 path, so site stays below 65536.
+                decimal code = Math.Floor(aux / MAX_VALUE_CONST);
                 decimal site = Math.Abs(aux - code * MAX_VALUE_CONST);
                 result = $"{code}{site.ToString().PadLeft(5, '0')}";
             }
@@ -87,8 +85,9 @@ namespace Module.Common
         }
 
         /// <summary>
-        /// Reverse of ToWiegandAcura. The first 3 digits are the code and the rest is the site.
-        /// Only the first comma-separated entry is used. Results are padded to 8 digits.
+        /// Reverse of ToWiegandAcura. The number is padded to 8 digits, then the first 3 digits are
+        /// the code and the rest is the site. Only the first comma-separated entry is used. Results
+        /// are padded to 8 digits.
         /// </summary>
         public static string ToSimpleCode(string input, bool useHexa = true)
         {
@@ -101,20 +100,20 @@ namespace Module.Common
             long result;
             if (useHexa)
             {
-                string inputString = value.ToString();
+                string inputString = value.ToString().PadLeft(8, '0');
                 string inputCode = ToHexNumber(inputString.Substring(0, 3));
                 string inputSite = ToHexNumber(inputString.Substring(3)).PadLeft(4, '0');
-                // The hex pieces are joined and then read as one hex number; the site takes four
-                // hex digits, so the code lands in the bits above 65536.
-                result = Convert.ToInt64(inputCode + inputSite, 16);
+                // The hex pieces are read as numbers, so the code lands in the bits above 65536
+                // even when the site takes more than four hex digits.
+                result = Convert.ToInt64(inputCode, 16) * MAX_VALUE_CONST + Convert.ToInt64(inputSite, 16);
             }
             else
             {
-                string inputString = value.ToString();
+                string inputString = value.ToString().PadLeft(8, '0');
                 string inputCode = inputString.Substring(0, 3);
                 string inputSite = inputString.Substring(3);
-                // Example: "2100000" gives 210 * 65536 + 0000 = 13762560, which is returned as
-                // "13762560".
+                // Example: "2100000" is read as "02100000" and gives 21 * 65536 + 0 = 1376256,
+                // which is returned as "01376256".
                 result = Convert.ToInt64(inputCode) * MAX_VALUE_CONST + Convert.ToInt64(inputSite);
             }
 

@@ -375,10 +375,12 @@ namespace Module.Common
                     result = true;
 
                     // Caso não possua o parametro de data e de horário de entrada, inicialmente, define acesso ao registro. 
+                    // An item that restricts only the days goes on to the day check.
                     if ((condoAccessItem.GAC_DATEENTRY == null || condoAccessItem.GAC_DATEENTRY == DateTime.MinValue)
                         && (condoAccessItem.GAC_DATEEXIT == null || condoAccessItem.GAC_DATEEXIT == DateTime.MinValue)
                         && (condoAccessItem.GAC_HOURENTRY == null || condoAccessItem.GAC_HOURENTRY == DateTime.MinValue)
-                        && (condoAccessItem.GAC_HOUREXIT == null || condoAccessItem.GAC_HOUREXIT == DateTime.MinValue))
+                        && (condoAccessItem.GAC_HOUREXIT == null || condoAccessItem.GAC_HOUREXIT == DateTime.MinValue)
+                        && (!condoAccessItem.GAC_DAYSOFWEEK.HasValue || condoAccessItem.GAC_DAYSOFWEEK.Value.AllWeek()))
                     {
                         // Verifica se não possui algum parametro, para definir acesso ao registro.
                         break;
@@ -465,15 +467,18 @@ namespace Module.Common
                             59);
 
                     // Valida se o horario de referência está no período parametrizado
+                    // An exit hour before the entry hour makes the window run past midnight.
                     if (timeFrom != null
-                        && time < timeFrom.Value)
+                        && time < timeFrom.Value
+                        && !(timeTo < timeFrom && time <= timeTo))
                     {
                         result = false;
                         continue;
                     }
 
                     if (timeTo != null
-                        && time > timeTo.Value)
+                        && time > timeTo.Value
+                        && !(timeTo < timeFrom && time >= timeFrom))
                     {
                         result = false;
                         continue;

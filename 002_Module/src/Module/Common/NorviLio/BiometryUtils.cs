@@ -182,10 +182,10 @@ namespace Module.Common.NorviLio
                 // the same digits.
                 userIdLong = BitConverter.ToInt64(data, 0).ToString().Replace("-", "");
 
-                if (userIdLong.Length > 19)
+                if (userIdLong.Length > sizeKey)
                     userIdLong = BitConverter.ToUInt64(data, 0).ToString();
 
-                if (userIdLong.Length > 19)
+                if (userIdLong.Length > sizeKey)
                     userIdLong = BitConverter.ToInt32(data, 0).ToString();
             }
             else
