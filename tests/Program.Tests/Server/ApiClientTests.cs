@@ -58,6 +58,29 @@ namespace Program.Tests.Server
         }
 
         [Fact]
+        public async Task WinAppContext_ClientsFollowTheChosenCondoAndTheTicket()
+        {
+            Assert.Single(await WinAppContext.ApiCondoBlocks.GetData());
+            Assert.NotEmpty(await WinAppContext.ApiSearchUsers.GetData());
+            Assert.NotEmpty(await WinAppContext.ApiGuestTypes.GetData());
+            try
+            {
+                WinAppContext.SelectedCondoId = "outro-condominio";
+                Assert.Empty(await WinAppContext.ApiCondoBlocks.GetData());
+                Assert.Empty(await WinAppContext.ApiSearchUsers.GetData());
+
+                WinAppContext.SetAuthTicket(new AuthResultTicket { AccessToken = "desconhecido", TicketExpires = DateTime.Now.AddHours(1) });
+                var error = await Assert.ThrowsAsync<System.Net.Http.HttpRequestException>(() => WinAppContext.ApiGuestTypes.GetData());
+                Assert.StartsWith("401", error.Message);
+            }
+            finally
+            {
+                WinAppContext.SetAuthTicket(_central.Ticket);
+                WinAppContext.SelectedCondoId = ConId;
+            }
+        }
+
+        [Fact]
         public async Task GuestBook_InsertedEntryIsFoundByNameAndById()
         {
             var ticket = _central.Ticket;

@@ -14,6 +14,7 @@ namespace Win.Common
         private static Client.ApiVehicleTypes _apiVehicleTypes;
         private static Client.ApiSearchUsers _apiSearchUsers;
         private static Client.ApiCondoBlocks _apiCondoBlocks;
+        private static string _selectedCondoId;
 
 
         public static string Password { get; private set; }
@@ -30,26 +31,46 @@ namespace Win.Common
         public static AuthResultTicket AuthenticationTicket { get; set; } = new AuthResultTicket();
 
         public static bool UserAuthenticated => (AuthenticationTicket == null) ? false : AuthenticationTicket.UserAuthenticated;
-        public static string SelectedCondoId { get; set; }
+        /// <summary>
+        /// Choosing another condominium drops the clients bound to the previous one.
+        /// </summary>
+        public static string SelectedCondoId
+        {
+            get => _selectedCondoId;
+            set
+            {
+                if (_selectedCondoId != value)
+                {
+                    _apiSearchUsers = null;
+                    _apiCondoBlocks = null;
+                }
+                _selectedCondoId = value;
+            }
+        }
         public static string SelectedPluginCondo { get; set; }
         public static string ServiceName { get; set; }
 
         /// <summary>
-        /// Replacing the ticket does not reset API clients that were already built; they keep the
-        /// old ticket.
+        /// Replacing the ticket drops the API clients built with the old one; they are built again
+        /// on next use.
         /// </summary>
         public static void SetAuthTicket(AuthResultTicket ticket, string password = null)
         {
             AuthenticationTicket = ticket;
             Password = password;
+            _apiAccessControl = null;
+            _apiGuestTypes = null;
+            _apiVehicleTypes = null;
+            _apiSearchUsers = null;
+            _apiCondoBlocks = null;
         }
 
         public static Client.ApiAccessControl ApiAccessControl
         {
             get
             {
-                // Returns null while not authenticated; once built, the client is cached for the
-                // rest of the process.
+                // Returns null while not authenticated; once built, the client is cached until
+                // the ticket is replaced.
                 if (_apiAccessControl == null)
                     if (UserAuthenticated)
                         _apiAccessControl = new Client.ApiAccessControl(AuthenticationTicket);
@@ -83,8 +104,7 @@ namespace Win.Common
         {
             get
             {
-                // Captures SelectedCondoId at first use; choosing another condominium later does
-                // not change the cached client.
+                // Bound to SelectedCondoId; choosing another condominium builds it again.
                 if (_apiSearchUsers == null)
                     if (UserAuthenticated)
                         _apiSearchUsers = new Client.ApiSearchUsers(AuthenticationTicket, SelectedCondoId);
@@ -96,8 +116,7 @@ namespace Win.Common
         {
             get
             {
-                // Like ApiSearchUsers, bound to whichever condominium was selected when it was
-                // first read.
+                // Like ApiSearchUsers, bound to the selected condominium.
                 if (_apiCondoBlocks == null)
                     if (UserAuthenticated)
                         _apiCondoBlocks = new Client.ApiCondoBlocks(AuthenticationTicket, SelectedCondoId);
