@@ -94,6 +94,21 @@ namespace Program.Tests.Desktop
         [Theory]
         [InlineData(typeof(BiometryControl))]
         [InlineData(typeof(PrintConfigControl))]
+        public void Service_WithNoConfigurationChosen_IsNotReportedInstalledOrRemoved(Type panelType)
+        {
+            using (var ui = Panel(panelType, out var panel))
+            {
+                ui.Run(() => Field<LookUpEdit>(panel, "lookupPluginCondoSyncService").EditValue = null);
+                ui.Click(Field<Control>(panel, "btnInstallService"));
+                ui.Click(Field<Control>(panel, "btnRemoveService"));
+                Assert.Equal("Aviso: Escolha uma configuração", ui.Messages.Last());
+                Assert.DoesNotContain(ui.Messages, m => m.StartsWith("Informação"));
+            }
+        }
+
+        [Theory]
+        [InlineData(typeof(BiometryControl))]
+        [InlineData(typeof(PrintConfigControl))]
         public async Task Logs_OfTheCondo_AreShownFromTheServer(Type panelType)
         {
             var text = "Registro de " + panelType.Name;

@@ -45,10 +45,10 @@ namespace Win.MDIClient.Controls
             {
                 // The service name is the plug-in's BPC_DESCRIPTION, so renaming a plug-in changes
                 // which Windows service it installs, starts and stops. This is empty when the list
-                // is not loaded or nothing is selected, and every caller checks for that before
-                // use.
+                // is not loaded, nothing is selected or the selected plug-in is not saved yet, and
+                // every caller checks for that before use.
                 return BiometryPluginCondo != null && lookupPluginCondoSyncService.ItemIndex > -1 ?
-                                                    BiometryPluginCondo.FirstOrDefault(f => f.BPC_ID == lookupPluginCondoSyncService.EditValue.ToString()).BPC_DESCRIPTION :
+                                                    BiometryPluginCondo.FirstOrDefault(f => f.BPC_ID != null && f.BPC_ID == lookupPluginCondoSyncService.EditValue?.ToString())?.BPC_DESCRIPTION :
                                                     string.Empty;
 
             }
@@ -541,8 +541,8 @@ namespace Win.MDIClient.Controls
         {
             try
             {
-                InstallService(false);
-                MessageBox.Show("Serviço configurado com sucesso", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                if (InstallService(false))
+                    MessageBox.Show("Serviço configurado com sucesso", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             catch (Exception ex)
             {
@@ -553,8 +553,8 @@ namespace Win.MDIClient.Controls
         {
             try
             {
-                InstallService(true);
-                MessageBox.Show("Serviço removido com sucesso", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                if (InstallService(true))
+                    MessageBox.Show("Serviço removido com sucesso", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             catch (Exception ex)
             {
@@ -583,17 +583,17 @@ namespace Win.MDIClient.Controls
                 StatusService();
         }
 
-        private void InstallService(bool undo)
+        private bool InstallService(bool undo)
         {
             try
             {
-                // A missing selection shows a warning and returns without throwing, so the caller
-                // still shows its success message.
+                // A missing selection shows a warning and returns false, so the caller shows no
+                // success message.
                 if (lookupPluginCondoSyncService.ItemIndex < 0)
                 {
                     MessageBox.Show("Escolha uma configuração", "Aviso", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     lookupPluginCondoSyncService.Focus();
-                    return;
+                    return false;
                 }
                 // These key names are what the installed service reads. endpointUrl and hubUrl
                 // come from this app's own config. Timeout and hour are passed as the raw text
@@ -613,6 +613,7 @@ namespace Win.MDIClient.Controls
                 // ServiceNameCurrent.
                 WindowsServiceApp.ProjectInstaller.Install(undo, this.ServiceNameCurrent, this.txtLoginService.Text, this.txtPasswordService.Text, parameters);
                 StatusService();
+                return true;
             }
             catch (Exception ex)
             {

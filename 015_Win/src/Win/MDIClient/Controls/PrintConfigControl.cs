@@ -30,9 +30,9 @@ namespace Win.MDIClient.Controls
             {
                 // The Windows service name is the BPC_DESCRIPTION of the selected setup, so
                 // renaming a setup changes which service the buttons act on. It is empty when no
-                // list is loaded or nothing is selected.
+                // list is loaded, nothing is selected or the selected setup is not saved yet.
                 return BiometryPluginCondo != null && lookupPluginCondoSyncService.ItemIndex > -1 ?
-                    BiometryPluginCondo.FirstOrDefault(f => f.BPC_ID == lookupPluginCondoSyncService.EditValue.ToString()).BPC_DESCRIPTION : string.Empty;
+                    BiometryPluginCondo.FirstOrDefault(f => f.BPC_ID != null && f.BPC_ID == lookupPluginCondoSyncService.EditValue?.ToString())?.BPC_DESCRIPTION : string.Empty;
             }
         }
 
@@ -274,8 +274,8 @@ namespace Win.MDIClient.Controls
         {
             try
             {
-                InstallService(false);
-                MessageBox.Show("Serviço configurado com sucesso", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (InstallService(false))
+                    MessageBox.Show("Serviço configurado com sucesso", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {
@@ -287,8 +287,8 @@ namespace Win.MDIClient.Controls
         {
             try
             {
-                InstallService(true);
-                MessageBox.Show("Serviço removido com sucesso", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (InstallService(true))
+                    MessageBox.Show("Serviço removido com sucesso", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {
@@ -318,7 +318,7 @@ namespace Win.MDIClient.Controls
                 StatusService();
         }
 
-        private void InstallService(bool undo)
+        private bool InstallService(bool undo)
         { 
             try
             {
@@ -326,7 +326,7 @@ namespace Win.MDIClient.Controls
                 {
                     MessageBox.Show("Escolha uma configuração", "Aviso", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     lookupPluginCondoSyncService.Focus();
-                    return;
+                    return false;
                 }
 
                 // UserName and Password stay empty here. The service account goes to Install
@@ -343,6 +343,7 @@ namespace Win.MDIClient.Controls
                 };
                 ProjectInstaller.Install(undo, ServiceNameCurrent, txtLoginService.Text, txtPasswordService.Text, parameters);
                 StatusService();
+                return true;
             }
             catch (Exception ex)
             {
