@@ -189,12 +189,12 @@ namespace Win.Common
         /// </summary>
         public static object GetValueRegisterKey(string parent, string key)
         {
-            var system = Registry.LocalMachine.OpenSubKey("System");
-            var curCntrlSet = system.OpenSubKey("CurrentControlSet");
-            var services = curCntrlSet.OpenSubKey("Services");
-            var nameSearch = services.OpenSubKey(parent, true);
-            var nameSearchSub = nameSearch.CreateSubKey("Parameters");
-            return nameSearchSub.GetValue(key);
+            using (var system = Registry.LocalMachine.OpenSubKey("System"))
+            using (var curCntrlSet = system.OpenSubKey("CurrentControlSet"))
+            using (var services = curCntrlSet.OpenSubKey("Services"))
+            using (var nameSearch = services.OpenSubKey(parent, true))
+            using (var nameSearchSub = nameSearch.CreateSubKey("Parameters"))
+                return nameSearchSub.GetValue(key);
         }
 
         public static string GetConfigurationData(string Property)
@@ -212,10 +212,11 @@ namespace Win.Common
                     // A 64-bit process goes through Wow6432Node to reach the same key a 32-bit
                     // process sees.
                     if (Environment.Is64BitProcess)
-                        keyVersion = softKey.OpenSubKey("Wow6432Node").OpenSubKey("DalnoVel").OpenSubKey("1.0.0.0");
+                        keyVersion = softKey.OpenSubKey("Wow6432Node")?.OpenSubKey("DalnoVel")?.OpenSubKey("1.0.0.0");
                     else
-                        keyVersion = softKey.OpenSubKey("DalnoVel").OpenSubKey("1.0.0.0");
+                        keyVersion = softKey.OpenSubKey("DalnoVel")?.OpenSubKey("1.0.0.0");
 
+                    using (keyVersion)
                     if (keyVersion != null)
                     {
                         var value = keyVersion.GetValue(Property);
@@ -324,9 +325,10 @@ namespace Win.Common
 
                 // Uses WMI; if it fails, the catch builds a different report from Environment and
                 // drive data.
-                System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("select * from Win32_OperatingSystem");
-
-                foreach (System.Management.ManagementObject managementObject in searcher.Get())
+                using (System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("select * from Win32_OperatingSystem"))
+                using (System.Management.ManagementObjectCollection results = searcher.Get())
+                foreach (System.Management.ManagementObject managementObject in results)
+                using (managementObject)
                 {
                     if (managementObject["Caption"] != null)
                         sb.AppendLine("Operating System Name  :  " + managementObject["Caption"].ToString());
@@ -375,7 +377,7 @@ namespace Win.Common
             sb.AppendLine("Informações do processador....");
             // Reads only the first processor entry; when the key is missing just the header is
             // returned.
-            RegistryKey processor_name = Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", RegistryKeyPermissionCheck.ReadSubTree);   //This registry entry contains entry for processor info.
+            using (RegistryKey processor_name = Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", RegistryKeyPermissionCheck.ReadSubTree))   //This registry entry contains entry for processor info.
             if (processor_name != null)
             {
                 if (processor_name.GetValue("ProcessorNameString") != null) sb.AppendLine(processor_name.GetValue("ProcessorNameString").ToString());    //Where to get get processor name

@@ -13,8 +13,8 @@ namespace Win.Common.API
     {
         public ApiFindGuestByName(AuthResultTicket ticket, string conId, string search) : base(ticket)
         {
-            // search is put into the path unescaped, so spaces or '/' change the route.
-            BaseURI = $"api/findguestbyname/{search}/{conId}/0/999?%22%22";
+            // search is escaped, so spaces, '/', '?' or '#' stay inside its path segment.
+            BaseURI = $"api/findguestbyname/{System.Uri.EscapeDataString(search ?? string.Empty)}/{conId}/0/999?%22%22";
         }
 
         public async Task<List<GuestBookItemClient>> GetData()

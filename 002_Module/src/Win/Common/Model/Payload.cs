@@ -58,9 +58,8 @@ namespace Win.Common.Model
 
         public override string ToString()
         {
-            // string.Join throws ArgumentNullException when AccessID is null, so set it before
-            // calling ToString.
-            return $"{base.ToString()} - AccessID: {string.Join(",", AccessID)} - SendToHostName: {SendToHostName}";
+            // A payload without access ids shows an empty list.
+            return $"{base.ToString()} - AccessID: {string.Join(",", AccessID ?? new List<string>())} - SendToHostName: {SendToHostName}";
         }
     }
 }
