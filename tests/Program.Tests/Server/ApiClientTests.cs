@@ -60,6 +60,8 @@ namespace Program.Tests.Server
         [Fact]
         public async Task WinAppContext_ClientsFollowTheChosenCondoAndTheTicket()
         {
+            WinAppContext.SetAuthTicket(_central.Ticket);
+            WinAppContext.SelectedCondoId = ConId;
             Assert.Single(await WinAppContext.ApiCondoBlocks.GetData());
             Assert.NotEmpty(await WinAppContext.ApiSearchUsers.GetData());
             Assert.NotEmpty(await WinAppContext.ApiGuestTypes.GetData());
