@@ -157,8 +157,9 @@ namespace NorviLio.Melneria
             // Nulls every local row holding any incoming tag (in its stored, digits-only form),
             // including the current holder. Save below then writes the tag back only to its new
             // owner, so a moved tag ends on one user. This must run before Save.
-            if (users != null && users.Any(u => !string.IsNullOrEmpty(Utils.GetOnlyNumbers(u.USR_TAG))))
-                UnitOfWork.ExecuteNonQuery($"update TB_SYNC_USER set USR_TAG = NULL where USR_TAG in ({string.Join(",", users.Select(u => Utils.GetOnlyNumbers(u.USR_TAG)).Where(t => !string.IsNullOrEmpty(t)).Select(t => $"'{t.Replace("'", "''")}'"))})");
+            var incomingTags = users?.Select(u => Utils.GetOnlyNumbers(u.USR_TAG)).Where(t => !string.IsNullOrEmpty(t)).ToList();
+            if (incomingTags?.Count > 0)
+                UnitOfWork.ExecuteNonQuery($"update TB_SYNC_USER set USR_TAG = NULL where USR_TAG in ({string.Join(",", incomingTags.Select(t => $"'{t.Replace("'", "''")}'"))})");
 
             if (usersModified.Count > 0)
                 Save(usersModified);
