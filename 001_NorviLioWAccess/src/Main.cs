@@ -50,7 +50,7 @@ namespace NorviLio.W_Access
         {
             using HttpClient client = new HttpClient();
             string strData = string.Empty;
-            List<Cardholder> _usersWAccess = new List<Cardholder>();
+            List<Cardholder> usersWAccess = new List<Cardholder>();
             client.BaseAddress = new Uri(_serverAPI);
             client.DefaultRequestHeaders.Accept.Clear();
             client.DefaultRequestHeaders.Add("WAccessAuthentication", $"{_userAPI}:{_passAPI}");
@@ -59,7 +59,7 @@ namespace NorviLio.W_Access
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             HttpResponseMessage response = await client.GetAsync("v1/cardholders?offset=0&limit=999999");
             strData = await response.Content.ReadAsStringAsync();
-            _usersWAccess = JsonConvert.DeserializeObject<List<Cardholder>>(strData);
+            usersWAccess = JsonConvert.DeserializeObject<List<Cardholder>>(strData);
 
             List<Cardholder> wAccessUsersINSERT = new List<Cardholder>();
             List<Cardholder> wAccessUsersUPDATE = new List<Cardholder>();
@@ -93,12 +93,12 @@ namespace NorviLio.W_Access
                     }
                     else
                     {
-                        Cardholder u = _usersWAccess.OfType<Cardholder>().FirstOrDefault(f => f.IdNumber == user.HashCodeUser);
+                        Cardholder u = usersWAccess.FirstOrDefault(f => f.IdNumber == user.HashCodeUser);
                         if (u == null)
                         {
                             // Two active records with the same hash would otherwise be posted
                             // twice; only the first one's names and email are sent.
-                            if (!wAccessUsersINSERT.OfType<Cardholder>().Any(F => F.IdNumber == user.HashCodeUser))
+                            if (!wAccessUsersINSERT.Any(F => F.IdNumber == user.HashCodeUser))
                                 wAccessUsersINSERT.Add(new Cardholder
                                 {
                                     CHID = 0,
@@ -168,7 +168,7 @@ namespace NorviLio.W_Access
                 {
                     // Only cardholders already on the server can be deleted; a hash never inserted
                     // is passed over.
-                    Cardholder wAccessUser = _usersWAccess.FirstOrDefault(F => F.IdNumber == hashCodeUser);
+                    Cardholder wAccessUser = usersWAccess.FirstOrDefault(F => F.IdNumber == hashCodeUser);
                     if (wAccessUser != null)
                     {
                         response = await client.DeleteAsync($"v1/cardholders/{wAccessUser.CHID}");
@@ -219,7 +219,7 @@ namespace NorviLio.W_Access
                                 // The server's error message is used so the log shows why the
                                 // attach was refused.
                                 if(!response.IsSuccessStatusCode) throw new Exception((await BiometryUtils.GetResponseError<ResponseError>(response))?.Message);
-                                Card resultItem = await BiometryUtils.ProcessResponse<Card>(response);
+                                await BiometryUtils.ProcessResponse<Card>(response);
                             }
                         }
                         catch(Exception extag) { await Utils.SaveLog(AuthenticationTicket, ConId, EnumBiometryLog.Error, extag); }
