@@ -63,7 +63,7 @@ namespace Module.Common
             string result;
             if (useInt64)
             {
-                if (!long.TryParse(input?.ToString(), out long aux) || aux < MAX_VALUE_CONST)
+                if (!long.TryParse(input, out long aux) || aux < MAX_VALUE_CONST)
                     return input;
 
                 long code = aux / MAX_VALUE_CONST;
@@ -72,7 +72,7 @@ namespace Module.Common
             }
             else
             {
-                if (!decimal.TryParse(input?.ToString(), out decimal aux) || aux < MAX_VALUE_CONST)
+                if (!decimal.TryParse(input, out decimal aux) || aux < MAX_VALUE_CONST)
                     return input;
 
                 // The decimal path truncates like the Int64 path, so site stays below 65536.
@@ -81,7 +81,7 @@ namespace Module.Common
                 result = $"{code}{site.ToString().PadLeft(5, '0')}";
             }
 
-            return result.ToString();
+            return result;
         }
 
         /// <summary>

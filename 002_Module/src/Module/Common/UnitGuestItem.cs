@@ -387,7 +387,7 @@ namespace Module.Common
                     }
 
                     // Valida o dia da semana permitido
-                    if (condoAccessItem.GAC_DAYSOFWEEK is DayOfWeekType dat && !dat.HasFlag(ConvertToDayOfWeekType(dayOfWeek)))
+                    if (condoAccessItem.GAC_DAYSOFWEEK is DayOfWeekType allowedDays && !allowedDays.HasFlag(ConvertToDayOfWeekType(dayOfWeek)))
                     {
                         result = false;
                         continue;
@@ -695,12 +695,12 @@ namespace Module.Common
                     _displayWeekOfDaysFormated = "Toda a semana";
                 else
                 {
-                    List<string> parameter = new List<string>();
+                    List<string> dayNames = new List<string>();
                     foreach (DayOfWeekType itemEnum in System.Enum.GetValues(typeof(DayOfWeekType)))
                         if (GAC_DAYSOFWEEK.Value.HasFlag(itemEnum))
-                            parameter.Add(itemEnum.ToString().ToUpper().Substring(0, 3));
+                            dayNames.Add(itemEnum.ToString().ToUpper().Substring(0, 3));
 
-                    _displayWeekOfDaysFormated = string.Join(", ", parameter);
+                    _displayWeekOfDaysFormated = string.Join(", ", dayNames);
                 }
 
                 return _displayWeekOfDaysFormated;

@@ -24,10 +24,10 @@ namespace Win.Common
                 var unequalProperties =
                     from pi in type.GetProperties(BindingFlags.Instance | BindingFlags.Public)
                     where !ignoreList.Contains(pi.Name) && pi.GetUnderlyingType().IsSimpleType() && pi.GetIndexParameters().Length == 0
-                    select new { pi, selfValue = type.GetProperty(pi.Name).GetValue(self, null) } into a
-                    select new { a, toValue = type.GetProperty(a.pi.Name).GetValue(to, null) } into a
-                    where a.a.selfValue != a.toValue && (a.a.selfValue == null || !a.a.selfValue.Equals(a.toValue))
-                    select a.a.selfValue;
+                    select new { pi, selfValue = type.GetProperty(pi.Name).GetValue(self, null) } into selfEntry
+                    select new { selfEntry, toValue = type.GetProperty(selfEntry.pi.Name).GetValue(to, null) } into entry
+                    where entry.selfEntry.selfValue != entry.toValue && (entry.selfEntry.selfValue == null || !entry.selfEntry.selfValue.Equals(entry.toValue))
+                    select entry.selfEntry.selfValue;
                 return !unequalProperties.Any();
             }
             // With one or both null, only reference equality decides; two nulls are equal.

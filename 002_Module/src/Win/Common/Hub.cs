@@ -116,10 +116,10 @@ namespace Win.Common
             HubReconnecting();
         }
 
-        private void HubConnection_Error(Exception obj)
+        private void HubConnection_Error(Exception error)
         {
-            if (obj != null)
-                Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.Error, obj).ConfigureAwait(false);
+            if (error != null)
+                Utils.SaveLog(WinAppContext.AuthenticationTicket, WinAppContext.SelectedCondoId, EnumBiometryLog.Error, error).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -140,12 +140,12 @@ namespace Win.Common
 
             while (_isTryConnecting == true)
             {
-                Thread.Sleep(5000);
+                Thread.Sleep(Utils.TIMEOUT_WAITER);
                 // Each try builds a new connection with fresh handlers; the closed one is not
                 // reused.
-                bool ret = StartHubAsync().Result;
+                bool connected = StartHubAsync().Result;
 
-                if (ret == true)
+                if (connected == true)
                 {
                     lock (_objLock)
                     {

@@ -298,12 +298,12 @@ namespace Win.Common
             {
                 var type = typeof(T);
                 var ignoreList = (ignore != null && ignore.Length > 0) ? new List<string>(ignore) : new List<string>();
-                var unequalProperties =
+                var copiedProperties =
                     from pi in type.GetProperties(BindingFlags.Instance | BindingFlags.Public)
                     where !ignoreList.Contains(pi.Name) && pi.DeclaringType == typeof(T) && pi.GetUnderlyingType().IsSimpleType() && pi.GetIndexParameters().Length == 0
                     select pi;
 
-                foreach (var item in unequalProperties)
+                foreach (var item in copiedProperties)
                     type.GetProperty(item.Name).SetValue(to, type.GetProperty(item.Name).GetValue(self, null), null);
             }
         }
