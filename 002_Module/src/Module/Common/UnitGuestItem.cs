@@ -360,8 +360,7 @@ namespace Module.Common
         /// </summary>
         private bool AccessAllowed(DateTime dateRef)
         {
-            bool result = false;
-            result = !string.IsNullOrEmpty(USR_ID);
+            bool result = !string.IsNullOrEmpty(USR_ID);
 
             if (AccessControlItems != null && AccessControlItems.Count > 0)
             {

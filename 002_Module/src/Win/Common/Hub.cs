@@ -60,7 +60,6 @@ namespace Win.Common
                 // Closed is subscribed only after a successful start, so a failed start never
                 // triggers the reconnect loop by itself.
                 hubConnection.Closed += HubConnection_Closed;
-                bool ret = true;
 
                 // Exceptions from the message callback are logged here so they never reach the
                 // SignalR receive loop.
@@ -81,7 +80,7 @@ namespace Win.Common
 
                 // The handler is registered before Join so messages sent right after joining are
                 // not missed.
-                return ret;
+                return true;
             }
             catch (Exception ex)
             {

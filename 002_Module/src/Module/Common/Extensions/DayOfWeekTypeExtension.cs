@@ -8,8 +8,7 @@ namespace Module.Common.Extensions
         public static bool AllWeek(this DayOfWeekType dayOfWeek)
         {
             // True only when exactly all seven days are set. Any extra flag value makes it false.
-            bool result = dayOfWeek == GetAllWeek();
-            return result;
+            return dayOfWeek == GetAllWeek();
         }
 
         /// <summary>

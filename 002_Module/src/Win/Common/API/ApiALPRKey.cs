@@ -31,8 +31,7 @@ namespace Win.Common.API
             // BaseURI is shared instance state; running both key requests at once on one instance
             // can send one to the other's route.
             BaseURI = $"api/getalprkey";
-            string retorno = await GetAsync<string>().ConfigureAwait(false);
-            return retorno;
+            return await GetAsync<string>().ConfigureAwait(false);
         }
 
         public string GetALPRServerKey()
@@ -43,8 +42,7 @@ namespace Win.Common.API
         public async Task<string> GetALPRServerKeyAsync()
         {
             BaseURI = $"api/getalprserverkey";
-            string retorno = await GetAsync<string>().ConfigureAwait(false);
-            return retorno;
+            return await GetAsync<string>().ConfigureAwait(false);
         }
     }
 }

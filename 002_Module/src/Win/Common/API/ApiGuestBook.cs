@@ -26,8 +26,7 @@ namespace Win.Common.API
 
         public async Task<GuestBookItemClient> GetGuestBookAsync()
         {
-            GuestBookItemClient retorno = await GetAsync<GuestBookItemClient>().ConfigureAwait(false);
-            return retorno;
+            return await GetAsync<GuestBookItemClient>().ConfigureAwait(false);
         }
 
         /// <summary>

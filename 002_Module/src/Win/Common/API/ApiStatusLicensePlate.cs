@@ -21,8 +21,7 @@ namespace Win.Common.API
         /// </summary>
         public async Task<List<LicensePlateItem>> PostStatusLicensePlate(List<VehicleItem> data)
         {
-            List<LicensePlateItem> result = await PostAsync<List<LicensePlateItem>>(data).ConfigureAwait(false);
-            return result;
+            return await PostAsync<List<LicensePlateItem>>(data).ConfigureAwait(false);
         }
     }
 }

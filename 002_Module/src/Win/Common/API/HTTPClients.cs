@@ -50,8 +50,7 @@ namespace Win.Common.API
 
         public async Task<HttpResponseMessage> SendAsync(HttpRequestMessage requestMessage)
         {
-            HttpResponseMessage response = await client.SendAsync(requestMessage).ConfigureAwait(false);
-            return response;
+            return await client.SendAsync(requestMessage).ConfigureAwait(false);
         }
 
         public void Dispose()
