@@ -40,9 +40,9 @@ namespace NorviLio.Virdi
         {
             get
             {
-                var l = new List<Type>();
-                l.Add(typeof(tUser));
-                return l;
+                var types = new List<Type>();
+                types.Add(typeof(tUser));
+                return types;
             }
         }
         private int _sizeKey = 20;
@@ -142,9 +142,9 @@ namespace NorviLio.Virdi
                     _extendedParams = await apiBiometry.GetExtendedParams(WinAppContext.SelectedCondoId, "40e8fb11-09c7-17f8-e04e-711fdfff3200");
                     if(_extendedParams == null)
                         _extendedParams = new List<ExtendedParamItem>();
-                    var result2 = await apiBiometry.GetExtendedParams(WinAppContext.SelectedCondoId, "40f9fb11-09c7-17f8-e04e-711edeff3208");
-                    if (result2 != null && result2.Count() > 0)
-                        _extendedParams.AddRange(result2);
+                    var moreParams = await apiBiometry.GetExtendedParams(WinAppContext.SelectedCondoId, "40f9fb11-09c7-17f8-e04e-711edeff3208");
+                    if (moreParams != null && moreParams.Count() > 0)
+                        _extendedParams.AddRange(moreParams);
                 }
                 if (_extendedParams != null && _extendedParams.Count > 0)
                     _defaultC_AccessGroup = _extendedParams.FirstOrDefault(f => f.BEP_VALUE_1 == "defaultC_AccessGroup")?.BEP_VALUE_2;
@@ -190,9 +190,9 @@ namespace NorviLio.Virdi
 
             // New ids start above the current maximum and never below 100001. For example, a max
             // of 250 becomes 100250, and the first new user gets 100251.
-            int val = GetMax<int>("L_ID", "tUser");
-            if (val < 100000)
-                val += 100000;
+            int lastId = GetMax<int>("L_ID", "tUser");
+            if (lastId < 100000)
+                lastId += 100000;
 
             foreach (var user in users)
             {
@@ -234,9 +234,9 @@ namespace NorviLio.Virdi
 
                     var fullNameSplit = Utils.RemoveAccent(user.FullName?.Length > _maxLengthName ? user.FullName?.Substring(0, _maxLengthName) : user.FullName);
                     var dateNow = DateTime.Now;
-                    var dateNowFormat = ConfigGeral.DefaultDateFormat(new DateTime(2017, 1, 1, 0, 0, 0));
+                    var dateStartFormat = ConfigGeral.DefaultDateFormat(new DateTime(2017, 1, 1, 0, 0, 0));
                     var dateLimitFormat = ConfigGeral.DefaultDateFormat(new DateTime(2100, 12, 31, 23, 59, 59));
-                    var dateLimitAccess = $"{dateNowFormat}{dateLimitFormat}";
+                    var dateLimitAccess = $"{dateStartFormat}{dateLimitFormat}";
                     // When access-control entries with a date exist for this user, the limit is
                     // built from the entry and exit of the record with the latest exit. A missing
                     // entry falls back to 2017-01-01, and a missing exit falls back to 2100-12-31
@@ -246,9 +246,9 @@ namespace NorviLio.Virdi
                     // NewVirdiUser replaces with its 20-year default.
                     if (accessControls != null && accessControls.Count > 0 && accessControls.Any(a => a.USR_ID == user.USR_ID && (a.GAC_DATEENTRY.HasValue || a.GAC_DATEEXIT.HasValue)))
                     {
-                        var aAccessControls = accessControls.Where(a => a.USR_ID == user.USR_ID && (a.GAC_DATEENTRY.HasValue || a.GAC_DATEEXIT.HasValue)).ToList();
-                        var lastAccess = aAccessControls.OrderByDescending(a => a.GAC_DateHourExit).FirstOrDefault();
-                        dateLimitAccess = $"{(lastAccess.GAC_DateHourEntry.HasValue ? ConfigGeral.DefaultDateFormat(lastAccess.GAC_DateHourEntry.Value) : dateNowFormat)}{(lastAccess.GAC_DateHourExit.HasValue ? ConfigGeral.DefaultDateFormat(lastAccess.GAC_DateHourExit.Value) : dateLimitFormat)}";
+                        var userAccessControls = accessControls.Where(a => a.USR_ID == user.USR_ID && (a.GAC_DATEENTRY.HasValue || a.GAC_DATEEXIT.HasValue)).ToList();
+                        var lastAccess = userAccessControls.OrderByDescending(a => a.GAC_DateHourExit).FirstOrDefault();
+                        dateLimitAccess = $"{(lastAccess.GAC_DateHourEntry.HasValue ? ConfigGeral.DefaultDateFormat(lastAccess.GAC_DateHourEntry.Value) : dateStartFormat)}{(lastAccess.GAC_DateHourExit.HasValue ? ConfigGeral.DefaultDateFormat(lastAccess.GAC_DateHourExit.Value) : dateLimitFormat)}";
                     }
                     else dateLimitAccess = virdiUser != null && !string.IsNullOrEmpty(virdiUser.C_DateLimit)
                             ? virdiUser.C_DateLimit
@@ -260,17 +260,17 @@ namespace NorviLio.Virdi
                     {
                         // The id is consumed even when the add below is skipped as a duplicate, so
                         // gaps in L_ID are expected.
-                        val = val + 1;
+                        lastId = lastId + 1;
                         if (!virdiModifieds.OfType<tUser>().Any(tuser => _tUserFilter(tuser, user.HashCodeUser, user.USR_BIOIDREF)))
                         {
-                            var nUser = NewVirdiUser(user, val, fullNameSplit, ConfigGeral.DefaultDateTimeFormat(dateNow), dateLimitAccess);
-                            virdiModifieds.Add(nUser);
-                            tIds.Add(AddUserChangedInfo(nUser, EnumProcedureVirdi.Adicionar));
+                            var newUser = NewVirdiUser(user, lastId, fullNameSplit, ConfigGeral.DefaultDateTimeFormat(dateNow), dateLimitAccess);
+                            virdiModifieds.Add(newUser);
+                            tIds.Add(AddUserChangedInfo(newUser, EnumProcedureVirdi.Adicionar));
                             
                             if (IsVisitor(user))
-                                virdiModifieds.Add(NewVirdiVisitor(val, user));
+                                virdiModifieds.Add(NewVirdiVisitor(lastId, user));
                             else
-                                virdiModifieds.Add(NewVirdiEmploye(val, user));
+                                virdiModifieds.Add(NewVirdiEmploye(lastId, user));
 
                             if (!string.IsNullOrEmpty(user?.USR_TAG))
                             {
@@ -280,19 +280,19 @@ namespace NorviLio.Virdi
                                     // Tags are trimmed, stripped of accents and cut to 24
                                     // characters before comparing. Two raw tags that reduce to the
                                     // same value therefore count as one card.
-                                    var num = TagReduce(tag);
+                                    var cardNum = TagReduce(tag);
                                     // A card already taken in this batch is not reassigned. The
                                     // first user in the processing order keeps it. Empty pieces
                                     // are skipped.
-                                    if (!string.IsNullOrEmpty(num) && !virdiModifieds.OfType<iUserCard>().Any(f => f.C_CardNum == num))
+                                    if (!string.IsNullOrEmpty(cardNum) && !virdiModifieds.OfType<iUserCard>().Any(f => f.C_CardNum == cardNum))
                                     {
-                                       var virdiUserCard = virdiUserCards.OfType<iUserCard>().FirstOrDefault(f => f.C_CardNum == num);
+                                       var virdiUserCard = virdiUserCards.OfType<iUserCard>().FirstOrDefault(f => f.C_CardNum == cardNum);
                                         if (virdiUserCard == null)
                                         {
                                             virdiModifieds.Add(new iUserCard(UnitOfWork)
                                             {
-                                                C_CardNum = num,
-                                                L_UID = val
+                                                C_CardNum = cardNum,
+                                                L_UID = lastId
                                             });
                                         }
                                         else
@@ -302,12 +302,12 @@ namespace NorviLio.Virdi
                                             // from that user.
                                             XpoExtensions.SetModified(ref virdiUserCard);
                                             var currentLID = virdiUserCard.L_UID;
-                                            virdiUserCard.L_UID = val;
+                                            virdiUserCard.L_UID = lastId;
                                             if (!virdiModifieds.Contains(virdiUserCard))
                                             {
-                                                var uu = virdiUsers.OfType<tUser>().FirstOrDefault(u => u.L_ID == currentLID);
-                                                if (uu != null)
-                                                    tIds.Add(AddUserChangedInfo(uu, EnumProcedureVirdi.Modificar));
+                                                var previousOwner = virdiUsers.OfType<tUser>().FirstOrDefault(u => u.L_ID == currentLID);
+                                                if (previousOwner != null)
+                                                    tIds.Add(AddUserChangedInfo(previousOwner, EnumProcedureVirdi.Modificar));
 
                                                 virdiModifieds.Add(virdiUserCard);
                                             }
@@ -378,15 +378,15 @@ namespace NorviLio.Virdi
                             string[] tags = user.USR_TAG.Split(',');
                             foreach (var tag in tags)
                             {
-                                var num = TagReduce(tag);
-                                if (!string.IsNullOrEmpty(num) && !virdiModifieds.OfType<iUserCard>().Any(f => f.C_CardNum == num))
+                                var cardNum = TagReduce(tag);
+                                if (!string.IsNullOrEmpty(cardNum) && !virdiModifieds.OfType<iUserCard>().Any(f => f.C_CardNum == cardNum))
                                 {
-                                    var virdiUserCard = virdiUserCards.OfType<iUserCard>().FirstOrDefault(f => f.C_CardNum == num);
+                                    var virdiUserCard = virdiUserCards.OfType<iUserCard>().FirstOrDefault(f => f.C_CardNum == cardNum);
                                     if (virdiUserCard == null)
                                     {
                                         virdiModifieds.Add(new iUserCard(UnitOfWork)
                                         {
-                                            C_CardNum = num,
+                                            C_CardNum = cardNum,
                                             L_UID = virdiUser.L_ID
                                         });
                                     }
@@ -397,9 +397,9 @@ namespace NorviLio.Virdi
                                         virdiUserCard.L_UID = virdiUser.L_ID;
                                         if (!virdiModifieds.Contains(virdiUserCard))
                                         {
-                                            var uu = virdiUsers.OfType<tUser>().FirstOrDefault(u => u.L_ID == currentLID);
-                                            if (uu != null)
-                                                tIds.Add(AddUserChangedInfo(uu, EnumProcedureVirdi.Modificar));
+                                            var previousOwner = virdiUsers.OfType<tUser>().FirstOrDefault(u => u.L_ID == currentLID);
+                                            if (previousOwner != null)
+                                                tIds.Add(AddUserChangedInfo(previousOwner, EnumProcedureVirdi.Modificar));
 
                                             virdiModifieds.Add(virdiUserCard);                                            
                                         }
@@ -507,16 +507,16 @@ namespace NorviLio.Virdi
                             string[] tags = vehicle.VEH_TAG.Split(',');
                             foreach (var tag in tags)
                             {
-                                var num = TagReduce(tag);
-                                var virdiUserCard = virdiUserCards.OfType<iUserCard>().FirstOrDefault(f => f.C_CardNum == num);
+                                var cardNum = TagReduce(tag);
+                                var virdiUserCard = virdiUserCards.OfType<iUserCard>().FirstOrDefault(f => f.C_CardNum == cardNum);
                                 // A tag is only created when it is free both in the database and
                                 // in this batch. A tag held by another user is moved to this
                                 // vehicle's owner, and both owners are notified.
-                                if (virdiUserCard == null && !virdiModifieds.OfType<iUserCard>().Any(f => f.C_CardNum == num))
+                                if (virdiUserCard == null && !virdiModifieds.OfType<iUserCard>().Any(f => f.C_CardNum == cardNum))
                                 {
                                     virdiModifieds.Add(new iUserCard(UnitOfWork)
                                     {
-                                        C_CardNum = num,
+                                        C_CardNum = cardNum,
                                         L_UID = virdiUser.L_ID
                                     });
 
@@ -529,9 +529,9 @@ namespace NorviLio.Virdi
                                     virdiUserCard.L_UID = virdiUser.L_ID;
                                     if (!virdiModifieds.Contains(virdiUserCard))
                                     {
-                                        var uu = virdiUsers.OfType<tUser>().FirstOrDefault(u => u.L_ID == currentLID);
-                                        if (uu != null)
-                                            tIds.Add(AddUserChangedInfo(uu, EnumProcedureVirdi.Modificar));
+                                        var previousOwner = virdiUsers.OfType<tUser>().FirstOrDefault(u => u.L_ID == currentLID);
+                                        if (previousOwner != null)
+                                            tIds.Add(AddUserChangedInfo(previousOwner, EnumProcedureVirdi.Modificar));
                                     
                                         virdiModifieds.Add(virdiUserCard);
 
@@ -611,15 +611,15 @@ namespace NorviLio.Virdi
                                 if (string.IsNullOrEmpty(tagItem) || string.IsNullOrWhiteSpace(tagItem))
                                     continue;
 
-                                var num = TagReduce(tagItem);
+                                var cardNum = TagReduce(tagItem);
                                 // A card whose reduced tag is already present for the same user,
                                 // or held by another user, is left alone. Only a tag found nowhere
                                 // is sent to excludeTags, and from there to the card delete.
-                                if (!virdiUserCards.Any(f => f.L_UID != virdiUser.L_ID && f.C_CardNum == num))
+                                if (!virdiUserCards.Any(f => f.L_UID != virdiUser.L_ID && f.C_CardNum == cardNum))
                                 {
-                                    if(!virdiUserCards.Any(f => f.L_UID == virdiUser.L_ID && f.C_CardNum == num))
+                                    if(!virdiUserCards.Any(f => f.L_UID == virdiUser.L_ID && f.C_CardNum == cardNum))
                                     {                                       
-                                        excludeTags.Add(num);
+                                        excludeTags.Add(cardNum);
                                         tIds.Add(AddUserChangedInfo(virdiUser, EnumProcedureVirdi.Modificar));
                                     }                                    
                                 }
@@ -851,9 +851,9 @@ namespace NorviLio.Virdi
                         nameStaff = "Morador";
                         break;
                 }
-                var s = _virdicStaff.FirstOrDefault(a => Utils.GetOnlyLettersAndNumber(a.C_Name, false).Equals(Utils.GetOnlyLettersAndNumber(nameStaff, false), StringComparison.OrdinalIgnoreCase));
-                if (s != null)
-                    return s.C_Code;
+                var staff = _virdicStaff.FirstOrDefault(a => Utils.GetOnlyLettersAndNumber(a.C_Name, false).Equals(Utils.GetOnlyLettersAndNumber(nameStaff, false), StringComparison.OrdinalIgnoreCase));
+                if (staff != null)
+                    return staff.C_Code;
             }
             return _virdicStaff?.Count > 0 ? _virdicStaff.FirstOrDefault().C_Code : "****";
         }
