@@ -1,5 +1,5 @@
 -- Stands in for the Virdi access-control database (a SQL Server database): the tables that the
--- Virdi sync plug-in (003_NorviLioVirdi) reads and writes, with the columns its classes and SQL
+-- Virdi sync plug-in (NorviLio.Virdi) reads and writes, with the columns its classes and SQL
 -- use. Plain MariaDB DDL, run inside the database the plug-in configuration names.
 
 CREATE TABLE tUser (
