@@ -93,11 +93,11 @@ namespace NorviLio.Foracesso
             client.DefaultRequestHeaders.Accept.Clear();
 
             // Basic credentials come from the base class and are used only for the token request.
-            // Line 114 replaces them with the bearer token.
+            // The bearer token from that request replaces them below.
             string token = Win.Common.Utils.Base64Encode($"{base.AuthorizationUser}:{base.AuthorizationPassword}");
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", token);
 
-            client.DefaultRequestHeaders.TryAddWithoutValidation("Content-Type", $"{"application/x-www-form-urlencoded".ToString()}");
+            client.DefaultRequestHeaders.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
 
             var values = new
             {
@@ -117,17 +117,17 @@ namespace NorviLio.Foracesso
             // A failed sign-in throws here and aborts the whole sync.
             response.EnsureSuccessStatusCode();
 
-            Token x = BiometryUtils.ProcessResponse<Token>(response).Result;
+            Token oauthToken = BiometryUtils.ProcessResponse<Token>(response).Result;
 
             client.DefaultRequestHeaders.Accept.Clear();
-            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(x.token_type, x.access_token);
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(oauthToken.token_type, oauthToken.access_token);
 
             // The access point list is refreshed only on a full run. When args are passed, the
             // stored list is left as is.
             if (args == null || args.Count() == 0)
             {
-                var _condo = base.ApiBiometryCondo.GetBiometryCondoAsync(Win.Common.WinAppContext.SelectedCondoId, Win.Common.WinAppContext.SelectedPluginCondo).Result;
-                string bpn_id = _condo.BiometryPluginCondo.BPN_ID;
+                var condo = base.ApiBiometryCondo.GetBiometryCondoAsync(Win.Common.WinAppContext.SelectedCondoId, Win.Common.WinAppContext.SelectedPluginCondo).Result;
+                string bpn_id = condo.BiometryPluginCondo.BPN_ID;
 
                 response = client.GetAsync("localAcesso").Result;
                 // A failed call, or a body that holds no list, throws here, before the stored
@@ -230,13 +230,13 @@ namespace NorviLio.Foracesso
                             // USR_TAG may hold several cards separated by commas. Each one is
                             // checked and registered on its own, so one failing card does not stop
                             // the rest.
-                            foreach (string t in user.USR_TAG.Split(','))
+                            foreach (string rawTag in user.USR_TAG.Split(','))
                             {
                                 try
                                 {
                                     // The tag is reduced to digits. A tag with no digits is
                                     // skipped.
-                                    string tag = Utils.GetOnlyNumbers(t);
+                                    string tag = Utils.GetOnlyNumbers(rawTag);
 
                                     // Only visitors and guests are sent to the service. Other
                                     // users with tags are passed over without a log entry.
@@ -295,12 +295,12 @@ namespace NorviLio.Foracesso
 
                                             if (!response.IsSuccessStatusCode)
                                             {
-                                                var n = response.Content.ReadAsStringAsync().Result;
-                                                Utils.SaveLog(AuthenticationTicket, Win.Common.WinAppContext.SelectedCondoId, EnumBiometryLog.Error, $"O usuário {user.FullName} [tag {user.USR_TAG}] não foi inserido - Response error: {n}").ConfigureAwait(false);
+                                                var responseBody = response.Content.ReadAsStringAsync().Result;
+                                                Utils.SaveLog(AuthenticationTicket, Win.Common.WinAppContext.SelectedCondoId, EnumBiometryLog.Error, $"O usuário {user.FullName} [tag {user.USR_TAG}] não foi inserido - Response error: {responseBody}").ConfigureAwait(false);
                                             }
                                             else
                                             {
-                                                VisitaRetorno r = BiometryUtils.ProcessResponse<VisitaRetorno>(response).Result;
+                                                VisitaRetorno visitaRetorno = BiometryUtils.ProcessResponse<VisitaRetorno>(response).Result;
                                             }
                                         }
                                     }
