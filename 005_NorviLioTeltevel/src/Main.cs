@@ -81,11 +81,11 @@ namespace NorviLio.Teltevel
             try
             {
                 con.Open();
-                SqlCommand tt = new SqlCommand();
-                tt.Connection = con;
+                SqlCommand command = new SqlCommand();
+                command.Connection = con;
                 // The filled table is discarded, so this only runs the query.
-                tt.CommandText = "SELECT " + _columnsPessoa + " FROM Pessoa";
-                using (DbDataAdapter sda = new SqlDataAdapter(tt))
+                command.CommandText = "SELECT " + _columnsPessoa + " FROM Pessoa";
+                using (DbDataAdapter sda = new SqlDataAdapter(command))
                 {
                     sda.Fill(new DataTable("table"));
                 }
@@ -160,7 +160,7 @@ namespace NorviLio.Teltevel
                 dalnoVelVehicles.ForEach(v =>
                 {
                     if (!string.IsNullOrEmpty(v.VEH_TAG)) RemoverRegistroTeltevelPelaTag(Utils.GetOnlyNumbers(v.VEH_TAG)); // remove o carro, ou moto baseado na tag caso exista qualquer uma das placas ou tag na base.
-                    if (!string.IsNullOrEmpty(v.VEH_LICENSEPLATE)) RemoverRegistroTeltevelPelaPlate(v.VEH_LICENSEPLATE.Replace("_", string.Empty).ToString()); // remove o carro, ou moto baseado na placa caso exista qualquer uma das placa ou tag na base.
+                    if (!string.IsNullOrEmpty(v.VEH_LICENSEPLATE)) RemoverRegistroTeltevelPelaPlate(v.VEH_LICENSEPLATE.Replace("_", string.Empty)); // remove o carro, ou moto baseado na placa caso exista qualquer uma das placa ou tag na base.
                 }); // Excluir carros e motos primeiro, antes da inclusão e atualização.
 
             var data = FetchTargetData<Pessoa>(@"SELECT " + _columnsPessoa + @" FROM Pessoa");
@@ -257,8 +257,8 @@ namespace NorviLio.Teltevel
                     if (!string.IsNullOrEmpty(userTeltevel.TX_CAMPO10) &&
                         userTeltevel.TX_CAMPO10.IndexOf(@"CNTT_") > -1)
                     {
-                        var x = dalnoVelUsers.FirstOrDefault(u => u.HashCodeUser == userTeltevel.TX_CAMPO10);
-                        if (x == null)
+                        var syncedUser = dalnoVelUsers.FirstOrDefault(u => u.HashCodeUser == userTeltevel.TX_CAMPO10);
+                        if (syncedUser == null)
                             inactives.Add(userTeltevel.TX_CAMPO10);
                     }
                 }
@@ -273,14 +273,14 @@ namespace NorviLio.Teltevel
 
         void InsertData(Dictionary<decimal, string>[] teltevelTree, BiometryDataUser newUser, List<BiometryDataVehicle> vehicles)
         {
-            var counter = 1;
+            var defaultOrg = 1;
             try
             {
                 // The new id is the current maximum plus one. If two inserts run at once they can
                 // pick the same id, and the lock around Sync is what serialises them within this
                 // process.
-                var idd = GetMax<decimal>(@"cd_pessoa", @"PESSOA");
-                idd++;
+                var nextId = GetMax<decimal>(@"cd_pessoa", @"PESSOA");
+                nextId++;
                 var perfil = Convert.ToInt32(newUser.UST_ID);
                 decimal? org = null;
                 // UST_ID indexes the tree array directly. ConvertTree fills only slots 1, 2, 3, 4,
@@ -294,7 +294,7 @@ namespace NorviLio.Teltevel
                     }
 
                 // If no unit name matches CNU_NAME, the unit falls back to 1.
-                if (!org.HasValue) org = counter;
+                if (!org.HasValue) org = defaultOrg;
 
                 // UST_ID maps to an access profile as follows: 7 gives 2, 2 gives 3, anything else
                 // above 3 gives 4, and everything else gives 1.
@@ -347,7 +347,7 @@ namespace NorviLio.Teltevel
                 var names = new List<string>();
                 var values = new List<object>();
                 names.Add(@"nextId");
-                values.Add(idd);
+                values.Add(nextId);
                 names.Add(@"nomePessoa");
                 values.Add(newUser.FullName);
                 names.Add(@"org");
@@ -398,7 +398,7 @@ namespace NorviLio.Teltevel
                 names.Clear();
                 values.Clear();
                 names.Add(@"nextId");
-                values.Add(idd);
+                values.Add(nextId);
                 names.Add(@"tipo");
                 values.Add(perfil);
                 names.Add(@"antitag");
@@ -420,22 +420,22 @@ namespace NorviLio.Teltevel
             }
         }
 
-        void UpdateData(Dictionary<decimal, string>[] teltevelTree, BiometryDataUser newUser, List<BiometryDataVehicle> vehicles)
+        void UpdateData(Dictionary<decimal, string>[] teltevelTree, BiometryDataUser user, List<BiometryDataVehicle> vehicles)
         {
-            var counter = 1;
+            var defaultOrg = 1;
             try
             {
-                var perfil = Convert.ToInt32(newUser.UST_ID);
+                var perfil = Convert.ToInt32(user.UST_ID);
 
                 decimal? org = null;
                 foreach (var row in teltevelTree[perfil] ?? new Dictionary<decimal, string>())
-                    if (row.Value == newUser.CNU_NAME)
+                    if (row.Value == user.CNU_NAME)
                     {
                         org = row.Key;
                         break;
                     }
 
-                if (!org.HasValue) org = counter;
+                if (!org.HasValue) org = defaultOrg;
 
                 // The same credential steps as the insert, but keyed on the existing CD_PESSOA
                 // held in IdSource. The person row is found by tx_campo10 and gets its name, tag
@@ -467,22 +467,22 @@ namespace NorviLio.Teltevel
                 var names = new List<string>();
                 var values = new List<object>();
                 names.Add(@"nextId");
-                values.Add(newUser.IdSource);
+                values.Add(user.IdSource);
                 names.Add(@"tipo");
-                values.Add(newUser.UST_ID);
+                values.Add(user.UST_ID);
                 names.Add(@"org");
                 values.Add(org);
                 names.Add(@"antitag");
                 values.Add(Convert.ToInt64(DateTime.Now.Subtract(new DateTime(1970, 1, 1, 0, 0, 0)).TotalMilliseconds) * -1);
                 names.Add(@"nomePessoa");
-                values.Add(newUser.FullName);
+                values.Add(user.FullName);
                 names.Add("codeCNTT");
-                values.Add(newUser.HashCodeUser);
+                values.Add(user.HashCodeUser);
                 names.Add("tag");
                 // When there is no tag, "0" is stored. Sync reads a stored "0" in TX_CAMPO05 as
                 // "no tag" and skips tag-only updates for that row; no credential is created or
                 // linked for it.
-                values.Add(!string.IsNullOrEmpty(newUser.USR_TAG) ? newUser.USR_TAG : "0");
+                values.Add(!string.IsNullOrEmpty(user.USR_TAG) ? user.USR_TAG : "0");
 
                 UnitOfWork.ExecuteNonQuery(sql, names.ToArray(), values.ToArray());
             }
@@ -498,10 +498,10 @@ namespace NorviLio.Teltevel
             {
                 // The fixed first literal keeps the IN list non-empty. Each code's single quotes
                 // are doubled before it is embedded in the SQL text.
-                var r = "'zzz@zzz'";
-                if (removes?.Count > 0) r += "," + string.Join(",", removes.Select(code => @"'" + code?.Replace("'", "''") + @"'"));
+                var codeList = "'zzz@zzz'";
+                if (removes?.Count > 0) codeList += "," + string.Join(",", removes.Select(code => @"'" + code?.Replace("'", "''") + @"'"));
                 var sql = $@"
-                update dbo.PESSOA set cd_situacao_pessoa = 11 where tx_campo10 in ({r})
+                update dbo.PESSOA set cd_situacao_pessoa = 11 where tx_campo10 in ({codeList})
                             ";
                 UnitOfWork.ExecuteNonQuery(sql);
             }
@@ -541,19 +541,19 @@ namespace NorviLio.Teltevel
             return childs;
         }
 
-        private Dictionary<decimal, string> MapUnitToOrg(EstruturaOrganizacional root)
+        private Dictionary<decimal, string> MapUnitToOrg(EstruturaOrganizacional unit)
         {
             try
             {
-                if (root == null) return null;
+                if (unit == null) return null;
 
                 Dictionary<decimal, string> organizations = new Dictionary<decimal, string>();
 
                 // Only grandchildren of the selected unit are mapped, keyed by their code. Its
                 // direct children are not mapped.
-                foreach (var childs in root.childs)
+                foreach (var child in unit.childs)
                 {
-                    foreach (var organization in childs.childs)
+                    foreach (var organization in child.childs)
                     {
                         organizations.Add(organization.CD_ESTRUTURA_ORGANIZACIONAL, organization.NM_ESTRUTURA);
                     }
