@@ -1,5 +1,5 @@
 -- Stands in for the Teltevel access-control database (a SQL Server database): the tables that the
--- Teltevel sync plug-in (005_NorviLioTeltevel) reads and writes, with the columns its classes and
+-- Teltevel sync plug-in (NorviLio.Teltevel) reads and writes, with the columns its classes and
 -- SQL use, and a unit tree to map access profiles from. Plain MariaDB DDL, run inside the database
 -- the plug-in configuration names.
 
