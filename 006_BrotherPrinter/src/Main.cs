@@ -17,7 +17,7 @@ namespace BrotherPrinter
 {
     public sealed class Main : Print
     {
-        public Main(string endpointUrl, string conId, string _hubUrl, string pluginCondoId, AuthResultTicket authenticationTicket, ConfigGeralConnection configConnection) : base(endpointUrl, conId, _hubUrl, pluginCondoId, authenticationTicket, configConnection)
+        public Main(string endpointUrl, string conId, string hubUrl, string pluginCondoId, AuthResultTicket authenticationTicket, ConfigGeralConnection configConnection) : base(endpointUrl, conId, hubUrl, pluginCondoId, authenticationTicket, configConnection)
         {
         }
 
@@ -114,9 +114,9 @@ namespace BrotherPrinter
                 doc.GetPrinter().AddPrintedEvent(doc_Printed);
 
                 // Auto-cut is requested once for the job, and PrintOut then adds a single copy.
-                var end = doc.StartPrint("", bpac.PrintOptionConstants.bpoAutoCut);
+                doc.StartPrint("", bpac.PrintOptionConstants.bpoAutoCut);
 
-                var endedTicket = doc.PrintOut(1, bpac.PrintOptionConstants.bpoNone);
+                doc.PrintOut(1, bpac.PrintOptionConstants.bpoNone);
 
                 doc.EndPrint();
                 doc.Close();
