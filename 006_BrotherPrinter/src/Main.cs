@@ -43,7 +43,6 @@ namespace BrotherPrinter
 
                 var resultGb = await apiGb.CheckInAsync(fisicalPersonId, deviceId, controlledId);
                 var guestBook = resultGb.Data;
-                Action<int, object> doc_Printed = Doc_Printed;
 
                 //Impressora
                 var doc = new bpac.DocumentClass();
@@ -111,7 +110,7 @@ namespace BrotherPrinter
                     continue;
                 }
 
-                doc.GetPrinter().AddPrintedEvent(doc_Printed);
+                doc.GetPrinter().AddPrintedEvent(Doc_Printed);
 
                 // Auto-cut is requested once for the job, and PrintOut then adds a single copy.
                 doc.StartPrint("", bpac.PrintOptionConstants.bpoAutoCut);
