@@ -621,7 +621,7 @@ namespace NorbeVo
 	[ComVisible(true)]
 	public class AnprParams
 	{
-		private int		mContrastLevel					= 10;
+		private int		mContrastLevel					= AnprContrastLevel.MEDIUM;
 		private bool	mDeinterlace					= false;
 		private bool	mDeinterlacedSource				= false;
 		private int		mAngleDeviation					= 30;

@@ -57,22 +57,22 @@ namespace NorbeVo
             {
                 case PlateColorSchema.BLACK_WHITE:
                     {
-                        nativeParams.PlateColorSchemaFlag = (int)PlateColorSchema.BLACK_WHITE;
+                        nativeParams.PlateColorSchemaFlag = PlateColorSchema.BLACK_WHITE;
                         break;
                     }
                 case PlateColorSchema.WHITE_BLACK:
                     {
-                        nativeParams.PlateColorSchemaFlag = (int)PlateColorSchema.WHITE_BLACK;
+                        nativeParams.PlateColorSchemaFlag = PlateColorSchema.WHITE_BLACK;
                         break;
                     }
                 case PlateColorSchema.YELLOW_BLACK:
                     {
-                        nativeParams.PlateColorSchemaFlag = (int)PlateColorSchema.YELLOW_BLACK;
+                        nativeParams.PlateColorSchemaFlag = PlateColorSchema.YELLOW_BLACK;
                         break;
                     }
                 case PlateColorSchema.GREEN_WHITE:
                     {
-                        nativeParams.PlateColorSchemaFlag = (int)PlateColorSchema.GREEN_WHITE;
+                        nativeParams.PlateColorSchemaFlag = PlateColorSchema.GREEN_WHITE;
                         break;
                     }
             }
