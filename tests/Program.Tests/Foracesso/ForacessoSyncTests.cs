@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Program.Tests.Foracesso
 {
-    /// <summary>The Foracesso plug-in (004) against the central server and Foracesso stand-ins.</summary>
+    /// <summary>The Foracesso plug-in (NorviLio.Foracesso) against the central server and Foracesso stand-ins.</summary>
     [Collection("CentralServer")]
     public class ForacessoSyncTests
     {

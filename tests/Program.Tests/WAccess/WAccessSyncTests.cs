@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Program.Tests.WAccess
 {
-    /// <summary>The W-Access plug-in (001) against the central server and W-Access stand-ins.</summary>
+    /// <summary>The W-Access plug-in (NorviLio.WAccess) against the central server and W-Access stand-ins.</summary>
     [Collection("CentralServer")]
     public class WAccessSyncTests
     {
