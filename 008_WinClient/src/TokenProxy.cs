@@ -24,9 +24,7 @@ namespace Win.Client
         /// </summary>
         public AuthResultTicket RequestToken(AuthRequest req)
         {
-            AuthResultTicket retorno = this.RequestTokenAsync(req).Result;
-
-            return retorno;
+            return this.RequestTokenAsync(req).Result;
         }
 
         public async Task<AuthResultTicket> RequestTokenAsync(AuthRequest req)
@@ -35,9 +33,7 @@ namespace Win.Client
             // are fixed, and only the user name and password come from the request.
             var data = new { grant_type = "password", userType = "onpremise", client_id = "secret", UserName = req.User, Password = req.Password, };
 
-            var retorno = await base.PostAsync<AuthResultTicket>(data).ConfigureAwait(continueOnCapturedContext: false);
-
-            return retorno;
+            return await base.PostAsync<AuthResultTicket>(data).ConfigureAwait(continueOnCapturedContext: false);
         }
     }
 }

@@ -18,9 +18,7 @@ namespace Win.Client
         /// </summary>
         public User GetUserInfo(string usrId, string conId)
         {
-            User retorno = GetUserInfoAsync(usrId, conId).Result;
-
-            return retorno;
+            return GetUserInfoAsync(usrId, conId).Result;
         }
 
         /// <summary>
@@ -28,9 +26,7 @@ namespace Win.Client
         /// </summary>
         public async Task<User> GetUserInfoAsync(string usrId, string conId)
         {
-            var retorno = await GetAsync<User>(new string[] { usrId, conId }).ConfigureAwait(continueOnCapturedContext: false);
-
-            return retorno;
+            return await GetAsync<User>(new string[] { usrId, conId }).ConfigureAwait(continueOnCapturedContext: false);
         }
     }
 }
