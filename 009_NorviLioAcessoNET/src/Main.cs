@@ -97,7 +97,7 @@ namespace NorviLio.AcessoNET
                 // call succeeded or threw, so a row is collected at most once. Rows with no exit
                 // time yet are not in the list and stay for the next tick.
                 foreach (GuestbookItemUpdatableDateOutClient item in _registersOutDate)
-                    UnitOfWork.ExecuteNonQuery($"DELETE FROM dbo.temp_registro_saida_dalnovel WHERE USR_ID = '{Convert.ToString(item.CGV_ID)?.Replace("'", "''")}'");
+                    UnitOfWork.ExecuteNonQuery($"DELETE FROM dbo.temp_registro_saida_dalnovel WHERE USR_ID = '{item.CGV_ID?.Replace("'", "''")}'");
             }
         }
         #endregion
@@ -173,7 +173,7 @@ namespace NorviLio.AcessoNET
                     // An existing record matches either by the hashed key or by the raw
                     // USR_BIOIDREF. A record found through USR_BIOIDREF gets its n_folha rewritten
                     // to the hash in UpdateAcessoNETUser.
-                    integracao_externa _acessoNETUser = (integracao_externa)acessNETUsers.OfType<integracao_externa>().FirstOrDefault(f => f.n_folha == user.HashCodeUser || f.n_folha.ToString() == user.USR_BIOIDREF);
+                    integracao_externa _acessoNETUser = acessNETUsers.OfType<integracao_externa>().FirstOrDefault(f => f.n_folha == user.HashCodeUser || f.n_folha.ToString() == user.USR_BIOIDREF);
                     if (_acessoNETUser == null)
                     {
                         // Prevents inserting two new records with the same key when the list
@@ -258,7 +258,7 @@ namespace NorviLio.AcessoNET
             {
                 n_folha = user.HashCodeUser,
                 n_identificador = user.USR_TAG?.Length > 20 ? user.USR_TAG?.Substring(0, 20) : user.USR_TAG,
-                nome = Fullname?.Length > 100 ? Fullname.Substring(0, 100) : Fullname,
+                nome = Fullname?.Length > _maxLengthName ? Fullname.Substring(0, _maxLengthName) : Fullname,
                 email = user.USR_MAIL?.Length > 100 ? user.USR_MAIL.Substring(0, 100) : user.USR_MAIL,
                 estado = 0,
                 rg = user.USR_RG?.Length > 14 ? user.USR_RG?.Substring(0, 14) : user.USR_RG,
@@ -303,7 +303,7 @@ namespace NorviLio.AcessoNET
                 // USR_BIOIDREF.
                 refObject.n_folha = user.HashCodeUser;
                 refObject.n_identificador = user.USR_TAG?.Length > 20 ? user.USR_TAG?.Substring(0, 20) : user.USR_TAG;
-                refObject.nome = Fullname?.Length > 100 ? Fullname.Substring(0, 100) : Fullname;
+                refObject.nome = Fullname?.Length > _maxLengthName ? Fullname.Substring(0, _maxLengthName) : Fullname;
                 refObject.email = user.USR_MAIL?.Length > 100 ? user.USR_MAIL.Substring(0, 100) : user.USR_MAIL;
                 refObject.estado = 0;
                 refObject.rg = user.USR_RG?.Length > 14 ? user.USR_RG?.Substring(0, 14) : user.USR_RG;
