@@ -1,5 +1,5 @@
 -- Stands in for the AcessoNET access-control database (a SQL Server database): the tables and the
--- function that the AcessoNET sync plug-in (009_NorviLioAcessoNET) reads and writes, with the
+-- function that the AcessoNET sync plug-in (NorviLio.AcessoNET) reads and writes, with the
 -- columns its classes and SQL use. Plain MariaDB DDL, run inside the database the plug-in
 -- configuration names. The plug-in creates temp_registro_saida_dalnovel itself.
 
