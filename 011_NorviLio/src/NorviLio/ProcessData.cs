@@ -209,14 +209,14 @@ namespace NorviLio
                 var versionAsm = asm.GetName().Version;
 
                 //Validar complução com versão mais nova
-                var plugin = await ApiBiometryPlugin.GetBiometryPluginAsync(); // Consulta os planos disponíveis, apenas para efeito de versão por enquanto
+                var plugins = await ApiBiometryPlugin.GetBiometryPluginAsync(); // Consulta os planos disponíveis, apenas para efeito de versão por enquanto
 
-                var pluginCondo = await ApiBiometryCondo.GetBiometryCondoAsync(ConId, PluginCondoId);
+                var biometryCondo = await ApiBiometryCondo.GetBiometryCondoAsync(ConId, PluginCondoId);
 
                 // FirstOrDefault may return null when no plug-in matches, which lands in the catch
                 // below as an error log.
-                var dataVersao = plugin.FirstOrDefault(p => p.BPN_ID == pluginCondo.BiometryPluginCondo.BPN_ID);
-                if (dataVersao.Version > versionAsm)
+                var plugin = plugins.FirstOrDefault(p => p.BPN_ID == biometryCondo.BiometryPluginCondo.BPN_ID);
+                if (plugin.Version > versionAsm)
                     throw new ApplicationException("Existe uma versão mais nova do plug-in. Por favor faça a atualização");
             }
             catch (Exception ex)

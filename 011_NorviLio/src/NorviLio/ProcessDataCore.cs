@@ -158,12 +158,12 @@ namespace NorviLio
         {
             // key and tableName are placed into the SQL text as they are, not passed as
             // parameters.
-            object obj = UnitOfWork.ExecuteScalar(string.Format("select max({0}) from {1}", key, tableName));
-            if (obj == null || obj is DBNull)
-                obj = default(T);
+            object maxValue = UnitOfWork.ExecuteScalar(string.Format("select max({0}) from {1}", key, tableName));
+            if (maxValue == null || maxValue is DBNull)
+                maxValue = default(T);
             // The value is converted to T, whatever numeric type the provider returns. A null
             // result (empty table) becomes T's zero.
-            return (T)Convert.ChangeType(obj, typeof(T));
+            return (T)Convert.ChangeType(maxValue, typeof(T));
         }
 
         protected bool Exists(string tableName, string[] parNames, object[] parValues)
@@ -174,8 +174,8 @@ namespace NorviLio
             if ((parNames != null && parNames.Length == 0) || (parValues != null && parValues.Length == 0))
                 return true;
             string sParNames = string.Join(" AND ", parNames.Select(p => p + " = " + GetCharParameter() + p));
-            object obj = UnitOfWork.ExecuteScalar("select 'A' from " + tableName + " where " + sParNames, parNames.ToArray(), parValues.ToArray());
-            return obj != null && obj.ToString().Equals("A", StringComparison.OrdinalIgnoreCase);
+            object match = UnitOfWork.ExecuteScalar("select 'A' from " + tableName + " where " + sParNames, parNames.ToArray(), parValues.ToArray());
+            return match != null && match.ToString().Equals("A", StringComparison.OrdinalIgnoreCase);
         }
 
         protected XPCollection GetCollection<TResult>(string sql, bool reloadChangedObjects = true) where TResult : XPBaseObject
@@ -372,22 +372,22 @@ namespace NorviLio
                 UnitOfWork.CommitChanges();
                 int count = 0;
                 IEnumerator enumerator = data.GetEnumerator();
-                bool flag = enumerator.MoveNext();
-                while (flag)
+                bool hasMore = enumerator.MoveNext();
+                while (hasMore)
                 {
                     if (UnitOfWork == null)
                         throw new ArgumentNullException("UnitOfWork não pode ser nulo");
                     UnitOfWork.Save(enumerator.Current);
-                    flag = enumerator.MoveNext();
+                    hasMore = enumerator.MoveNext();
                     count++;
                     // Every batchSize items, and after the last one, the changes are committed,
                     // each batch in its own transaction. For example, 250 items with batchSize
                     // 100 commit after items 100, 200 and 250.
-                    if (!flag || count >= batchSize)
+                    if (!hasMore || count >= batchSize)
                     {
                         UnitOfWork.CommitChanges();
                         UnitOfWork.ExplicitCommitTransaction();
-                        if (flag)
+                        if (hasMore)
                             UnitOfWork.ExplicitBeginTransaction();
                         count = 0;
                     }
