@@ -123,7 +123,7 @@ namespace NorviLio
                 CreateLogFiles();
                 // Only Type 1 opens a database. For any other type, or a null config, DataLayer
                 // and UnitOfWork stay null, and every query and save helper depends on them.
-                if (ConfigConnection.Type == 1)
+                if (ConfigConnection.Type == (int)EnumTypeBiometryPluginCondo.BD)
                 {
                     _connectionString = CreateStringConnection();                    
                     CreateDataLayer();

@@ -15,13 +15,13 @@ namespace Module.Common.NorviLio
         /// <summary>
         /// Overwritten with the EnumBiometryStatus value on each sync update.
         /// </summary>
-        public int BCD_STATUS_SYNC { get; set; } = 30;
+        public int BCD_STATUS_SYNC { get; set; } = (int)EnumBiometryStatus.Idle;
         public DateTime? BCD_LAST_DATE_SYNC { get; set; }
         public DateTime BCD_NEXT_DATE_SYNC { get; set; }
 
         public string CON_ID { get; set; }
         public string BPC_ID { get; set; }
-        public int Status { get; set; } = 1;
+        public int Status { get; set; } = (int)Common.Enum.EnumStatus.Active;
 
         public DateTime CreatedAt { get; set; }
         public DateTime UpdatedAt { get; set; }
@@ -32,6 +32,6 @@ namespace Module.Common.NorviLio
         /// <summary>
         /// Only a Status of exactly 1 counts as active.
         /// </summary>
-        [Attributes.NotMapped] public bool IsActive => Status == 1;
+        [Attributes.NotMapped] public bool IsActive => Status == (int)Common.Enum.EnumStatus.Active;
     }
 }

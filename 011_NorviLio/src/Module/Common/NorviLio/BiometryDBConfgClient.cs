@@ -21,8 +21,8 @@ namespace Module.Common.NorviLio
         public string BCC_USER { get; set; }
         public string BCC_PASSWORD { get; set; }
         public string BCC_WINDOWS_INTEGRATED_SECURITY { get; set; }
-        public int Type { get; set; } = 1;
-        public int Status { get; set; } = 1;
+        public int Type { get; set; } = (int)EnumTypeBiometryPluginCondo.BD;
+        public int Status { get; set; } = (int)Common.Enum.EnumStatus.Active;
 
         public string CON_ID { get; set; }
 

@@ -15,7 +15,7 @@ namespace Module.Common.NorviLio
         public string BPC_TITLE { get; set; }
         public string BPC_DESCRIPTION { get; set; }
         public string BPC_DEFAULT { get; set; }
-        public int Status { get; set; } = 1;
+        public int Status { get; set; } = (int)Common.Enum.EnumStatus.Active;
 
         public string CON_ID { get; set; }
         public string BCC_ID { get; set; }
