@@ -38,10 +38,9 @@ namespace NorviLio
             // a full download.
             var dados = await this.GetAsync<List<Module.Common.NorviLio.BiometryPluginCondo>>(conId);
             // A missing id gives null instead of an exception; callers must check for it.
-            var _filterData = (from d in dados
-                               where d.BPC_ID == bpcId
-                               select d).FirstOrDefault();
-            return _filterData;
+            return (from d in dados
+                    where d.BPC_ID == bpcId
+                    select d).FirstOrDefault();
         }
 
         public async Task<Module.Common.NorviLio.BiometryPluginCondo> PostPluginCondoAsync(Module.Common.NorviLio.BiometryPluginCondo data)

@@ -99,14 +99,12 @@ namespace NorviLio
         /// <returns></returns>
         private static TypeBuilder GetTypeBuilder(string className, Type baseType)
         {
-            var _className = className;
-            AssemblyName assemblyName = new AssemblyName(_className);
+            AssemblyName assemblyName = new AssemblyName(className);
             // A new in-memory assembly is created for each type; Run access means it cannot be
             // saved to disk.
             AssemblyBuilder assemblyBuilder = AppDomain.CurrentDomain.DefineDynamicAssembly(assemblyName, AssemblyBuilderAccess.Run);
             ModuleBuilder moduleBuilder = assemblyBuilder.DefineDynamicModule("MainModule");
-            TypeBuilder typeBuilder = moduleBuilder.DefineType(_className, TypeAttributes.Public | TypeAttributes.AutoClass | TypeAttributes.BeforeFieldInit, baseType);
-            return typeBuilder;
+            return moduleBuilder.DefineType(className, TypeAttributes.Public | TypeAttributes.AutoClass | TypeAttributes.BeforeFieldInit, baseType);
         }
 
         /// <summary>

@@ -135,12 +135,11 @@ namespace NorviLio
                     return connectionStringMSSql;
 
                 case ConnectionProviderType.MySqlConnectionProvider:
-                    var connectionStringMySQL = MySqlConnectionProvider
-                                                    .GetConnectionString(ConfigConnection.Server,
-                                                                         ConfigConnection.UserAuth,
-                                                                         ConfigConnection.PasswordAuth,
-                                                                         ConfigConnection.InstanceName);
-                    return connectionStringMySQL;
+                    return MySqlConnectionProvider
+                        .GetConnectionString(ConfigConnection.Server,
+                                             ConfigConnection.UserAuth,
+                                             ConfigConnection.PasswordAuth,
+                                             ConfigConnection.InstanceName);
 
                 // All three Oracle versions share one ODP connection string built from server,
                 // user and password only.
@@ -363,9 +362,7 @@ namespace NorviLio
                 if (string.IsNullOrWhiteSpace(sql) || string.IsNullOrEmpty(sql))
                     sql = $"SELECT * FROM {typeof(TResult).Name} where 1=0";
 
-                var cursorQuery = GetCollection<TResult>(sql, true);
-
-                return cursorQuery;
+                return GetCollection<TResult>(sql, true);
             }
             catch (System.Exception e)
             {
