@@ -84,9 +84,9 @@ namespace NorviLio.Melneria
             {
                 // A USR_ID may appear several times. It is deactivated only when no entry for it
                 // is active; one active duplicate keeps it alive.
-                var activeConditions = !user.IsActive && !users.Any(f => f.IsActive && f.USR_ID == user.USR_ID);
+                var removeUser = !user.IsActive && !users.Any(f => f.IsActive && f.USR_ID == user.USR_ID);
 
-                if (activeConditions)
+                if (removeUser)
                 {
                     usersRemove.Add(user.USR_ID);
                     return;

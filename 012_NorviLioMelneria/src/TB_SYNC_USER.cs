@@ -144,23 +144,23 @@ namespace NorviLio.Melneria
             set => SetPropertyValue(nameof(CNU_NUMBER), ref _cnuNumber, value);
         }
 
-        private string _uST_NAME;
+        private string _ustName;
         [DevExpress.Xpo.Size(100)]
         public string UST_NAME
         {
-            get => _uST_NAME;
-            set => SetPropertyValue(nameof(UST_NAME), ref _uST_NAME, value);
+            get => _ustName;
+            set => SetPropertyValue(nameof(UST_NAME), ref _ustName, value);
         }
 
         /// <summary>
         /// "N" for the two user types checked in the sync, "Y" for all others.
         /// </summary>
-        private string _sYN_EMPLOYEE;
+        private string _synEmployee;
         [DevExpress.Xpo.Size(1)]
         public string SYN_EMPLOYEE
         {
-            get => _sYN_EMPLOYEE;
-            set => SetPropertyValue(nameof(SYN_EMPLOYEE), ref _sYN_EMPLOYEE, value);
+            get => _synEmployee;
+            set => SetPropertyValue(nameof(SYN_EMPLOYEE), ref _synEmployee, value);
         }
     }
 }
