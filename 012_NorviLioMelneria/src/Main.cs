@@ -100,7 +100,7 @@ namespace NorviLio.Melneria
 
                     if (!anotherUserModified && user.IsActive)
                     {
-                        var _user = new TB_SYNC_USER(UnitOfWork)
+                        var _newUser = new TB_SYNC_USER(UnitOfWork)
                         {
                             USR_ID = user.USR_ID,
                             CNB_NAME = user.CNB_NAME,
@@ -118,7 +118,6 @@ namespace NorviLio.Melneria
                             SYN_EMPLOYEE = ((user.UST_ID == "c5aaeac7-7495-11e7-a25d-6c0b8496fd45" | user.UST_ID == "15305126-4834-11e9-9b83-bf5360eb7794") ? "N" : "Y")
                         };
 
-                        var _newUser = _user;
                         var _targetUser = targetUsers.OfType<TB_SYNC_USER>().FirstOrDefault(f => f.USR_ID == user.USR_ID);
 
                         if (_targetUser == null)
@@ -176,7 +175,7 @@ namespace NorviLio.Melneria
                 // The first entry per ACC_ID wins; later duplicates are ignored.
                 if (!accessControlsModified.OfType<TB_SYNC_USER_ACCESS_CONTROL>().Any(f => f.ACC_ID == accessControl.ACC_ID))
                 {
-                    var _accessControl = new TB_SYNC_USER_ACCESS_CONTROL(UnitOfWork)
+                    var _newAccessControl = new TB_SYNC_USER_ACCESS_CONTROL(UnitOfWork)
                     {
                         ACC_ID = accessControl.ACC_ID,
                         ACC_ACTIVE = "Y",
@@ -194,7 +193,6 @@ namespace NorviLio.Melneria
                         HOUR_END = accessControl.HOUR_END
                     };
 
-                    var _newAccessControl = _accessControl;
                     var _targetAccessControl = targetAccessControls.OfType<TB_SYNC_USER_ACCESS_CONTROL>().FirstOrDefault(f => f.ACC_ID == accessControl.ACC_ID);
 
                     if (_targetAccessControl == null)
