@@ -1,5 +1,5 @@
 -- Stands in for the Melneria database's integration procedure, which the Melneria sync plug-in
--- (012_NorviLioMelneria) calls after writing TB_SYNC_USER and TB_SYNC_USER_ACCESS_CONTROL (the
+-- (NorviLio.Melneria) calls after writing TB_SYNC_USER and TB_SYNC_USER_ACCESS_CONTROL (the
 -- plug-in creates those two tables itself). The stand-in only records each call with the number
 -- of users and schedules it found. Plain MariaDB DDL, run inside the configured database.
 
