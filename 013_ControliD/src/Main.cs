@@ -9,7 +9,7 @@ namespace ControliD
 
     public sealed class Main : PrinterCore.Print
     {
-        public Main(string endpointUrl, string conId, string _hubUrl, string pluginCondoId, Win.Common.AuthResultTicket authenticationTicket, NorviLio.ConfigGeralConnection configConnection) : base(endpointUrl, conId, _hubUrl, pluginCondoId, authenticationTicket, configConnection)
+        public Main(string endpointUrl, string conId, string hubUrl, string pluginCondoId, Win.Common.AuthResultTicket authenticationTicket, NorviLio.ConfigGeralConnection configConnection) : base(endpointUrl, conId, hubUrl, pluginCondoId, authenticationTicket, configConnection)
         {
             try
             {
