@@ -65,7 +65,7 @@ namespace Win.MDIClient.Controls
             ApiBiometryPlugin api = new ApiBiometryPlugin(Win.Common.WinAppContext.AuthenticationTicket);
             Plugins = await api.GetBiometryPluginAsync();
             if (Plugins != null)
-                Plugins = Plugins.Where(p => (int)p.BPN_TYPE <= 19).ToList();
+                Plugins = Plugins.Where(p => p.BPN_TYPE <= 19).ToList();
             repLookUpPlugin.DataSource = Plugins;
             repLookUpPlugin.DisplayMember = "BPN_FACTORY_NAME";
             repLookUpPlugin.ValueMember = "BPN_ID";
@@ -210,7 +210,7 @@ namespace Win.MDIClient.Controls
             {
                 if (MessageBox.Show("Remover configuração selecionada?", "Confirmação", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    // Rows that were already saved are soft-deleted by posting them with Disabled
+                    // Rows that were already saved are soft-deleted by posting them with Removed
                     // status. Unsaved rows have no BCC_ID and are only dropped locally.
                     if (!string.IsNullOrEmpty(item.BCC_ID))
                     {
@@ -322,7 +322,7 @@ namespace Win.MDIClient.Controls
                 this.lblLastDateSync.Text = BiometryCondo.BCD_LAST_DATE_SYNC == null ?
                                             "Nenhuma atualização realizada" :
                                            $"{BiometryCondo.BCD_LAST_DATE_SYNC.Value.ToLocalTime().ToLongDateString()} às {BiometryCondo.BCD_LAST_DATE_SYNC.Value.ToLocalTime().ToShortTimeString()}";
-                // Only Running gets its own text. Every other status shows as waiting for new
+                // Only InProgress gets its own text. Every other status shows as waiting for new
                 // data.
                 switch (((EnumBiometryStatus)BiometryCondo.BCD_STATUS_SYNC))
                 {
@@ -343,7 +343,7 @@ namespace Win.MDIClient.Controls
             BiometryPluginCondo = await api.GetPluginCondoAsync(_conId);
             if (BiometryPluginCondo == null)
                 BiometryPluginCondo = new List<BiometryPluginCondo>();
-            else BiometryPluginCondo = BiometryPluginCondo.Where(b => (int)b.BPN_TYPE <= 19).ToList();
+            else BiometryPluginCondo = BiometryPluginCondo.Where(b => b.BPN_TYPE <= 19).ToList();
             gcDataPluginCondo.DataSource = BiometryPluginCondo;
             gcDataPluginCondo.RefreshDataSource();
             viewDataPluginCondo.RefreshData();
@@ -528,10 +528,10 @@ namespace Win.MDIClient.Controls
             // Unchecking clears the credentials, so Install then receives empty login and
             // password.
             pnlLoginService.Visible = false;
-            if (!(sender is CheckEdit obj))
+            if (!(sender is CheckEdit option))
                 return;
-            pnlLoginService.Visible = obj.Checked;
-            if (!obj.Checked)
+            pnlLoginService.Visible = option.Checked;
+            if (!option.Checked)
             {
                 this.txtLoginService.Text = string.Empty;
                 this.txtPasswordService.Text = string.Empty;
@@ -727,7 +727,7 @@ namespace Win.MDIClient.Controls
                 if (MessageBox.Show("Remover configuração selecionada?", "Confirmação", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     // Follows the same soft-delete rule as DB rows: saved rows are posted as
-                    // Disabled, and unsaved rows are only dropped locally.
+                    // Removed, and unsaved rows are only dropped locally.
                     if (!string.IsNullOrEmpty(item.BCC_ID))
                     {
                         item.Status = (int)Module.Common.Enum.EnumStatus.Removed;

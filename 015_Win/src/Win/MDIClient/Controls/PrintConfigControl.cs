@@ -160,10 +160,10 @@ namespace Win.MDIClient.Controls
                     catch { }
 
                     // Only rows that have been saved carry a BPC_ID. Those are posted back with
-                    // Status 2. Unsaved rows are only dropped from the local list.
+                    // Removed status. Unsaved rows are only dropped from the local list.
                     if (!string.IsNullOrEmpty(item.BPC_ID))
                     {
-                        item.Status = 2;
+                        item.Status = (int)Module.Common.Enum.EnumStatus.Removed;
 
                         var api = new NorviLio.ApiPluginCondo(WinAppContext.AuthenticationTicket);
                         await api.PostPluginCondoAsync(item);
@@ -223,9 +223,9 @@ namespace Win.MDIClient.Controls
                     }
 
                     item.CON_ID = WinAppContext.SelectedCondoId;
-                    // BPN_TYPE is forced to 100 so the saved record falls inside the 100–129
+                    // BPN_TYPE is forced to PrinterBrother (100) so the saved record falls inside the 100–129
                     // filter when the list is reloaded.
-                    item.BPN_TYPE = 100;
+                    item.BPN_TYPE = (int)Module.Common.NorviLio.EnumBiometryPluginType.PrinterBrother;
                     item = await api.PostPluginCondoAsync(item);
                     
                     // The object returned by the server replaces the local row, so later saves and
