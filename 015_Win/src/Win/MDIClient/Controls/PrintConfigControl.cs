@@ -143,8 +143,7 @@ namespace Win.MDIClient.Controls
 
         private async void btnRemovePluginCondo_Click(object sender, EventArgs e)
         {
-            var row = viewDataPluginCondo.GetRow(viewDataPluginCondo.FocusedRowHandle);
-            var item = row as Module.Common.NorviLio.BiometryPluginCondo;
+            var item = viewDataPluginCondo.GetRow(viewDataPluginCondo.FocusedRowHandle) as Module.Common.NorviLio.BiometryPluginCondo;
             if (item != null)
             {
 
